@@ -1,0 +1,214 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ATGun_Engine : MonoBehaviour
+{
+
+    [Header("AI Vision Setting: ")]
+
+    public AIType TargetType;
+
+    public int          ViewDistance;
+
+    public LayerMask    CheckMask;
+
+    public int          LeftRightMaximumAngle;
+
+    [Header("Movement Setting: ")]
+
+    public Vector2      MainGunClampAngle;
+
+    public float TurretRotateSpeed;
+
+    public float TurretSensitive;
+
+    [Header("Characterist: ")]
+
+    public Transform    Navigator;
+
+    public Transform    Turret;
+
+    public Transform    MainGun;
+
+    public Transform    Target;
+
+    public Transform    RaycastPosition;
+
+    public List<TargetData> targetdt = new List<TargetData>();
+
+    public Weapon_AS_Engine weaponasengine;
+
+    private void Start()
+    {
+
+        StartCoroutine(WatchForTarget());
+
+        StartCoroutine(CheckTargetProc());
+    }
+
+    RaycastHit rayhit = new RaycastHit();
+
+    Ray ray = new Ray();
+    
+    public IEnumerator CheckTargetProc()
+    {
+
+        while (true)
+        {
+            targetdt.Clear();
+
+            // Target selection runs only every 2 seconds, so the gun may keep tracking a lost
+            // target for up to that long.
+            if (CombatManager_System.FindNearestWith(transform.position, TargetType, ViewDistance, ref targetdt))
+            {
+
+                for (int i = 0; i < targetdt.Count; i++)
+                {
+
+                    // Any hit on CheckMask between the gun and the candidate counts as a block,
+                    // and that candidate is removed.
+                    if (Physics.Raycast(RaycastPosition.position, targetdt[i].target.position - transform.position, out rayhit, Vector3.Distance(transform.position, targetdt[i].target.position), CheckMask))
+                    {
+
+                        targetdt.RemoveAt(i);
+
+                        // Stepping i back keeps the next item from being skipped after RemoveAt.
+                        i--;
+                    }
+                }
+
+                if (targetdt.Count > 0)
+                {
+
+                    // The first item after sorting is chosen, so the order comes from TargetData's
+                    // own comparison.
+                    targetdt.Sort();
+
+                    Target = targetdt[0].target;
+                }
+                else
+                {
+
+                    Target = null;
+                }
+            }
+            else
+            {
+
+                Target = null;
+            }
+
+            yield return new WaitForSeconds(2.0f);
+        }
+    }
+
+    private IEnumerator WatchForTarget()
+    {
+
+        WaitForSeconds wfs = new WaitForSeconds(0.02f);
+
+        WaitForSeconds wfs2 = new WaitForSeconds(1.0f);
+
+        Vector3 recTur = new Vector3();
+
+        float tempY = 0;
+
+        float tempT = 0;
+
+        float diff;
+
+        while (true)
+        {
+
+            if (Target)
+            {
+
+                Navigator.LookAt(Target);
+
+                tempY = Navigator.localEulerAngles.y;
+
+                tempT = Turret.transform.localEulerAngles.y;
+
+                // Angles are moved into -180..180 so the turret can turn the short way across
+                // 0/360.
+                tempY = (tempY > 180) ? tempY - 360 : tempY;
+
+                tempT = (tempT > 180) ? tempT - 360 : tempT;
+
+                diff = Mathf.Abs(tempT - tempY);
+
+                // The turret turns at most TurretRotateSpeed degrees per 0.02 second step and
+                // snaps to the aim when closer than that.
+                if (diff > TurretRotateSpeed)
+                {
+
+                    // A gap over 180 means the short way crosses the wrap, so the direction is
+                    // flipped.
+                    if (diff < 180)
+                    {
+
+                        if (tempT < tempY)
+                        {
+
+                            recTur.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                        }
+                        else if (tempT > tempY)
+                        {
+
+                            recTur.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                        }
+                    }
+                    else
+                    {
+
+                        if (tempY < 0)
+                        {
+
+                            recTur.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                        }
+                        else
+                        {
+
+                            recTur.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                        }
+                    }
+                }
+                else
+                {
+
+                    recTur.Set(0, Navigator.localEulerAngles.y, 0);
+                }
+
+                Turret.transform.localEulerAngles = recTur;
+
+                // Gun pitch eases toward the aim by TurretSensitive per step and is clamped to
+                // MainGunClampAngle; yaw and roll follow the gun's parent.
+                recTur.Set(Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
+
+                recTur.x = (recTur.x > 180) ? recTur.x - 360 : recTur.x;
+
+                recTur.x = Mathf.Clamp(recTur.x, MainGunClampAngle.x, MainGunClampAngle.y);
+
+                MainGun.eulerAngles = recTur;
+
+                if (weaponasengine.state== Weapon_AS_Engine.WeaponState.Normal)
+                {
+                    // The gun fires only when the weapon is ready and turret yaw is within 2
+                    // degrees of the aim.
+                    if (Mathf.Abs(Navigator.eulerAngles.y - Turret.eulerAngles.y) < 2) {
+
+                        weaponasengine.FireWeapon();
+                    }
+                }
+
+                yield return wfs;
+            }
+            else
+            {
+
+                yield return wfs2;
+            }
+        }
+    }
+}

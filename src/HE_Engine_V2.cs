@@ -1,0 +1,92 @@
+using UnityEngine;
+
+public class HE_Engine_V2 : MonoBehaviour
+{
+	public float Damage;
+
+	public float MoveSpeed;
+
+	public int DamageRange;
+
+	public AIType TargetType;
+
+	public bool IsPlayerShot;
+
+	public bool StunImmediate;
+
+	public Rigidbody rb;
+
+	public TrailRenderer trail;
+
+	public Amunation_Manager Amunation;
+
+	private void Awake()
+	{
+		rb = GetComponent<Rigidbody>();
+	}
+
+	public void OnEnable()
+	{
+		rb.isKinematic = false;
+		trail.Clear();
+	}
+
+	private void OnDisable()
+	{
+		// Reset so a reused shell does not keep the player or stun flags.
+		IsPlayerShot = false;
+		StunImmediate = false;
+	}
+
+	private void Update()
+	{
+		rb.AddForce(base.transform.forward * MoveSpeed * rb.mass * 100f);
+	}
+
+	private void OnCollisionEnter(Collision collider)
+	{
+		TankData tankData = new TankData();
+		Amunation.CreateHE_Small_Explosion(base.transform.position, base.transform.forward);
+		System.Collections.Generic.List<TargetData> FoundTargets = new System.Collections.Generic.List<TargetData>();
+		if (CombatManager_System.FindNearestWith(base.transform.position, TargetType, DamageRange, ref FoundTargets))
+		{
+			for (int i = 0; i < FoundTargets.Count; i++)
+			{
+				tankData = FoundTargets[i].target.GetComponent<TankData>();
+				if ((bool)tankData)
+				{
+					// The distance is square-rooted before use, so falloff runs from 1 at the
+					// centre to 0 at the edge. For example, a range of 10 and a distance of 25
+					// give 0.5.
+					float num = (DamageRange - Mathf.Sqrt(FoundTargets[i].distance)) / DamageRange;
+					if (StunImmediate)
+					{
+						tankData.StuneTheCrew(10f);
+					}
+					else if (num < 0.3f)
+					{
+						int num2 = UnityEngine.Random.Range(0, 100);
+						if (num2 < 30)
+						{
+							tankData.StuneTheCrew(10f);
+						}
+					}
+					// Deals 30 to 40% of Damage, scaled by the falloff.
+					float num3 = Mathf.Round(Damage * UnityEngine.Random.Range(0.3f, 0.4f) * num);
+					if (IsPlayerShot)
+					{
+						CombatRecord_System.AddDamageDeal(num3);
+					}
+					tankData.TakeDamage(num3, base.transform.forward);
+					if (!tankData.HasPlayerHit)
+					{
+						// Once true, this stays true; later non-player hits cannot clear it.
+						tankData.HasPlayerHit = IsPlayerShot;
+					}
+					tankData.LastHitByPlayer = IsPlayerShot;
+				}
+			}
+		}
+		base.gameObject.SetActive(value: false);
+	}
+}

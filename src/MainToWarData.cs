@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class MainToWarData 
+{
+    public int TankID;
+    public MainToWarData() => TankID = 0;
+} 

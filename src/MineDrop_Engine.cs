@@ -1,0 +1,26 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Drops one mine where it stands, then disables itself after 5 seconds.
+/// </summary>
+public class MineDrop_Engine : MonoBehaviour
+{
+    [SerializeField]
+    private Amunation_Manager amunation;
+
+    private void OnEnable()
+    {
+        StartCoroutine(Process());
+    }
+
+    IEnumerator Process()
+    {
+        WaitForSeconds WFS = new WaitForSeconds(1f);
+        // The mine is created at once, and re-enabling the object drops another.
+        amunation.CreateMine(transform.position, Vector3.zero);
+        yield return new WaitForSeconds(5f);
+        gameObject.SetActive(false);
+    }
+}

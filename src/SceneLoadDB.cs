@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SceneLoadDB
+{
+	public int SceneDB;
+	public SceneLoadDB(int index) => SceneDB = index;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName ="SceneloadDataBase")]
+public class SceneLoadDatabase : ScriptableObject
+{
+    public int SceneIndex;
+  
+}
