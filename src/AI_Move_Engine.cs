@@ -61,12 +61,14 @@ public partial class AI_Move_Engine : MonoBehaviour {
     //Action
     public float CurrentAngle;//Angle of own direction and target.
     public float RemainingDistance;//Renew distance from position to destination.
+    public Vector3 Destination;//Position the tank is moving to.
     #endregion
     //Mark:private variable.
     #region MoveAlongPath_Command
 
     public bool _MoveAlongPathAttackTarget = false;
     bool BackToBase = false;//State for moving in a Combat Path, going forward to invasion or back to base.
+    CombatPath MovePathPosition;//The Combat Path this tank moves along.
 
     #endregion
     #region MoveAlongFixedPoints_Command

@@ -66,6 +66,8 @@ public partial class AI_Weapon_Engine : MonoBehaviour
 
 	private Ray ray;
 
+	private Vector3 TargetOffset, Cv3;
+
 	// Use this for initialization
 	void Start()
 	{

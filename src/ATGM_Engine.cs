@@ -15,6 +15,7 @@ public partial class ATGM_Engine : MonoBehaviour
     public Rigidbody rb;
     public ParticleSystem trail;
     public GameObject Target;
+    public Vector3 TargetPos;
     public float RocketSensitive;
     public BoxCollider bcollider;
     public ExplosionEffectType ExplosionType;

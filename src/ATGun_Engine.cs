@@ -192,7 +192,7 @@ public class ATGun_Engine : MonoBehaviour
 
                 MainGun.eulerAngles = recTur;
 
-                if (weaponasengine.state== Weapon_AS_Engine.WeaponState.Normal)
+                if (weaponasengine.state== GunState.Ready)
                 {
                     // The gun fires only when the weapon is ready and turret yaw is within 2
                     // degrees of the aim.

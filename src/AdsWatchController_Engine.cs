@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 using System;
 
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// Caps reward ads per day. The day comes from the online time, and the count is kept in

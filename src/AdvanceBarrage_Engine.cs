@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DamageNumbersPro;
 
 /// <summary>
 /// Each enable waits 5 s, fires shells, lays smoke, then disables itself.

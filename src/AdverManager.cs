@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using GoogleMobileAds.Api;
-using GoogleMobileAds;
-using UnityEngine.iOS;
-using UnityEngine.SocialPlatforms;
 using UnityEngine.Advertisements;
 
 public class AdverManager : MonoBehaviour

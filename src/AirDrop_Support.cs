@@ -13,6 +13,7 @@ public partial class AirDrop_Support : MonoBehaviour
     public int ValueOfDrop;
     public Transform Player;
     public DropType TypeDrop;
+    public Vector3 TargetPos;
 
     public void OnEnable()
     {

@@ -27,7 +27,7 @@ public class AntiEngineElec_Engine : MonoBehaviour
         int radarindex = UIRadar_Engine.Instance.CreateSupportSignal(transform.localScale.x,
             new Color(1, 0.2f, 0.2f));
         yield return new WaitForSeconds(2f);
-        if(CombatManager_System.FindNearestWith(transform.position,targettag,MaxDistance,out targetdata))
+        if(CombatManager_System.FindNearestWith(transform.position,targettag,MaxDistance,ref targetdata))
         {
             for (int i = 0; i < targetdata.Count; i++)
             {

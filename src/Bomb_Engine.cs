@@ -76,7 +76,7 @@ public class Bomb_Engine : MonoBehaviour
             TankData tankdata = new TankData();
 
             if (CombatManager_System.FindNearestWith(transform.position, TargetType, DamageRange,
-                out targetdata))
+                ref targetdata))
             {
                 for (var i = 0; i < targetdata.Count; i++)
                 {

@@ -4,6 +4,7 @@ public partial class CameraFollow : MonoBehaviour {
 
 	[SerializeField]
 	private Transform Target;
+	private Vector3 CurrentVelocy;
 
 	/// <summary>
 	/// SmoothDamp reaches the target in about 0.1 s; FixedUpdate keeps the camera in step with

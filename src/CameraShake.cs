@@ -6,6 +6,7 @@ public partial class CameraShake : MonoBehaviour
 	// if null.
 	public float Duration;
 	private float shakeDuration;
+	private Vector3 originalPos;
 
 	//Amplitude of the shake. A larger value shakes the camera harder.
 	public float shakeAmount = 0.2f;

@@ -72,6 +72,7 @@ public partial class CombatManager_System : MonoBehaviour
 
 	private TankInstaller TempInstaller;
 
+	private CombatPath[] HTLcombatpath, LTHcombatpath;
 
 	public static int NumOfAlly = 0;
 	public static int NumOfEnemy = 0;

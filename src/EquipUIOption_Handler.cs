@@ -8,6 +8,7 @@ public partial class EquipUIOption_Handler : MonoBehaviour
     public RawImage Avarta;
     public RectTransform ObjRect;
     public Vector2 UnSelectSize, SelectingSize;
+    public Color ShadowEquipedColor, ShadowNormalColor;
 
     private bool IsSelecting;
     private EquipOptionType equiptype;

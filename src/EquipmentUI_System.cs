@@ -11,6 +11,8 @@ public partial class EquipmentUI_System : MonoBehaviour
     public GameObject MainMenuEnvironment;
     [Header("Display Component:")]
     public Material BlurMaterial;
+    public Vector3 CameraLocalPos;
+    public Color IncreaseColor, DecreaseColor, NoChangeColor;
 
     private TankDatabase TankSample;
     [Header("Buy Confirm")]

@@ -7,6 +7,7 @@ public partial class FadeOutBlack : MonoBehaviour
 {
     public bool IsFadeOut = false;
     public float Duration = 2F;
+    private Color ProcessColor;
 
     private void Start()
     {

@@ -9,12 +9,15 @@ public partial class FillAmountToColor_Engine : MonoBehaviour
 
     [Header("Range 1:")]
     public float Range1LowerThan;
+    public Color Range1Color;
 
     [Header("Range 2:")]
     public float Range2LowerThan;
+    public Color Range2Color;
 
     [Header("Range 3:")]
     public float Range3LowerThan;
+    public Color Range3Color;
 
     public void OnEnable()
     {

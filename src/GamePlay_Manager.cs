@@ -52,6 +52,7 @@ public partial class GamePlay_Manager : MonoBehaviour
     public SceneIndex sceneindex;
 
     [HideInInspector] public bool EnemySpawnDone = true;
+    [HideInInspector] public Vector3 InitiatePosition, InitiateEuler;
     private int currentgroup;
     private int currentAllygroup;
 

@@ -7,6 +7,8 @@ public partial class LineSmoke_Engine : MonoBehaviour {
 	[SerializeField] int NumberOfSmoke;
 	[SerializeField] Amunation_Manager amunation;
 	int turn;
+	Vector3 StartPosition;
+	Vector3 Direction;
 	private void OnEnable() {
 		turn = 0;
 		// Starts half the line to the left so the smoke is centred here; e.g. 5 smokes 4 apart

@@ -234,7 +234,7 @@ public class Net_TankInstaller : NetworkBehaviour
     _Movement.FirstGearMaximumSpeed = _Movement.FirstGearMaximumSpeed * maneuverpercent;
     _Weapon_AS.ReloadTime = Mathf.Clamp(_Weapon_AS.ReloadTime - (float)Math.Round(_Weapon_AS.ReloadTime * reloadtimepercent, 1), 2, 100);
     _TankData.MaxHealth = _TankData.MaxHealth * protectionpercent;
-    _TankData.NetworkHealth = _TankData.MaxHealth;
+    _TankData.Health = _TankData.MaxHealth;
   }
   void InstallAudio(AudioClip shootclip, AudioClip engineclip, AudioClip extraclip)
   {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ProBuilder2.Common;
 using UnityEngine.UI;
 
 public partial class Net_Tank_Weapon_Controller : MonoBehaviour
@@ -67,6 +66,7 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
 
     Vector3 ShootDirectionScaleStep = new Vector3(0.05f,0.05f);
     float originalscalex_Min, originalscalex_Max;
+    Vector3 OriginScale, Cv3;
     private void Start()
     {
         if (!tankdata)
@@ -74,6 +74,7 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
             tankdata = GetComponent<Net_TankData>();
         }
         wcontroler = GetComponent<Net_Weapon_AS_Engine>();
+        OriginScale = GunDirection.localScale;
 
         if(ViewDistance == 0)
         {
@@ -87,7 +88,7 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
     /// </summary>
     void FixedUpdate()
     {
-        if(ShootingHolding && wcontroler.state == ShellState.Ready)
+        if(ShootingHolding && wcontroler.state == GunState.Ready)
         {
             wcontroler.FireWeapon();
         }

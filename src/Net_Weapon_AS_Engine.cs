@@ -28,13 +28,10 @@ public class Net_Weapon_AS_Engine : NetworkBehaviour {
     private int m_shellpershot;
     public float EachShellTime;                                // 장탄 소요되는 시간(업데이트)
     public bool StunThisShot;
-    public enum AIType {  All, Riflemen, LightWeapon, HeavyWeapon }
     public AIType HETarget;
     public float MaingunMoveDistance;
     public float GunShootPower;
-    public enum GunState { Ready, Firing, Reloading }          // 주 무장 상태: 대기중, 발포중, 재장전중
     public GunState state;                                     // 주 무장 상태
-    public enum ShellType { APDS, HE, SPEC }                   // 포탄 종류: 철갑탄, 고폭탄, 특수탄
     public ShellType shelltype;                                // 현재 포탄 종류
     [Space]
     [Header("Tank Parts: ")]

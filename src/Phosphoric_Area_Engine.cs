@@ -35,7 +35,7 @@ public class Phosphoric_Area_Engine : MonoBehaviour
             if (elapsedtime > Duration)
                 break;
             if (CombatManager_System.FindNearestWith(transform.position, TargetType, DamRange,
-                out targetdata))
+                ref targetdata))
             {
                 for (var i = 0; i < targetdata.Count; i++)
                 {

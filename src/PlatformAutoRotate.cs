@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class PlatformAutoRotate : MonoBehaviour
 {
+    Vector3 change;
     public PlatformAutoRotate()
     {
         // Set in the constructor, so each frame turns the platform 0.1 degrees about Y regardless

@@ -30,6 +30,7 @@ public class SaveLoadSystem : MonoBehaviour
         CoinCollectedPath = DataPath + "/CO.co"; //Coin Database
         MaxPointPath = DataPath + "/EX.ex"; //Max Point Database Database
         ProfilePath = DataPath + "/PF.pf"; //Profile Path;
+        MainToWarPath = DataPath + "/MTW.mtw"; //Main To War Path
         SettingDataPath = DataPath + "/Setting.setting"; //Setting Path
         SPECShellDataPath = DataPath + "/SPS.SPS"; //Special Shell Path
         TankEquipSaveDataPath = DataPath + "/TED.ted";// Tank Equip path

@@ -14,4 +14,5 @@ public class TankDetailDisplay_Data : ScriptableObject
     public Texture2D[] AbilityAvarta;
     public string[] AbilityName;
     public string[] AbilityDetail;
+    public Vector3[] ArmourPointPosition;
 }

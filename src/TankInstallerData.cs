@@ -64,6 +64,16 @@ public class TankInstallerData : ScriptableObject
     public Material[] Skin;
 
     public Vector3 MainGunLocPos;
+    public Vector3 CamZoomPlacementLocPos;
+    public Vector3 SmokePosLeft, SmokePosRight;
+    public Vector3 EngineDamageSmokeLocalPos;
+    public Vector3 FlagLocalPos;
+    public Vector3 BoxColliderCenter, BoxColliderScale;
+    public Vector3 MG_LocalPos;
+    public Vector3[] TurretArmorsLocalPos, TurretArmorsLocalEuler, TurretArmorsLocalScale;
+    public Vector3[] BodyArmorsLocalPos, BodyArmorsLocalEuler, BodyArmorsLocalScale;
+    public Vector3[] EngineStartSmokeLocalPos, EngineStartSmokeLocalEuler;
+    public Vector3[] LeftWheelColliderPos, RightWheelColliderPos;
     /// <summary>
     /// Holds one local position per wheel child. Its length sets how many preview wheels are shown.
     /// </summary>

@@ -104,6 +104,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
     float ver;
     float hor;
     Quaternion TurretRotation;
+    Vector3 Cv3;
     Weapon_AS_Engine wcontroler;
     public GameObject LockedTarget;
     bool ShootChecked;
@@ -115,6 +116,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
     bool UsingScope = false;
     float originalscalex_Min;
     float originalscalex_Max;
+    Vector3 OriginScale;
     Ray ray;
     RaycastHit rayhit;
     [Header("M1A1 Abrams: ")]
@@ -182,6 +184,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
         }
 
         wcontroler = GetComponent<Weapon_AS_Engine>();
+        OriginScale = GunDirection.localScale;
         // An unset ViewDistance of 0 defaults to 50.
         if (ViewDistance == 0)
         {
@@ -194,7 +197,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
         // reports Prepared.
         if (ShootingHolding)
         {
-            if (wcontroler.state == Weapon_AS_Engine.WeaponState.Prepared)
+            if (wcontroler.state == GunState.Ready)
             {
                 wcontroler.FireWeapon();
             }

@@ -27,6 +27,7 @@ public partial class VictoryPoint_Manager : MonoBehaviour
 
     [Header("Properties: ")]
     public float MaxPoint;
+    public Color AllyColor, EnemyColor, NoneColor;
 
 
     [Header("Build-In Properties:")]

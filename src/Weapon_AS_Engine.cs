@@ -30,6 +30,7 @@ public partial class Weapon_AS_Engine : MonoBehaviour
     public GunState state;
     public ShellType shelltype;
     TankData td;     
+    Vector3 MainGunSavePos;
 
     [SerializeField]
     [Space]

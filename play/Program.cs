@@ -1,0 +1,20 @@
+// The start: plays the engine's part. It registers each scene's set-up, loads scene 0, then reads typed commands,
+// one a line, runs the frames and prints the screen after each.
+using System;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        var player = new Player();
+        player.Start();
+        Console.Write(player.Screen());
+        string line;
+        while (!player.Quit && (line = Console.ReadLine()) != null)
+        {
+            var answer = player.Run(line);
+            if (answer != "") Console.WriteLine(answer);
+            Console.Write(player.Screen());
+        }
+    }
+}

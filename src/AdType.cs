@@ -1,0 +1,4 @@
+public enum AdType
+{
+    None, CoinAd, SPECAd, RespawnAds
+}

@@ -1,0 +1,4 @@
+public enum BombType
+{
+    Normal, Phosphoric
+}

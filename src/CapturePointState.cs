@@ -1,0 +1,4 @@
+public enum CapturePointState
+{
+    None, Ally, Enemy
+}

@@ -1,0 +1,4 @@
+public enum DropType
+{
+    Repair, Mine
+}

@@ -1,0 +1,4 @@
+public enum ExplosionEffectType
+{
+    Default, MediumExplosion
+}

@@ -1,0 +1,4 @@
+public enum ExplosionType
+{
+    Medium, Smoke
+}

@@ -1,0 +1,4 @@
+public enum FighterState
+{
+    DiveAttack, UpAndBalance, Dismiss
+}

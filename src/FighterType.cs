@@ -1,0 +1,4 @@
+public enum FighterType
+{
+    A10, TyphoonEF
+}

@@ -1,0 +1,4 @@
+public enum FlagState
+{
+    None, Ally, Enemy
+}

@@ -1,0 +1,4 @@
+public enum LastCapState
+{
+    None, Ally, Enemy
+}

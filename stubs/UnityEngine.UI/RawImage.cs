@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.UI.RawImage (Unity UI): the texture held; nothing draws.
+namespace UnityEngine.UI
+{
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] private Texture m_Texture;
+
+        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
+    }
+}

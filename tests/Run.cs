@@ -1,0 +1,20 @@
+// Shared by the tests: each test plays a new run of the game in a data folder of its own.
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Run
+{
+    /// <summary>Points the data folder at a new empty folder and starts the game as `dotnet run --project play` does.</summary>
+    public static Player Start(string name)
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "tank-tests", name + "-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+        var player = new Player();
+        player.Start();
+        return player;
+    }
+}
