@@ -66,7 +66,7 @@ public static partial class Scenes
             db.TF = Part("TF", db.Turret); db.TS = Part("TS", db.Turret); db.TR = Part("TR", db.Turret);
             db.BF = Part("BF", db.Body); db.BS = Part("BS", db.Body); db.BR = Part("BR", db.Body);
             db.Wheels = Build.Obj("Wheels", db.transform).transform;
-            for (int w = 0; w < data.WheelObjectPos.Length; w++) Part("Wheel" + w, db.Wheels);
+            for (int w = 0; w < data.WheelObjectPos.Length; w++) Part("RoadWheel" + w, db.Wheels);
             db.Flag = Build.Obj("Flag", db.Turret);
             db.Flag.AddComponent<WavySprite>();
             tanks[i] = db;
@@ -377,9 +377,9 @@ public static partial class Scenes
         equipment.SheelSpeed_TEXT = T("SheelSpeed", fireBoard);
         equipment.StunDuration_TEXT = T("StunDuration", fireBoard);
         equipment.DPM_TEXT = T("DPM", fireBoard);
-        equipment.Weight_TEXT = T("Weight", maneuverBoard);
-        equipment.EnginePower_TEXT = T("EnginePower", maneuverBoard);
-        equipment.MaxSpeed_TEXT = T("MaxSpeed", maneuverBoard);
+        equipment.Weight_TEXT = T("EquipWeight", maneuverBoard);
+        equipment.EnginePower_TEXT = T("EquipEnginePower", maneuverBoard);
+        equipment.MaxSpeed_TEXT = T("EquipMaxSpeed", maneuverBoard);
         equipment.Accelerate_TEXT = T("Accelerate", maneuverBoard);
         equipment.SignalRange_TEXT = T("SignalRange", combatBoard);
 
@@ -473,12 +473,11 @@ public static partial class Scenes
         var firstNation = Build.Add<NationChoose_Engine>("NationChoose", startUp.transform, false);
         startUp.ChooseNationBoard = firstNation.gameObject;
         var confirmNation = Board("NationConfirm", startUp.transform);
-        startUp.NationConfirmBoard = firstNation.NationConfirmBoard = confirmNation.gameObject;
-        startUp.ConfirmNationText = firstNation.ConfirmNationText = T("ConfirmNationText", confirmNation);
+        firstNation.NationConfirmBoard = confirmNation.gameObject;
+        firstNation.ConfirmNationText = T("ConfirmNationText", confirmNation);
         NationList(firstNation, Raw("ConfirmFlag", confirmNation));
         B("ConfirmNation", confirmNation, startUp.ConfirmStartUpInfor);
         Closer("DenyNation", confirmNation);
-        startUp.mainmenumanager = mm;
         startUp.ObjectWaitForStartup = new[] { normal.gameObject };
 
         // ---- Pop-ups (Annoucement_Engine).
@@ -538,7 +537,7 @@ public static partial class Scenes
         mm.Flags = Array.ConvertAll(tanks, t => t.Flag.GetComponent<WavySprite>());
         Build.Set(mm, "sceneindex", Assets.SceneIndex);
 
-        var musicObject = Build.Obj("Music");
+        var musicObject = Build.Obj("MusicPlayer");
         musicObject.AddComponent<AudioSource>();
         var player = musicObject.AddComponent<Music_Processor>();
         player.MusicClip = new[] { new AudioClip("Menu theme 1", 120f), new AudioClip("Menu theme 2", 120f) };

@@ -65,8 +65,9 @@ public class Player
             case "press":
                 return Send<IPointerDownHandler>(target, h => h.OnPointerDown(pointer));
             case "release":
-                Send<IEndDragHandler>(target, h => h.OnEndDrag(pointer));
-                return Send<IPointerUpHandler>(target, h => h.OnPointerUp(pointer));
+                var ended = Send<IEndDragHandler>(target, h => h.OnEndDrag(pointer));
+                var up = Send<IPointerUpHandler>(target, h => h.OnPointerUp(pointer));
+                return ended == "" ? "" : up;
             case "drag":
                 var d = rest.Split(' ');
                 if (d.Length < 2) return "usage: drag NAME DX DY";
