@@ -18,5 +18,6 @@ public static partial class Assets
         for (int i = 0; i < SceneIndex.DayNightScene.Length; i++)
             SceneIndex.DayNightScene[i] = new MapDayNightIndex { Day = Scenes.Maps[i, 0], Night = Scenes.Maps[i, 1] };
         MenuAssets();
+        BattleAssets();
     }
 }

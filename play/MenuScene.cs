@@ -1,6 +1,6 @@
 // The main menu scene (day and night alike), built in code as the scene file would hold it: the garage world (camera rig,
 // turning platform, the tank pack), the menu managers and the canvas with its boards, texts and buttons wired to the
-// game's handlers. The Adsmanager object (AdverManager) is not part of this scene: ShowCoinAd/ShowSPECAd look it up by name.
+// game's handlers. The Adsmanager object (AdverManager) comes from the start scene, kept: ShowCoinAd/ShowSPECAd look it up by name.
 using System;
 using UnityEngine;
 using UnityEngine.Events;

@@ -6,6 +6,8 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        // SaveLoadSystem.GetOnlineTime asks www.google.com for the time: unless a proxy is set, the local Date server answers.
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy"))) Environment.SetEnvironmentVariable("http_proxy", DateServer.Start());
         var player = new Player();
         player.Start();
         Console.Write(player.Screen());

@@ -17,9 +17,14 @@ public static partial class Scenes
         SceneManager.RegisterScene(Loader, "SceneLoader", () => LoaderScene(false));
         SceneManager.RegisterScene(MenuDay, "MainMenuDay", MainMenu);
         SceneManager.RegisterScene(MenuNight, "MainMenuNight", MainMenu);
+        SceneManager.RegisterScene(TestMode, "TestMode", () => Battle(false, true));
+        SceneManager.RegisterScene(Maps[0, 0], "Map0Day", () => Battle(false, false));
+        SceneManager.RegisterScene(Maps[0, 1], "Map0Night", () => Battle(true, false));
+        SceneManager.RegisterScene(Maps[1, 0], "Map1Day", () => Battle(false, false));
+        SceneManager.RegisterScene(Maps[1, 1], "Map1Night", () => Battle(true, false));
     }
 
-    /// <summary>The start scene and the loader scene: SaveLoadSystem, SceneLoader with its progress bar.</summary>
+    /// <summary>The start scene and the loader scene: SaveLoadSystem, SceneLoader with its progress bar; the start scene's Adsmanager.</summary>
     static void LoaderScene(bool isStart)
     {
         var system = Build.Obj("SaveLoadSystem");
@@ -32,5 +37,15 @@ public static partial class Scenes
         loader.LoadingIcon = Build.Ui("LoadingIcon", canvas.transform).transform;
         loader.IsInGameStartScene = isStart;
         loader.Sindex = Assets.SceneIndex;
+        if (!isStart) return;
+
+        // The start scene also holds the ads manager, which keeps itself across scenes (AdverManager.Start), with its board.
+        var ads = Build.Obj("Adsmanager").AddComponent<AdverManager>();
+        ads.Coinperad = 25;
+        ads.SPECperad = 5;
+        var noAds = Build.Ui("NoAdsAvailableBoard", Build.Ui("AdsCanvas", ads.transform).transform, false);
+        Build.Text("NoAdsAvailableNote", noAds.transform, "No ads available, try again later");
+        Build.Button("CloseNoAds", noAds.transform, () => noAds.SetActive(false));
+        ads.NoAdsAvailableBoard = noAds;
     }
 }

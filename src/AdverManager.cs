@@ -34,6 +34,7 @@ public class AdverManager : MonoBehaviour
         // scene change.
         DontDestroyOnLoad(this.gameObject);
         SetUpForUnityAds();
+        SetUpForGoogleAdmob();
     }
 
     private void SetUpForGoogleAdmob()

@@ -30,14 +30,14 @@ public class NationChoose_Engine : MonoBehaviour
     }
     /// <summary>
     /// Child 0 is the item already in the list and is reused; the others are cloned from
-    /// NationItem. The loop stops at Length - 1, so the last nation entry gets no item.
+    /// NationItem.
     /// </summary>
     public void InstallNational()
     {
         Transform cur = NationContent.GetChild(0);
         cur.GetChild(0).GetComponent<Text>().text = nationmanager.Nation[0].Name;
         cur.GetChild(1).GetComponent<RawImage>().texture = nationmanager.Nation[0].Flag;
-        for (int i = 1; i < nationmanager.Nation.Length - 1; i++)
+        for (int i = 1; i < nationmanager.Nation.Length; i++)
         {
             cur = Instantiate(NationItem, NationContent).transform;
             cur.GetChild(0).GetComponent<Text>().text = nationmanager.Nation[i].Name;

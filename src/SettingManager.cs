@@ -92,7 +92,11 @@ public class SettingManager : MonoBehaviour
     public void DefaultGraphic()
     {
         SettingDatabase sdb = new SettingDatabase();
-        if (sdb.Quality == QualitySave.Low)
+        if (sdb.Quality == QualitySave.Automatic)
+        {
+            QualityChoose.value = 0;
+        }
+        else if (sdb.Quality == QualitySave.Low)
         {
             QualityChoose.value = 1;
         }
@@ -173,6 +177,7 @@ public class SettingManager : MonoBehaviour
             TouchControl.color = new Color(1, 1, 1, 0.45f);
             GravityControl.color = new Color(1, 1, 1, 1);
         }
+        settingdb.ControlType = sdb.ControlType;
         ControlSensitive.value = sdb.Controlsensitive * 10000;
     }
     

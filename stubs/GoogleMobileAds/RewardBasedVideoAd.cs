@@ -32,6 +32,12 @@ namespace GoogleMobileAds.Api
         {
         }
 
+        /// <summary>A new run of the player (Engine.Reset) starts with a new video object, with no handlers of the last run.</summary>
+        internal static void Reset()
+        {
+            instance = null;
+        }
+
         /// <summary>Loads at once and raises OnAdLoaded, or OnAdFailedToLoad when MobileAds.adsAvailable is false.</summary>
         public void LoadAd(AdRequest request, string adUnitId)
         {

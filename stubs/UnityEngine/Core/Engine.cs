@@ -30,6 +30,7 @@ namespace UnityEngine
             Time.Reset();
             SceneManagement.SceneManager.Reset();
             PlayerPrefs.Reload();
+            GoogleMobileAds.Api.RewardBasedVideoAd.Reset();
         }
 
         /// <summary>Runs the given code as a scene's set-up: objects are built first, then woken together.</summary>
