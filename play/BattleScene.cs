@@ -185,6 +185,8 @@ public static partial class Scenes
         B("Resume", pauseMenu.transform, pauseMenu.Resume);
         B("QuitBattle", pauseMenu.transform, pauseMenu.Quit);
         gm.Menu = B("PauseButton", canvas, () => pauseMenu.gameObject.SetActive(true)).gameObject;
+        // The interstitial ad shows on pause (AdmobVideo_Handler keeps itself across scenes once).
+        gm.Menu.GetComponent<Button>().onClick.AddListener(Obj("AdmobVideo").gameObject.AddComponent<AdmobVideo_Handler>().Pause);
 
         var respawn = Ui("RespawnBoard", canvas, false);
         gm.RespawnCheckBoard = respawn.gameObject;

@@ -1,5 +1,6 @@
-// The start: plays the engine's part. It registers each scene's set-up, loads scene 0, then reads typed commands,
-// one a line, runs the frames and prints the screen after each.
+// The start: plays the engine's part. It starts the local Date server (stubs/DateServer) unless http_proxy is set,
+// registers each scene's set-up, loads scene 0, then reads typed commands, one a line, runs the frames and prints the
+// screen after each.
 using System;
 
 public static class Program

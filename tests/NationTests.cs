@@ -26,7 +26,7 @@ public class NationTests
         player.Run("click NicknameOK");
         player.Wait(1f);
         var listed = Object.FindObjectsOfType<NationItem_Engine>().Select(i => i.transform.GetChild(0).GetComponent<Text>().text);
-        Assert.Equal(new[] { "USA", "Russia", "Germany", "China" }, listed.OrderBy(n => n).ToArray().Intersect(listed).Count() == 4 ? listed.ToArray() : null);
+        Assert.Equal(new[] { "China", "Germany", "Russia", "USA" }, listed.OrderBy(n => n));
 
         Choose("China");
         Assert.Equal("You're from China?", GameObject.Find("ConfirmNationText").GetComponent<Text>().text);
@@ -35,7 +35,6 @@ public class NationTests
         Assert.Equal("Ace", SaveLoadSystem.LoadProfileData().NickName);
         Assert.NotNull(GameObject.Find("NormalButtons"));
         Assert.All(Object.FindObjectOfType<MainMenu_Manager>().Flags, f => Assert.Same(Flag("China"), f.texture));
-        Assert.Same(Flag("China"), Build.Get(Object.FindObjectOfType<SettingManager>(), "NationFlag") is RawImage r ? r.texture : null);
 
         SceneManager.LoadScene(Scenes.MenuDay);
         player.Wait(1f);

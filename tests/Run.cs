@@ -7,6 +7,9 @@ using Xunit;
 
 public static class Run
 {
+    /// <summary>The game asks www.google.com for the time (SaveLoadSystem.GetOnlineTime): here the local Date server answers.</summary>
+    static Run() { Environment.SetEnvironmentVariable("http_proxy", DateServer.Start()); }
+
     /// <summary>Points the data folder at a new empty folder and starts the game as `dotnet run --project play` does.</summary>
     public static Player Start(string name)
     {
