@@ -8,9 +8,10 @@ using UnityEngine.UI;
 
 public static partial class Assets
 {
-    /// <summary>The project's physics layers: tank hulls, armour plates and projectiles. Projectiles meet armour plates and
-    /// the ground (layer 0), not hulls or each other; hulls do not meet their own armour.</summary>
-    public const int TankLayer = 8, ArmorLayer = 9, ShellLayer = 10;
+    /// <summary>The project's physics layers: tank hulls, armour plates, projectiles, smoke (cover smoke and the grenades
+    /// that make it). Projectiles meet armour plates and the ground (layer 0), not hulls or each other; hulls do not meet
+    /// their own armour; a grenade does not meet smoke, so it makes smoke once, where it lands.</summary>
+    public const int TankLayer = 8, ArmorLayer = 9, ShellLayer = 10, SmokeLayer = 11;
     public const int GroundMask = 1 << 0;
 
     public static Amunation_Manager Amunation { get; private set; }
@@ -28,11 +29,12 @@ public static partial class Assets
         Physics.IgnoreLayerCollision(ShellLayer, TankLayer);
         Physics.IgnoreLayerCollision(ShellLayer, ShellLayer);
         Physics.IgnoreLayerCollision(TankLayer, ArmorLayer);
+        Physics.IgnoreLayerCollision(SmokeLayer, SmokeLayer);
         Amunation = ScriptableObject.CreateInstance<Amunation_Manager>();
         Amunation.name = "AmunationManager";
         Amunation.SmokeCastMask = GroundMask;
-        // The battle HUD has one ability pack per tank (ExtendedFunction's children): 0 for the M1A1, 1 for the T-90.
-        foreach (var t in Tanks) if (t.VerifyName == "t90") t.UIPackIndex = 1;
+        // The battle HUD has one ability pack per tank (ExtendedFunction's children), in the order of Tanks.
+        for (int i = 0; i < Tanks.Length; i++) Tanks[i].UIPackIndex = i;
     }
 
     public static BattlePrefabs BuildBattlePrefabs()
@@ -120,10 +122,12 @@ public static partial class Assets
         a.CoverSmoke = P("CoverSmoke", typeof(ParticleSystem), typeof(SphereCollider), typeof(SmokeCover_Engine));
         var cover = a.CoverSmoke.GetComponent<SphereCollider>();
         cover.isTrigger = true; cover.radius = 8;
+        a.CoverSmoke.layer = SmokeLayer;
         var smokeCover = a.CoverSmoke.GetComponent<SmokeCover_Engine>();
         smokeCover.duration = 15; smokeCover.DisableAfterEffect = true;
         a.SmokeGrenade = Projectile("SmokeGrenade", 0, typeof(SmokeGrenade_Engine));
         a.SmokeGrenade.GetComponent<SmokeGrenade_Engine>().amunation = a;
+        a.SmokeGrenade.layer = SmokeLayer;
         a.GreenSmokeFlare = P("GreenSmokeFlare", typeof(ParticleSystem));
         a.RedSmokeFlare = P("RedSmokeFlare", typeof(ParticleSystem));
         a.ATGM = Missile("ATGM");
@@ -145,12 +149,19 @@ public static partial class Assets
         direction.text = Build.Text("HitDirection", a.ShootDirection.transform);
         a.HEBarrage = Projectile("HEBarrage", 10f, typeof(HE_Engine));
         Build.Set(a.HEBarrage.GetComponent<HE_Engine>(), "amunation", a);
+        // The barrage shell falls onto the ground or a plate and bursts on the first touch; it hurts the tanks (hulls)
+        // that no ground shields from it. The barrages are the player's abilities.
+        a.HEBarrage.GetComponent<BoxCollider>().isTrigger = true;
+        Build.Set(a.HEBarrage.GetComponent<HE_Engine>(), "TargetMask", (LayerMask)(1 << TankLayer));
+        Build.Set(a.HEBarrage.GetComponent<HE_Engine>(), "CheckMask", (LayerMask)GroundMask);
+        a.HEBarrage.GetComponent<HE_Engine>().IsPlayerShot = true;
         a.BombPit = Effect("BombPit", 20f);
         a.IncendinaryArea = Effect("IncendinaryArea", 10f);
         a.ElectricEffect = Effect("ElectricEffect");
         a.RepairKit = P("RepairKit");
         var core = Build.Obj("RepairCore", a.RepairKit.transform);
-        core.AddComponent<SphereCollider>().isTrigger = true;
+        var coreTrigger = core.AddComponent<SphereCollider>();
+        coreTrigger.isTrigger = true; coreTrigger.radius = 2;
         core.AddComponent<RepairCore_Engine>();
         a.MineParachute = P("MineParachute", typeof(Rigidbody), typeof(SpringJoint), typeof(Parachute_Behaviour));
         var chute = a.MineParachute.GetComponent<Parachute_Behaviour>();
@@ -166,6 +177,7 @@ public static partial class Assets
         a.PhosphoricArea.GetComponent<Phosphoric_Area_Engine>().EffectParticle = a.PhosphoricArea.GetComponent<ParticleSystem>();
         a.Mine = P("Mine", typeof(Rigidbody), typeof(SphereCollider), typeof(Mine_Engine));
         a.Mine.GetComponent<SphereCollider>().isTrigger = true;
+        a.Mine.GetComponent<SphereCollider>().radius = 2;
         var mine = a.Mine.GetComponent<Mine_Engine>();
         Build.Set(mine, "amunation", a);
         mine.LifeTime = 60; mine.Damage = 300; mine.DamageRange = 8; mine.EngineDamageTime = 5;
@@ -194,14 +206,25 @@ public static partial class Assets
     /// <summary>A standing enemy tank for the test mode's respawn list: it neither drives nor looks for targets.</summary>
     public static GameObject TestTarget(BattlePrefabs set, string name, Vector3 position)
     {
-        var t = Tank(name, set.Root, "enemy", false, false);
+        var t = Standing(name, set.Root, "enemy", position);
+        t.MainBody.GetComponent<AI_Weapon_Engine>().ViewDistance = 0;
+        return t.gameObject;
+    }
+
+    /// <summary>An AI tank (inactive) that stands where it is placed, facing -z: it drives nowhere.</summary>
+    public static TankInstaller Standing(string name, Transform parent, string side, Vector3 position)
+    {
+        var t = Tank(name, parent, side, false, false);
         t.transform.position = position;
         t.transform.eulerAngles = new Vector3(0, 180, 0);
         t.aimoveengine.StateOfMovement = AI_Move_Engine.MovementOrder.None;
         t.aimoveengine.StateOfSpeed = AI_Move_Engine.SpeedState.None;
-        t.MainBody.GetComponent<AI_Weapon_Engine>().ViewDistance = 0;
-        return t.gameObject;
+        return t;
     }
+
+    /// <summary>Height of a tank's MainBody (the hull's middle, where the body armour sits and where AI guns aim) above the
+    /// ground: its wheels reach that far down and hold it there.</summary>
+    public const float TankHeight = 1f;
 
     /// <summary>
     /// A tank as its prefab holds it: the root (TankInstaller, tagged with its side), the MainBody (Rigidbody, hull box,
@@ -241,7 +264,7 @@ public static partial class Assets
         var rb = main.AddComponent<Rigidbody>();
         rb.mass = data.Weight;
         var hull = main.AddComponent<BoxCollider>();
-        hull.center = data.BoxColliderCenter; hull.size = data.BoxColliderScale;
+        hull.center = new Vector3(0, data.BoxColliderScale.y / 2 - TankHeight, 0); hull.size = data.BoxColliderScale;
         var td = main.AddComponent<TankData>();
         td.IsPlayer = player; td.amunation = Amunation; td.rb = rb; td.EngineRepairTime = 5;
         td.UnitPoint = 10; td.UnitRewardRange = new Vector2Int(1, 3);
@@ -250,11 +273,12 @@ public static partial class Assets
 
         // Body, turret (its yaw is local to the body, as the navigator's), gun and muzzle, wheels.
         var body = inst.Body = Mesh("Body", main.transform);
-        var turret = inst.Turret = Mesh("Turret", body, new Vector3(0, 2, 0));
+        var turretAt = new Vector3(0, data.BoxColliderScale.y - TankHeight + 0.2f, 0);
+        var turret = inst.Turret = Mesh("Turret", body, turretAt);
         var gun = inst.MainGun = Mesh("MainGun", turret, data.MainGunLocPos);
         var shootPos = inst.ShootPos = O("ShootPos", gun);
         var shootEffect = Add<ParticleSystem>("ShootEffect", shootPos);
-        var navigator = O("Navigator", body, new Vector3(0, 2, 0));
+        var navigator = O("Navigator", body, turretAt);
         var wheels = inst.WheelObject = O("Wheels", body);
         for (int i = 0; i < data.WheelObjectPos.Length; i++) Mesh("Wheel" + i, wheels);
         // The player's tank has a wheel collider per stored place, an AI tank one per second place.
@@ -262,7 +286,11 @@ public static partial class Assets
         {
             var s = O(n, body);
             int count = player ? 4 : 2;
-            for (int i = 0; i < count; i++) Add<WheelCollider>(n + i, s, new Vector3(x, 0.4f, 2.4f - 4.8f * i / (count - 1)));
+            for (int i = 0; i < count; i++)
+            {
+                var w = Add<WheelCollider>(n + i, s, new Vector3(x, 0.4f, 2.4f - 4.8f * i / (count - 1)));
+                w.radius = TankHeight + 0.2f; w.suspensionDistance = 0.3f;
+            }
             return s;
         }
         var left = inst.LeftWheelPos = WheelSide("LeftWheels", -1.5f);
@@ -291,7 +319,7 @@ public static partial class Assets
             return box;
         }
         var bodyArmors = inst.BodyArmors = Plates("BodyArmors", Vector3.zero, out inst.Armor_BodyFront, out inst.Armor_BodySide, out inst.Armor_BodyRear);
-        var turretArmors = inst.TurretArmors = Plates("TurretArmors", new Vector3(0, 2, 0), out inst.Armor_TurretFront, out inst.Armor_TurretSide, out inst.Armor_TurretRear);
+        var turretArmors = inst.TurretArmors = Plates("TurretArmors", turretAt, out inst.Armor_TurretFront, out inst.Armor_TurretSide, out inst.Armor_TurretRear);
 
         // Machine gun on the turret: it shoots with its own tag, so it carries the side's.
         var mg = inst.MachineGun = Add<AutoMachineGun_Engine>("MachineGun", turret, data.MG_LocalPos);
@@ -375,7 +403,7 @@ public static partial class Assets
             Build.Set(aim, "TurretAmor", turretArmors);
             Build.Set(aim, "td", td);
             Build.Set(aim, "wcontroler", weapon);
-            Build.Set(aim, "CheckMask", (LayerMask)GroundMask);
+            Build.Set(aim, "CheckMask", (LayerMask)(GroundMask | 1 << SmokeLayer));
             aim.Accuracy = 2; aim.ViewDistance = 300; aim.TargetTag = foe;
             inst.Body_LOD1 = Mesh("Body_LOD1", body);
             inst.Turret_LOD1 = Mesh("Turret_LOD1", turret);

@@ -13,7 +13,9 @@ public static partial class Scenes
     static readonly float[] Lanes = { -100, 0, 100 };
     static readonly float[] PathNodes = { -300, -150, 0, 150, 300, 400 };
 
-    static void Battle(bool night, bool test)
+    /// <summary>A battle map or the test mode; without its arena (combat paths, spawns and capture points), the part that the
+    /// tutorial and the mission share.</summary>
+    static void Battle(bool night, bool test, bool arena = true)
     {
         Transform Obj(string name, Transform parent = null, bool active = true) { return Build.Obj(name, parent, active).transform; }
         Transform Ui(string name, Transform parent, bool active = true) { return Build.Ui(name, parent, active).transform; }
@@ -50,7 +52,8 @@ public static partial class Scenes
 
         // ---- The player's tank.
         var player = Assets.Tank("PlayerTank", null, "ally", true, true);
-        At(player.transform, test ? new Vector3(0, 0, -100) : new Vector3(-50, 0, -400));
+        float h = Assets.TankHeight;
+        At(player.transform, test ? new Vector3(0, h, -100) : new Vector3(-50, h, -400));
         player.TestMode = test;
         var td = player.MainBody.GetComponent<TankData>();
         var move = player.MainBody.GetComponent<Tank_Movement_Controler>();
@@ -158,10 +161,37 @@ public static partial class Scenes
         aim.RapidCombat = rapid.gameObject;
         aim.rapidcombatcd = rapid.abilitycd = Ability("RapidCombatButton", packT90, aim.EnableRapidCombat);
         rapid.tankmovecontrol = move; rapid.tankweaponcontrol = weapon; rapid.duration = 10; rapid.engineboost = 1.5f; rapid.reloadmultiple = 0.5f;
+        var defensive = Obj("HeavyDefensive", null, false).gameObject.AddComponent<HeavyDefensive_Engine>();
+        aim.HeavyDefensiveEngine = defensive.gameObject;
+        aim.heavydefensivecd = defensive.abilitycd = Ability("HeavyDefensiveButton", packT90, aim.EnableHeavyDefensive);
+        defensive.tankdata = td; defensive.weapon = weapon; defensive.weaponcontroler = aim;
+        defensive.Duration = 10; defensive.ReloadTimeMulti = 0.5f; defensive.RotationMulti = 2;
+        // The Challenger 2's pack; its engines ride on the tank: crush is a trigger before the hull.
+        var packChallenger = Ui("Challenger2Abilities", packs);
+        var crush = Obj("Crush", player.MainBody, false);
+        crush.localPosition = new Vector3(0, 1.2f, 4.4f);
+        var crushBox = crush.gameObject.AddComponent<BoxCollider>();
+        crushBox.isTrigger = true; crushBox.size = new Vector3(3.6f, 2, 1);
+        var crushEngine = crush.gameObject.AddComponent<Crush_Engine>();
+        aim.Crush = crush.gameObject;
+        aim.crushcd = crushEngine.abilitycd = Ability("CrushButton", packChallenger, aim.EnableCrush);
+        crushEngine.tankmovecontroler = move; crushEngine.Duration = 5; crushEngine.SpeedMulti = 2;
+        var invincible = Obj("InvincibleArea", player.MainBody, false).gameObject.AddComponent<InvincibleArea_Engine>();
+        aim.Invincible_Ability = invincible.gameObject;
+        aim.invinciblecd = invincible.abilitycd = Ability("InvincibleButton", packChallenger, aim.EnableInvincibleAbility);
+        invincible.Duration = 8; invincible.MaxDistance = 30;
+        var disappear = Obj("Disappear", player.MainBody, false).gameObject.AddComponent<Disappear_Engine>();
+        aim.Disappear_Ability = disappear.gameObject;
+        aim.disappearcd = Ability("DisappearButton", packChallenger, aim.EnableDisappearAbility);
+        disappear.amunation = Assets.Amunation; disappear.tankinstaller = player; disappear.tankmovement = move;
+        disappear.MachineGun = player.MachineGun.gameObject; disappear.TransMat = new Material { name = "Transparent" };
+        disappear.MaxLifeTime = 10; disappear.SpeedMultiple = 1.2f;
 
-        // The radar: hidden children until the battle starts; it centres on the player's tank.
+        // The radar: hidden children until the battle starts; a map around the middle of the field, where the capture points
+        // are placed once (VictoryPoint_Manager) and the player, the other tanks and the aircraft move.
         var radar = Build.Add<UIRadar_Engine>("Radar", canvas);
-        radar.SphereCastOrigin = player.MainBody; radar.RadarSignalRadius = 500; radar.UIRadarRadius = 100; radar.UIandRealRation = 0.2f;
+        radar.SphereCastOrigin = Obj("RadarCentre"); radar.RadarSignalRadius = 500; radar.UIRadarRadius = 100; radar.UIandRealRation = 0.2f;
+        radar.CastMask = 1 << Assets.TankLayer;
         radar.AllyPrefab = prefabs.RadarAlly; radar.EnemyPrefab = prefabs.RadarEnemy; radar.MissionObjectPrefab = prefabs.RadarMission;
         radar.FighterPrefab = prefabs.RadarFighter; radar.SupportSignalPrefab = prefabs.RadarSignal;
         radar.EnemyPack = Ui("RadarEnemies", radar.transform); radar.AllyPack = Ui("RadarAllies", radar.transform);
@@ -221,6 +251,8 @@ public static partial class Scenes
         curtain.gameObject.AddComponent<Image>();
         curtain.IsFadeOut = true;
         gm.SceneCurtain = curtain.gameObject;
+        // A network player's tank, spawned as a NetworkManager would, when the setting asks for it (play/NetworkScene.cs).
+        if (NetworkHost) NetworkManager(gm);
 
         // ---- The combat: nations, difficulty, paths and spawns (the test mode respawns standing targets instead).
         var combatObject = Obj("CombatManager");
@@ -233,15 +265,16 @@ public static partial class Scenes
         var musicPlayer = music.AddComponent<Music_Processor>();
         musicPlayer.gameplaymanager = gm; musicPlayer.MaxVolume = 0.5f; musicPlayer.VictoryMusic = new AudioClip("Victory", 60f);
         musicPlayer.MusicClip = new[] { new AudioClip("Battle 1", 120f), new AudioClip("Battle 2", 120f) };
+        if (!arena) { combat.AutoSpawnAI = false; return; }
 
         if (test)
         {
             combat.AutoSpawnAI = false;
             combat.RespawnThings = new[]
             {
-                Assets.TestTarget(prefabs, "TestTarget0", new Vector3(-30, 0, 50)),
-                Assets.TestTarget(prefabs, "TestTarget1", new Vector3(0, 0, 100)),
-                Assets.TestTarget(prefabs, "TestTarget2", new Vector3(30, 0, 150)),
+                Assets.TestTarget(prefabs, "TestTarget0", new Vector3(-30, h, 50)),
+                Assets.TestTarget(prefabs, "TestTarget1", new Vector3(0, h, 100)),
+                Assets.TestTarget(prefabs, "TestTarget2", new Vector3(30, h, 150)),
             };
             return;
         }
@@ -255,8 +288,8 @@ public static partial class Scenes
             for (int l = 0; l < Lanes.Length; l++)
             {
                 var path = Obj(name + "Path" + l, container);
-                At(Obj("Spawn", path), new Vector3(Lanes[l], 0, -420 * side), fromEnemySide ? 180 : 0);
-                for (int n = 0; n < PathNodes.Length; n++) At(Obj("Node" + n, path), new Vector3(Lanes[l], 0, PathNodes[n] * side));
+                At(Obj("Spawn", path), new Vector3(Lanes[l], h, -420 * side), fromEnemySide ? 180 : 0);
+                for (int n = 0; n < PathNodes.Length; n++) At(Obj("Node" + n, path), new Vector3(Lanes[l], h, PathNodes[n] * side));
             }
             return container;
         }
@@ -313,8 +346,8 @@ public static partial class Scenes
         var arrangement = combat.battlearrangement = Obj("BattleArrangement").gameObject.AddComponent<BattleArrangement_Engine>();
         arrangement.Pair = new[]
         {
-            new ArrangePair { Member1 = player.transform, Member2 = At(Obj("PlayerSpawnFar", arrangement.transform), new Vector3(50, 0, 400), 180) },
-            new ArrangePair { Member1 = placement, Member2 = At(Obj("CameraPlacementFar", arrangement.transform), new Vector3(50, 0, 400), 180) },
+            new ArrangePair { Member1 = player.transform, Member2 = At(Obj("PlayerSpawnFar", arrangement.transform), new Vector3(50, h, 400), 180) },
+            new ArrangePair { Member1 = placement, Member2 = At(Obj("CameraPlacementFar", arrangement.transform), new Vector3(50, h, 400), 180) },
             new ArrangePair { Member1 = victory.AllyBase_Capture_Point.transform, Member2 = victory.EnemyBase_Capture_Point.transform },
         };
     }

@@ -36,7 +36,10 @@ public static partial class Assets
                 new[] { "Smoke Launcher", "Self Repair", "Artillery" }),
             Tank("t90", "T-90", 2500, 1100, 38000, new float[] { 550, 280, 90, 480, 180, 70 },
                 "125mm 2A46M", 340, 520, 7f, "V-92S2", 1000, 60, 0.045f,
-                new[] { "Smoke Launcher", "Medic Kit", "Rapid Combat" }),
+                new[] { "Smoke Launcher", "Rapid Combat", "Heavy Defensive" }),
+            Tank("challenger2", "Challenger 2", 3000, 1250, 62000, new float[] { 620, 320, 110, 520, 210, 85 },
+                "120mm L30A1", 330, 500, 7f, "CV12", 1200, 56, 0.04f,
+                new[] { "Crush", "Invincible Area", "Disappear" }),
         };
 
         Operations = new OperationDetail_Data[Scenes.Maps.GetLength(0)];

@@ -167,23 +167,8 @@ public static partial class Scenes
         B("CloseStore", shop, () => { ui.CloseArmory(); mm.SetUpTheCurrentTank(); });
 
         // ---- Detail board of the current tank.
-        var dt = detail.transform;
-        detail.TankName = T("TankName", dt);
-        detail.Avarta = Raw("TankAvarta", dt);
-        detail.MainGunDam = T("MainGunDam", dt);
-        detail.MainGunReload = T("MainGunReload", dt);
-        detail.MainGunPenetration = T("MainGunPenetration", dt);
-        detail.BodyFront = T("BodyFront", dt);
-        detail.BodySide = T("BodySide", dt);
-        detail.BodyRear = T("BodyRear", dt);
-        detail.TurretFront = T("TurretFront", dt);
-        detail.TurretRear = T("TurretRear", dt);
-        detail.Weight = T("Weight", dt);
-        detail.EnginePower = T("EnginePower", dt);
-        detail.TopSpeed = T("TopSpeed", dt);
-        detail.PathPositionParent = Ui("ArmourPoints", dt);
-        for (int k = 0; k < 3; k++) Ui("ArmourPoint" + k, detail.PathPositionParent);
-        Closer("CloseDetail", dt);
+        DetailBoard(detail);
+        Closer("CloseDetail", detail.transform);
 
         // ---- Profile board (achievements) with the rank list.
         ui.AchievementAni = profile.gameObject.AddComponent<Animator>();
@@ -543,5 +528,27 @@ public static partial class Scenes
         player.MusicClip = new[] { new AudioClip("Menu theme 1", 120f), new AudioClip("Menu theme 2", 120f) };
         player.MaxVolume = 1f;
         player.PlayInBackGround = true;
+    }
+
+    /// <summary>The texts of a tank's detail board (FullDetailGenerator_Engine): the menu's and the tutorial's.</summary>
+    static void DetailBoard(FullDetailGenerator_Engine detail)
+    {
+        var dt = detail.transform;
+        Text T(string name) { return Build.Text(name, dt); }
+        detail.TankName = T("TankName");
+        detail.Avarta = Build.Add<RawImage>("TankAvarta", dt);
+        detail.MainGunDam = T("MainGunDam");
+        detail.MainGunReload = T("MainGunReload");
+        detail.MainGunPenetration = T("MainGunPenetration");
+        detail.BodyFront = T("BodyFront");
+        detail.BodySide = T("BodySide");
+        detail.BodyRear = T("BodyRear");
+        detail.TurretFront = T("TurretFront");
+        detail.TurretRear = T("TurretRear");
+        detail.Weight = T("Weight");
+        detail.EnginePower = T("EnginePower");
+        detail.TopSpeed = T("TopSpeed");
+        detail.PathPositionParent = Build.Ui("ArmourPoints", dt).transform;
+        for (int k = 0; k < 3; k++) Build.Ui("ArmourPoint" + k, detail.PathPositionParent);
     }
 }

@@ -17,6 +17,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Loader, "SceneLoader", () => LoaderScene(false));
         SceneManager.RegisterScene(MenuDay, "MainMenuDay", MainMenu);
         SceneManager.RegisterScene(MenuNight, "MainMenuNight", MainMenu);
+        SceneManager.RegisterScene(Tutorial, "Tutorial", TutorialScene);
         SceneManager.RegisterScene(TestMode, "TestMode", () => Battle(false, true));
         SceneManager.RegisterScene(Maps[0, 0], "Map0Day", () => Battle(false, false));
         SceneManager.RegisterScene(Maps[0, 1], "Map0Night", () => Battle(true, false));

@@ -111,9 +111,9 @@ public class APDS_Engine_V2 : MonoBehaviour
                 }
                 else // calculate angle vs pierce chance 
                 {
-                    // Effective ratio grows with obliquity: Penetration 100 on Thickness 50 at 60
-                    // degrees gives 100/50/0.5 = 4.
-                    float pendmg = Penetration / amm.Thickness / Mathf.Cos(Vector3.Angle(transform.forward, -collider.transform.forward) * Mathf.Deg2Rad);
+                    // A sloped plate is thicker along the shot: Penetration 100 on Thickness 50 at
+                    // 60 degrees gives 100/50*0.5 = 1.
+                    float pendmg = Penetration / amm.Thickness * Mathf.Cos(Vector3.Angle(transform.forward, -collider.transform.forward) * Mathf.Deg2Rad);
                     // Damage is held within 80 to 120 percent of base, then varied by a further
                     // 0.8 to 1.2 factor.
                     dmg = Mathf.Clamp(Mathf.Round(Damage * pendmg), Damage * 0.8f, Damage * 1.2f) * Random.Range(0.8f, 1.2f);

@@ -21,13 +21,15 @@ public class CombatRecord_System : MonoBehaviour
 
     private void OnEnable()
     {
-        // Coin counts and PenAmount are not reset here, so they carry over between battles.
         shot = 0;
         hit = 0;
         destroyed = 0;
         assist = 0;
         damdeal = 0;
         damrecieve = 0;
+        CoinsCollected = 0;
+        coinRepair = 0;
+        PenAmount = 0;
         StartCoroutine(PenetrateAnnouceProc());
     }
 

@@ -53,13 +53,11 @@ public partial class FadeOutBlack : MonoBehaviour
         while (true)
         {
             img.color += ProcessColor;
-            // Alpha only rises here, so this check never ends the loop.
-            if (img.color.a <= 0)
-                break;
+            // Ends at full black; the curtain stays on to cover the scene swap.
+            if (img.color.a >= 1)
+                yield break;
             yield return wait;
         }
-
-        gameObject.SetActive(false);
     }
 
 }

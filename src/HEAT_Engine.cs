@@ -11,6 +11,19 @@ public class HEAT_Engine : MonoBehaviour
 
     private void OnTriggerEnter(Collider collider)
     {
+        Amor_Engine amm;
+        // One hit per round: a shaped charge goes through any plate, so thickness is not read.
+        if (!Engaged && (amm = collider.GetComponent<Amor_Engine>()))
+        {
+            Engaged = true;
+            TankData td = amm.tankdata;
+            if (!td.HasPlayerHit)
+            {
+                td.HasPlayerHit = IsPlayerShot;
+            }
+            td.LastHitByPlayer = IsPlayerShot;
+            td.TakeDamage(Damage, transform.forward);
+        }
     }
 
     private void OnEnable()

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// High-explosive area damage component; its trigger handler is empty, so entering a trigger does
-/// nothing here.
+/// High-explosive area damage component: the first trigger it enters sets it off.
 /// </summary>
 public class HE_Engine : MonoBehaviour
 {
@@ -30,5 +29,36 @@ public class HE_Engine : MonoBehaviour
 
     private void OnTriggerEnter(Collider collider)
     {
+        amunation.CreateArtilleryHitEffect(transform.position, Vector3.zero);
+        if (HasBombPit)
+        {
+            if (IsIncendinary)
+            {
+                amunation.CreateIncendinaryArea(BombPitPos.position, BombPitMinSize, BombPitMaxSize);
+            }
+            else
+            {
+                amunation.CreateBombPit(BombPitPos.position, BombPitMinSize, BombPitMaxSize);
+            }
+        }
+        foreach (Collider col in Physics.OverlapSphere(transform.position, Range, TargetMask))
+        {
+            TankData tankData = col.GetComponent<TankData>();
+            float distance = Vector3.Distance(col.ClosestPoint(transform.position), transform.position);
+            ray.origin = transform.position;
+            ray.direction = col.transform.position - transform.position;
+            // Anything on CheckMask between the blast and the tank shields it; damage falls off
+            // from Damage at the blast to 0 at Range.
+            if (tankData && (EffectPlayer || !tankData.IsPlayer) && !Physics.Raycast(ray, out hit, distance, CheckMask))
+            {
+                if (!tankData.HasPlayerHit)
+                {
+                    tankData.HasPlayerHit = IsPlayerShot;
+                }
+                tankData.LastHitByPlayer = IsPlayerShot;
+                tankData.TakeDamage(Mathf.Round(Damage * (Range - distance) / Range), ray.direction);
+            }
+        }
+        gameObject.SetActive(false);
     }
 }

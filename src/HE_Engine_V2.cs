@@ -73,17 +73,14 @@ public class HE_Engine_V2 : MonoBehaviour
 					}
 					// Deals 30 to 40% of Damage, scaled by the falloff.
 					float num3 = Mathf.Round(Damage * UnityEngine.Random.Range(0.3f, 0.4f) * num);
-					if (IsPlayerShot)
-					{
-						CombatRecord_System.AddDamageDeal(num3);
-					}
-					tankData.TakeDamage(num3, base.transform.forward);
 					if (!tankData.HasPlayerHit)
 					{
 						// Once true, this stays true; later non-player hits cannot clear it.
 						tankData.HasPlayerHit = IsPlayerShot;
 					}
+					// Set before the damage, which counts the player's damage and kill from it.
 					tankData.LastHitByPlayer = IsPlayerShot;
+					tankData.TakeDamage(num3, base.transform.forward);
 				}
 			}
 		}

@@ -59,7 +59,10 @@ public class InvincibleArea_Engine : MonoBehaviour {
 					}
 				}
 			} else {
-				tankdataList.Clear();
+				// No ally left in range: each one loses invincibility.
+				while (tankdataList.Count > 0) {
+					RemoveTargetInvincible(tankdataList[0]);
+				}
 			}
 			yield return wait;
 			i++;

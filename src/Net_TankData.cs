@@ -562,8 +562,8 @@ public class Net_TankData : NetworkBehaviour
     /// </summary>
     IEnumerator ClearEverything()
     {
-        Tank_Weapon_Controler twc;
-        if (twc = GetComponent<Tank_Weapon_Controler>())
+        Net_Tank_Weapon_Controller twc;
+        if (twc = GetComponent<Net_Tank_Weapon_Controller>())
         {
             twc.enabled = false;
         }
@@ -616,8 +616,8 @@ public class Net_TankData : NetworkBehaviour
 
         gpmanager.MainCanvas.SetActive(true);
 
-        Tank_Weapon_Controler twc;
-        if (twc = GetComponent<Tank_Weapon_Controler>())
+        Net_Tank_Weapon_Controller twc;
+        if (twc = GetComponent<Net_Tank_Weapon_Controller>())
         {
             twc.enabled = true;
         }

@@ -225,10 +225,10 @@ public class Net_TankInstaller : NetworkBehaviour
 
     int currentpoints = SaveLoadSystem.LoadMaxpoint();
     int tankrank = rankingsystem.getrankid(currentpoints);
-    float reloadtimepercent = rankingsystem.ReloadTimePercent[tankrank] / 100;
-    float maneuverpercent = 1.0f + (rankingsystem.ManeuverPercent[tankrank] / 100);
-    float protectionpercent = 1.0f + (rankingsystem.ProtectionPercent[tankrank] / 100);
-    float firepowerpercent = 1.0f + (rankingsystem.FirePowerPercent[tankrank] / 100);
+    float reloadtimepercent = rankingsystem.ReloadTimePercent[tankrank] / 100f;
+    float maneuverpercent = 1.0f + (rankingsystem.ManeuverPercent[tankrank] / 100f);
+    float protectionpercent = 1.0f + (rankingsystem.ProtectionPercent[tankrank] / 100f);
+    float firepowerpercent = 1.0f + (rankingsystem.FirePowerPercent[tankrank] / 100f);
 
     _Controler.TurretRotateSpeed = _Controler.TurretRotateSpeed * maneuverpercent;
     _Movement.FirstGearMaximumSpeed = _Movement.FirstGearMaximumSpeed * maneuverpercent;

@@ -16,8 +16,8 @@ public class SmokeCover_Engine : MonoBehaviour
 	/// </summary>
 	private void OnTriggerEnter(Collider other)
 	{
-        APDS_Engine apds = new APDS_Engine();
-        if (apds = other.GetComponent<APDS_Engine>())
+        APDS_Engine_V2 apds = new APDS_Engine_V2();
+        if (apds = other.GetComponent<APDS_Engine_V2>())
         {
             apds.Damage /= 2;
         }

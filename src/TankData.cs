@@ -173,7 +173,8 @@ public class TankData : MonoBehaviour
             }
             else
             {
-                if (LastHitByPlayer)
+                // A shell that did not penetrate comes as negative damage: it deals none.
+                if (LastHitByPlayer && damtaken > 0)
                 {
                     CombatRecord_System.AddDamageDeal(damtaken);
                 }

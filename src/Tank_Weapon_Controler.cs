@@ -9,6 +9,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
     /// scope zoom and fires cooldown-gated abilities.
     /// </summary>
     [Header("Controler")]
+    [SerializeField]
     JoyStick_Manager ShootJS;
     [SerializeField]
     Transform CameraControler;
@@ -366,6 +367,8 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
 
     public void SetFocusPoint()
     {
+        ver = ShootJS.Vertical();
+        hor = ShootJS.Horizontal();
         // Places the focus point between the shot origin and TurretClonePoint by the larger stick
         // axis. An axis of 0.5 puts it halfway, and 1 puts it on TurretClonePoint. Barrages drop
         // at this point.

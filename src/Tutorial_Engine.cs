@@ -58,6 +58,7 @@ public class Tutorial_Engine : MonoBehaviour
         // Start runs after every Awake, so the detail panel is filled after the other components
         // have initialised.
         FullDetail.SetUpTheDetail(TargetTankDataBase);
+        StartCoroutine(Process());
     }
 
     public void FocusOn(RectTransform ObjectPosition)

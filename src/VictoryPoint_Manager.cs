@@ -132,7 +132,7 @@ public partial class VictoryPoint_Manager : MonoBehaviour
                 if(!AllyBaseDisplayParent.activeInHierarchy){
                     AllyBaseDisplayParent.SetActive(true);
                 }
-                AllyBaseRemainingDisplay.fillAmount = Mathf.Abs(AllyBase_Capture_Point.CurrentPoint)/AllyBase_Capture_Point.MaxPoint;
+                AllyBaseRemainingDisplay.fillAmount = Mathf.Abs(AllyBase_Capture_Point.CurrentPoint)/(float)AllyBase_Capture_Point.MaxPoint;
                 CombatManager_System.CallAllBackToBase(AIType.Ally);
             } else {
                 if(AllyBaseDisplayParent.activeInHierarchy){
@@ -150,7 +150,7 @@ public partial class VictoryPoint_Manager : MonoBehaviour
                 if(!EnemyBaseDisplayParent.activeInHierarchy){
                     EnemyBaseDisplayParent.SetActive(true);
                 }
-                EnemyBaseRemainingDisplay.fillAmount = Mathf.Abs(EnemyBase_Capture_Point.CurrentPoint)/EnemyBase_Capture_Point.MaxPoint;
+                EnemyBaseRemainingDisplay.fillAmount = Mathf.Abs(EnemyBase_Capture_Point.CurrentPoint)/(float)EnemyBase_Capture_Point.MaxPoint;
                 CombatManager_System.CallAllBackToBase(AIType.Enemy);
             }  else {
                 if(EnemyBaseDisplayParent.activeInHierarchy){

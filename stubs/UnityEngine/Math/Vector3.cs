@@ -204,13 +204,11 @@ namespace UnityEngine
                 vector.z - planeNormal.z * dot / sqrMag);
         }
 
-        // Unsigned angle in degrees, 0..180.
+        // Unsigned angle in degrees, 0..180, as the Unity of the game's time (2017) computes it: from the normalized
+        // vectors, so a zero vector gives 90 (later versions give 0).
         public static float Angle(Vector3 from, Vector3 to)
         {
-            float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < kEpsilonNormalSqrt) return 0F;
-            float dot = Mathf.Clamp(Dot(from, to) / denominator, -1F, 1F);
-            return (float)Math.Acos(dot) * Mathf.Rad2Deg;
+            return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1F, 1F)) * Mathf.Rad2Deg;
         }
 
         // Angle in degrees, signed by the direction of Cross(from, to) along axis.

@@ -1,0 +1,146 @@
+// J13: the main gun, its shells and the damage they deal, in the test battle that the store's trial opens (three
+// standing enemy tanks ahead of the player).
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class MainGunTests
+{
+    /// <summary>A first start with the given SPEC stock, then the trial of the current tank: the test battle.</summary>
+    static Player TestBattle(string name, int spec, float wait)
+    {
+        var player = Run.Start(name);
+        PlayerPrefs.SetString("NATION_NAME", "USA");
+        SaveLoadSystem.SaveSPEC(spec);
+        player.Wait(1f);
+        player.Run("click Store");
+        player.Wait(1f);
+        player.Run("click Trial");
+        player.Run("click ConfirmTestMode");
+        player.Wait(wait);
+        return player;
+    }
+
+    static TankData Target(string name) { return GameObject.Find(name + "(Clone)").GetComponent<TankInstaller>().MainBody.GetComponent<TankData>(); }
+    static string Shown(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+
+    /// <summary>Lifts the view onto the tank straight ahead, loads SPEC and fires twice, a reload apart.</summary>
+    [Fact]
+    public void PlayersShotsDestroyAnEnemyTankCountedInTheRecord()
+    {
+        var player = TestBattle("main-gun", 30, 10f);
+        var target = Target("TestTarget1");
+        Assert.Equal("", player.Run("drag TouchScreen 0 15"));
+        player.Wait(1f);
+        Assert.Equal("198m", Shown("Distance"));
+        Assert.Equal("", player.Run("click APDS"));
+        Assert.Equal("", player.Run("click SPEC"));
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.Equal("", player.Run("press Fire"));
+            Assert.Equal("", player.Run("release Fire"));
+            player.Wait(i == 0 ? 7f : 0.5f);
+        }
+
+        Assert.True(target.Destroyed);
+        Assert.Equal(2, CombatRecord_System.GetShotMake());
+        Assert.Equal(2, CombatRecord_System.GetShotHit());
+        Assert.Equal(1, CombatRecord_System.GetDestroyed());
+        Assert.Equal(target.MaxHealth - target.Health, CombatRecord_System.GetDamdeal(), 2);
+        Assert.Equal(28, SaveLoadSystem.LoadSPEC());
+        Assert.Equal("28", Shown("SPECCount"));
+        // The wreck: off the enemy list, its hull no longer hit.
+        player.Wait(2.5f);
+        Assert.DoesNotContain(target.transform, CombatManager_System.EnemyTransList);
+        Assert.Equal(2, CombatManager_System.EnemyTransList.Count);
+        Assert.False(target.GetComponent<BoxCollider>().enabled);
+    }
+
+    [Fact]
+    public void SpecShotsSpendTheSavedStockThenTheGunFallsBackToApds()
+    {
+        var player = TestBattle("spec-stock", 1, 10f);
+        var weapon = UnityEngine.Object.FindObjectOfType<GamePlay_Manager>().Player.GetComponent<Weapon_AS_Engine>();
+        player.Run("click APDS");
+        player.Run("click SPEC");
+        player.Run("press Fire");
+        player.Run("release Fire");
+        Assert.Equal(0, SaveLoadSystem.LoadSPEC());
+        Assert.Equal("0", Shown("SPECCount"));
+        Assert.Equal(ShellType.SPEC, weapon.shelltype);
+
+        player.Wait(7f);
+        player.Run("press Fire");
+        player.Run("release Fire");
+        Assert.Equal(ShellType.APDS, weapon.shelltype);
+        Assert.Equal(0, SaveLoadSystem.LoadSPEC());
+        Assert.Equal(2, CombatRecord_System.GetShotMake());
+    }
+
+    /// <summary>Volleys of ten player APDS shells (damage 10, penetration 200) from 5 m at the turret front plate of
+    /// the tank ahead, made 100 thick: every shell goes through the plate that faces the gun; turned 88 degrees, the
+    /// plate throws nearly all of them off; through a cover smoke their damage is halved. A shell that bounces counts
+    /// as a hit and deals nothing.</summary>
+    [Fact]
+    public void ShellsPenetrateByThicknessAndSlopeAndSmokeHalvesThem()
+    {
+        var player = TestBattle("penetration", 30, 3f);
+        var target = Target("TestTarget1");
+        var plate = UnityEngine.Object.FindObjectsOfType<Amor_Engine>().Single(a => a.tankdata == target && a.name == "TurretArmorsFront");
+        plate.Thickness = 100;
+        var gun = new GameObject("TestGun").transform;
+        gun.position = plate.transform.position - Vector3.forward * 5;
+        float Volley()
+        {
+            float before = target.Health;
+            for (int i = 0; i < 10; i++) Assets.Amunation.ShootAPDS(gun, 10, 200, true, "ally", 50);
+            player.Wait(0.5f);
+            return before - target.Health;
+        }
+
+        // 200 / 100 = 2: each shell deals 12 (the most) times 0.8 to 1.2.
+        Assert.InRange(Volley(), 96f, 144f);
+        plate.transform.Rotate(0, 88, 0);
+        // 2 * cos 88 = 0.07: a shell that does go through deals 8 times 0.8 to 1.2.
+        Assert.True(Volley() < 64f);
+        plate.transform.Rotate(0, -88, 0);
+        Assets.Amunation.ShootCoverSmoke(gun.position);
+        Assert.InRange(Volley(), 48f, 72f);
+
+        Assert.Equal(30, CombatRecord_System.GetShotHit());
+        Assert.Equal(target.MaxHealth - target.Health, CombatRecord_System.GetDamdeal(), 2);
+    }
+
+    /// <summary>The player's HE shell (range 10, damage 1000: 30 to 40 % of it at the blast) and a barrage shell
+    /// (range 10, damage 300) burst on the ground beside the tank ahead: the nearer the blast, the more damage; out of
+    /// range, none. The record takes each hit once.</summary>
+    [Fact]
+    public void SplashFallsOffWithDistanceFromTheBlast()
+    {
+        var player = TestBattle("splash", 30, 3f);
+        var target = Target("TestTarget1");
+        var gun = new GameObject("TestGun").transform;
+        gun.eulerAngles = new Vector3(90, 0, 0);
+        float Blast(float x, bool barrage)
+        {
+            float before = target.Health;
+            gun.position = target.transform.position + new Vector3(x, 2, 0);
+            gun.position -= Vector3.up * gun.position.y;
+            if (barrage) Assets.Amunation.ShootHEBarrage(gun.position + Vector3.up, gun.rotation, 300, 10);
+            else Assets.Amunation.ShootHE(gun, 1000, 10, AIType.Enemy, true, 1);
+            player.Wait(1f);
+            return before - target.Health;
+        }
+
+        float near = Blast(3, false), far = Blast(8, false);
+        Assert.True(near > far && far > 0, near + " " + far);
+        Assert.Equal(0, Blast(12, false));
+        near = Blast(3, true);
+        far = Blast(8, true);
+        Assert.True(near > far && far > 0, near + " " + far);
+        Assert.Equal(0, Blast(14, true));
+        Assert.Equal(target.MaxHealth - target.Health, CombatRecord_System.GetDamdeal(), 2);
+    }
+}
