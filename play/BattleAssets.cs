@@ -9,19 +9,24 @@ using UnityEngine.UI;
 public static partial class Assets
 {
     /// <summary>The project's physics layers: tank hulls, armour plates, projectiles, smoke (cover smoke and the grenades
-    /// that make it). Projectiles meet armour plates and the ground (layer 0), not hulls or each other; hulls do not meet
-    /// their own armour; a grenade does not meet smoke, so it makes smoke once, where it lands.</summary>
-    public const int TankLayer = 8, ArmorLayer = 9, ShellLayer = 10, SmokeLayer = 11;
-    public const int GroundMask = 1 << 0;
+    /// that make it), the ground (named "Ground": a parachute drop lands on it). Projectiles meet armour plates and the
+    /// ground (and layer 0), not hulls or each other; hulls do not meet their own armour; a grenade does not meet smoke, so
+    /// it makes smoke once, where it lands.</summary>
+    public const int TankLayer = 8, ArmorLayer = 9, ShellLayer = 10, SmokeLayer = 11, GroundLayer = 12;
+    public const int GroundMask = 1 << 0 | 1 << GroundLayer;
+    /// <summary>The tutorial's and the mission's trigger zones: Unity's "Ignore Raycast" layer, which shells and grenades pass.</summary>
+    public const int ZoneLayer = 2;
 
     public static Amunation_Manager Amunation { get; private set; }
+    /// <summary>The incendiary barrage's Amunation_Manager: the battle's own, but its barrage shells leave a burning area.</summary>
+    public static Amunation_Manager IncendiaryAmunation { get; private set; }
 
     /// <summary>The prefabs of one battle scene: built with the scene (under its inactive "Prefabs" root), so they go
     /// with it; the Amunation_Manager asset is pointed at them.</summary>
     public sealed class BattlePrefabs
     {
         public Transform Root;
-        public GameObject AllyAI, EnemyAI, RadarAlly, RadarEnemy, RadarMission, RadarFighter, RadarSignal;
+        public GameObject AllyAI, EnemyAI, RadarAlly, RadarEnemy, RadarMission, RadarFighter, RadarSignal, RepairDrop;
     }
 
     static void BattleAssets()
@@ -30,9 +35,12 @@ public static partial class Assets
         Physics.IgnoreLayerCollision(ShellLayer, ShellLayer);
         Physics.IgnoreLayerCollision(TankLayer, ArmorLayer);
         Physics.IgnoreLayerCollision(SmokeLayer, SmokeLayer);
+        Physics.IgnoreLayerCollision(ShellLayer, ZoneLayer);
+        Physics.IgnoreLayerCollision(SmokeLayer, ZoneLayer);
         Amunation = ScriptableObject.CreateInstance<Amunation_Manager>();
         Amunation.name = "AmunationManager";
         Amunation.SmokeCastMask = GroundMask;
+        LayerMask.layerNames[GroundLayer] = "Ground";
         // The battle HUD has one ability pack per tank (ExtendedFunction's children), in the order of Tanks.
         for (int i = 0; i < Tanks.Length; i++) Tanks[i].UIPackIndex = i;
     }
@@ -48,7 +56,7 @@ public static partial class Assets
             return go;
         }
         // A blank effect that switches itself off, so the pools reuse it.
-        GameObject Effect(string name, float life = 2f)
+        GameObject Effect(string name, float life = 1f)
         {
             var go = P(name, typeof(ParticleSystem));
             Build.Set(go.AddComponent<AutoDisable>(), "AfterTime", life);
@@ -66,7 +74,7 @@ public static partial class Assets
         }
         GameObject Shell(string name, bool mg, bool spec)
         {
-            var go = Projectile(name, 5f, typeof(TrailRenderer));
+            var go = Projectile(name, mg ? 1f : 3f, typeof(TrailRenderer));
             var s = go.AddComponent<APDS_Engine_V2>();
             s.Amunation = a; s.IsMGBullet = mg; s.IsSPEC = spec; s.CollideForce = mg ? 0 : 20;
             s.trailrender = go.GetComponent<TrailRenderer>();
@@ -80,6 +88,8 @@ public static partial class Assets
             m.Amunation = a; m.rb = go.GetComponent<Rigidbody>(); m.bcollider = go.GetComponent<BoxCollider>();
             m.trail = go.GetComponent<ParticleSystem>(); m.ModelObject = Build.Obj("Model", go.transform);
             m.MoveSpeed = 3; m.Accelerate = 0.2f; m.Lifetime = 10; m.RocketSensitive = 0.1f; m.DamageRange = 10;
+            // It bursts on the first touch (OnTriggerEnter); the player's missiles hurt enemies (ShootATGM leaves the side as is).
+            m.bcollider.isTrigger = true; m.TargetType = AIType.Enemy;
             return go;
         }
         GameObject Artillery(string name, ArtilleryShell_Engine.ArtilleryType type)
@@ -87,7 +97,9 @@ public static partial class Assets
             var go = Projectile(name, 0, typeof(ParticleSystem));
             var s = go.AddComponent<ArtilleryShell_Engine>();
             s.Amunation = a; s.Type = type; s.trail = go.GetComponent<ParticleSystem>();
-            s.TheShell = Build.Obj("Shell", go.transform); s.MoveSpeed = 3; s.LifeTime = 10; s.DisableAfterHit = 2;
+            // It flies straight at the point it was aimed at (one push, no fall).
+            s.TheShell = Build.Obj("Shell", go.transform); s.MoveSpeed = 100; s.LifeTime = 10; s.DisableAfterHit = 2;
+            go.GetComponent<Rigidbody>().useGravity = false;
             return go;
         }
         GameObject Fighter(string name, FighterType type)
@@ -128,6 +140,8 @@ public static partial class Assets
         a.SmokeGrenade = Projectile("SmokeGrenade", 0, typeof(SmokeGrenade_Engine));
         a.SmokeGrenade.GetComponent<SmokeGrenade_Engine>().amunation = a;
         a.SmokeGrenade.layer = SmokeLayer;
+        // A light grenade: the throw's push (Amunation_Manager.ThrowSmokeGrenade) carries it some 20-40 m.
+        a.SmokeGrenade.GetComponent<Rigidbody>().mass = 0.1f;
         a.GreenSmokeFlare = P("GreenSmokeFlare", typeof(ParticleSystem));
         a.RedSmokeFlare = P("RedSmokeFlare", typeof(ParticleSystem));
         a.ATGM = Missile("ATGM");
@@ -155,32 +169,43 @@ public static partial class Assets
         Build.Set(a.HEBarrage.GetComponent<HE_Engine>(), "TargetMask", (LayerMask)(1 << TankLayer));
         Build.Set(a.HEBarrage.GetComponent<HE_Engine>(), "CheckMask", (LayerMask)GroundMask);
         a.HEBarrage.GetComponent<HE_Engine>().IsPlayerShot = true;
+        // It leaves a pit where it bursts; the incendiary barrage's shell (the same with IsIncendinary) a burning area.
+        var barrageShell = a.HEBarrage.GetComponent<HE_Engine>();
+        barrageShell.HasBombPit = true; barrageShell.BombPitPos = a.HEBarrage.transform; barrageShell.BombPitMinSize = 2; barrageShell.BombPitMaxSize = 5;
         a.BombPit = Effect("BombPit", 20f);
         a.IncendinaryArea = Effect("IncendinaryArea", 10f);
+        // The burning area hurts each tank (hull) inside it every second.
+        a.IncendinaryArea.layer = TankLayer;
+        a.IncendinaryArea.AddComponent<SphereCollider>().isTrigger = true;
+        a.IncendinaryArea.GetComponent<SphereCollider>().radius = 3;
+        var burning = a.IncendinaryArea.AddComponent<AreaDamage_Engine>();
+        burning.Damage = 40; burning.Checkrate = 1;
         a.ElectricEffect = Effect("ElectricEffect");
         a.RepairKit = P("RepairKit");
         var core = Build.Obj("RepairCore", a.RepairKit.transform);
         var coreTrigger = core.AddComponent<SphereCollider>();
         coreTrigger.isTrigger = true; coreTrigger.radius = 2;
         core.AddComponent<RepairCore_Engine>();
-        a.MineParachute = P("MineParachute", typeof(Rigidbody), typeof(SpringJoint), typeof(Parachute_Behaviour));
-        var chute = a.MineParachute.GetComponent<Parachute_Behaviour>();
-        chute.Size = 3; chute.OpenSpeed = 0.1f; chute.CloseSpeed = 0.1f; chute.DownSpeed = 2; chute.MaxCloseTime = 5;
+        AirDrops(set);
         a.InvincibleEffect = P("InvincibleEffect", typeof(ParticleSystem));
         a.ElectricExploseEffect = Effect("ElectricExploseEffect");
         a.Bomb = Projectile("Bomb", 0, typeof(Bomb_Engine));
         var bomb = a.Bomb.GetComponent<Bomb_Engine>();
-        bomb.Amunation = a; bomb.TheBomb = Build.Obj("BombModel", a.Bomb.transform); bomb.LifeTime = 10; bomb.MoveSpeed = 1;
+        bomb.Amunation = a; bomb.TheBomb = Build.Obj("BombModel", a.Bomb.transform); bomb.LifeTime = 10; bomb.MoveSpeed = 10;
         a.BombMediumHitEffect = Effect("BombMediumHitEffect");
         a.SmallExplosion = Effect("SmallExplosion");
         a.PhosphoricArea = P("PhosphoricArea", typeof(ParticleSystem), typeof(Phosphoric_Area_Engine));
         a.PhosphoricArea.GetComponent<Phosphoric_Area_Engine>().EffectParticle = a.PhosphoricArea.GetComponent<ParticleSystem>();
-        a.Mine = P("Mine", typeof(Rigidbody), typeof(SphereCollider), typeof(Mine_Engine));
-        a.Mine.GetComponent<SphereCollider>().isTrigger = true;
-        a.Mine.GetComponent<SphereCollider>().radius = 2;
-        var mine = a.Mine.GetComponent<Mine_Engine>();
+        a.PhosphoricArea.GetComponent<Phosphoric_Area_Engine>().TargetType = AIType.Enemy;
+        // The mine lies still; its trigger and Mine_Engine sit on a child, which switches the whole mine off when it blows.
+        a.Mine = P("Mine", typeof(Rigidbody));
+        a.Mine.GetComponent<Rigidbody>().isKinematic = true;
+        var mineCore = Build.Obj("MineCore", a.Mine.transform);
+        mineCore.AddComponent<SphereCollider>().isTrigger = true;
+        mineCore.GetComponent<SphereCollider>().radius = 2;
+        var mine = mineCore.AddComponent<Mine_Engine>();
         Build.Set(mine, "amunation", a);
-        mine.LifeTime = 60; mine.Damage = 300; mine.DamageRange = 8; mine.EngineDamageTime = 5;
+        mine.LifeTime = 60; mine.Damage = 300; mine.DamageRange = 8; mine.EngineDamageTime = 5; mine.TargetMask = 1 << TankLayer;
         a.HealthDrop = P("HealthDrop", typeof(Rigidbody), typeof(SphereCollider));
         a.CoinDrop = P("CoinDrop", typeof(Rigidbody), typeof(SphereCollider));
         a.APDSHit = Effect("APDSHit");
@@ -188,6 +213,11 @@ public static partial class Assets
         a.HE_Small_Explosion = Effect("HE_Small_Explosion");
         a.DirtBlown = Effect("DirtBlown");
         a.DirtBlownBullet = Effect("DirtBlownBullet");
+
+        IncendiaryAmunation = UnityEngine.Object.Instantiate(a);
+        IncendiaryAmunation.HEBarrage = UnityEngine.Object.Instantiate(a.HEBarrage, set.Root);
+        IncendiaryAmunation.HEBarrage.name = "IncendiaryShell";
+        IncendiaryAmunation.HEBarrage.GetComponent<HE_Engine>().IsIncendinary = true;
 
         // ---- The radar's icons.
         set.RadarAlly = Icon("RadarAlly");

@@ -49,6 +49,7 @@ public static partial class Scenes
         var ground = Obj("Ground").gameObject.AddComponent<BoxCollider>();
         ground.center = new Vector3(0, -0.55f, 0);
         ground.size = new Vector3(1200, 1, 1200);
+        ground.gameObject.layer = Assets.GroundLayer;
 
         // ---- The player's tank.
         var player = Assets.Tank("PlayerTank", null, "ally", true, true);
@@ -105,6 +106,13 @@ public static partial class Scenes
         joystick.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 200);
         Img("JoystickKnob", joystick.transform);
         Build.Set(move, "MoveJS", joystick);
+        // The in-tank display: one sign per way the stick drives the tank, shown while it does.
+        foreach (var way in new[] { "Forward", "ForwardLeft", "ForwardRight", "TurnLeft", "TurnRight", "Backward", "BackwardLeft", "BackwardRight" })
+        {
+            var sign = T("Drive" + way, hud, way).gameObject;
+            sign.SetActive(false);
+            Build.Set(move, way, sign);
+        }
         var fire = Img("Fire", hud).gameObject.AddComponent<PointerTrigger>();
         fire.Down.AddListener(aim.ShootMainGun);
         fire.Up.AddListener(aim.ShootMainGunStop);
@@ -186,11 +194,13 @@ public static partial class Scenes
         disappear.amunation = Assets.Amunation; disappear.tankinstaller = player; disappear.tankmovement = move;
         disappear.MachineGun = player.MachineGun.gameObject; disappear.TransMat = new Material { name = "Transparent" };
         disappear.MaxLifeTime = 10; disappear.SpeedMultiple = 1.2f;
+        // The strikes (play/StrikeScene.cs) beside the M1A1's other abilities.
+        Strikes(aim, player, td, packM1A1);
 
         // The radar: hidden children until the battle starts; a map around the middle of the field, where the capture points
         // are placed once (VictoryPoint_Manager) and the player, the other tanks and the aircraft move.
         var radar = Build.Add<UIRadar_Engine>("Radar", canvas);
-        radar.SphereCastOrigin = Obj("RadarCentre"); radar.RadarSignalRadius = 500; radar.UIRadarRadius = 100; radar.UIandRealRation = 0.2f;
+        radar.SphereCastOrigin = Obj("RadarCentre"); radar.RadarSignalRadius = 500; radar.UIRadarRadius = 500; radar.UIandRealRation = 1;
         radar.CastMask = 1 << Assets.TankLayer;
         radar.AllyPrefab = prefabs.RadarAlly; radar.EnemyPrefab = prefabs.RadarEnemy; radar.MissionObjectPrefab = prefabs.RadarMission;
         radar.FighterPrefab = prefabs.RadarFighter; radar.SupportSignalPrefab = prefabs.RadarSignal;
@@ -199,6 +209,8 @@ public static partial class Scenes
         radar.SupportSignalPack = Ui("RadarSignals", radar.transform);
         radar.PlayerPoint = Img("RadarPlayer", radar.transform).GetComponent<RectTransform>();
         radar.CapturePointUI = new[] { Img("RadarPointA", radar.transform), Img("RadarPointB", radar.transform), Img("RadarPointC", radar.transform) };
+        // The aircraft and air drops (play/AirScene.cs) beside the strikes.
+        Aircraft(aim, player, packM1A1, radar, prefabs);
 
         // The countdown banner, the pause button and menu, the respawn offer, the results board and the curtain.
         var line = Ui("AnnouceLine", canvas);
@@ -324,6 +336,12 @@ public static partial class Scenes
         };
         victory.AllyBase_Capture_Point = Point("AllyBase", new Vector3(0, 0, -430), FlagState.Ally);
         victory.EnemyBase_Capture_Point = Point("EnemyBase", new Vector3(0, 0, 430), FlagState.Enemy);
+        HealingPoint(victory.AllyBase_Capture_Point.transform);
+        // The guns by the bases (they go with their base when the ends swap): the enemy's AT gun and gun placement, the
+        // allies' rocket launcher.
+        Assets.ATGun("EnemyATGun", victory.EnemyBase_Capture_Point.transform, new Vector3(-150, 0, 0), "enemy");
+        Assets.GunPlacement("EnemyGunPlacement", victory.EnemyBase_Capture_Point.transform, new Vector3(150, 0, 0), "enemy");
+        Assets.RocketLauncher("AllyRocketLauncher", victory.AllyBase_Capture_Point.transform, new Vector3(150, 0, 0), "ally");
         victory.AllyColor = new Color(0.2f, 0.5f, 1f); victory.EnemyColor = new Color(1f, 0.2f, 0.2f); victory.NoneColor = Color.white;
         var score = Ui("ScoreBar", hud);
         RawImage PointDisplay(string name)
@@ -353,12 +371,13 @@ public static partial class Scenes
     }
 }
 
-/// <summary>Stands in for the EventTrigger that a hold button (the fire button) carries in the scene: pointer down and up
-/// call the listeners wired to them.</summary>
-public class PointerTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+/// <summary>Stands in for the EventTrigger that a hold button (the fire button) or a stick (the barrage aim) carries in the
+/// scene: pointer down, up and drag call the listeners wired to them.</summary>
+public class PointerTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
-    public UnityEvent Down = new UnityEvent(), Up = new UnityEvent();
+    public UnityEvent Down = new UnityEvent(), Up = new UnityEvent(), Drag = new UnityEvent();
 
     public void OnPointerDown(PointerEventData eventData) { Down.Invoke(); }
     public void OnPointerUp(PointerEventData eventData) { Up.Invoke(); }
+    public void OnDrag(PointerEventData eventData) { Drag.Invoke(); }
 }

@@ -95,11 +95,11 @@ public static partial class Assets
         t.EngineEquip = Parts(new[] { engine, engine + " (tuned)" }, 500, (e, i) =>
         {
             e.EnginePower = power + 200 * i; e.MaxSpeed = speed + 5 * i; e.Accelerate = accel + 0.01f * i; e.Weight = 4000;
-            e.RotateSpeed = 30; e.TurretRotateSpeed = 20; e.FirstGearSpeed = 15;
+            e.RotateSpeed = 0.6f; e.TurretRotateSpeed = 20; e.FirstGearSpeed = 15;
             e.SoundClip = new AudioClip(e.Name, 2f); e.EngineVolStep = 0.05f; e.EngineMaxVol = 1; e.EngineIdlePitch = 0.8f;
             e.EngineMovePitchMulti = 0.05f; e.EngineStartStopSpeed = 0.05f;
         });
-        t.WheelEquip = Parts(new[] { "Track", "Wide track" }, 200, (e, i) => { e.RotateSpeed = 5 * i; e.Weight = 300 * i; });
+        t.WheelEquip = Parts(new[] { "Track", "Wide track" }, 200, (e, i) => { e.RotateSpeed = 0.1f * i; e.Weight = 300 * i; });
         t.SmokeEquip = Parts(new[] { "Smoke x4", "Smoke x8" }, 150, (e, i) => e.SmokeFormation = new Vector3[4 + 4 * i]);
         t.RadioEquip = Parts(new[] { "Radio", "Long-range radio" }, 250, (e, i) => e.SignalRange = 300 + 150 * i);
 

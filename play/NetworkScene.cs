@@ -16,10 +16,10 @@ public static partial class Scenes
     static void NetworkManager(GamePlay_Manager gm)
     {
         var manager = Build.Obj("NetworkManager").transform;
-        var spawn = Build.Obj(PlayerPrefs.GetInt("NETWORK_SPAWNPOS").ToString(), manager);
+        // The start position, beside the player's tank: a child of it, so it changes ends with it (BattleArrangement_Engine).
+        var spawn = Build.Obj(PlayerPrefs.GetInt("NETWORK_SPAWNPOS").ToString(), gm.Player.parent);
         spawn.tag = "spawnpos";
-        spawn.transform.position = gm.Player.position + gm.Player.right * 12;
-        spawn.transform.rotation = gm.Player.rotation;
+        spawn.transform.localPosition = new Vector3(12, 0, 0);
         var prefab = NetworkPlayerPrefab(gm, manager);
         // The host's player spawns where the prefab stands; its installer takes it to the spawn position. The HUD's buttons
         // call the spawned tank.

@@ -23,6 +23,7 @@ public static partial class Scenes
         SceneManager.RegisterScene(Maps[0, 1], "Map0Night", () => Battle(true, false));
         SceneManager.RegisterScene(Maps[1, 0], "Map1Day", () => Battle(false, false));
         SceneManager.RegisterScene(Maps[1, 1], "Map1Night", () => Battle(true, false));
+        SceneManager.RegisterScene(Mission1, "Mission1", MissionScene);
     }
 
     /// <summary>The start scene and the loader scene: SaveLoadSystem, SceneLoader with its progress bar; the start scene's Adsmanager.</summary>

@@ -37,6 +37,7 @@ public static partial class Scenes
         {
             var zone = Build.Obj(name, null, false);
             zone.transform.position = position;
+            zone.layer = Assets.ZoneLayer;
             var box = zone.AddComponent<BoxCollider>();
             box.isTrigger = true;
             box.size = new Vector3(12, 4, 8);
@@ -112,7 +113,7 @@ public static partial class Scenes
 
         // Capture: the flag's zone, then the board that shows the point on the HUD.
         var flag = Build.Obj("TacticalFlag");
-        flag.transform.position = new Vector3(0, 0, 70);
+        flag.transform.position = new Vector3(0, 0, 65);
         tutorial.CapturePath = Zone("CapturePath", flag.transform.position, ReachPositionIndicate_Engine.ReachType.ReachCap);
         var pointDisplay = Build.Add<RawImage>("CapturePointDisplay", hud);
         tutorial.CapturePointUI = pointDisplay.GetComponent<RectTransform>();
@@ -121,9 +122,14 @@ public static partial class Scenes
         tutorial.CaptureShowUI = captureShow.gameObject;
         Next("CaptureNext", captureShow, tutorial.ChangeToCombatAction);
 
-        // The fight: four enemy tanks in a column beyond the flag, then back to base to repair.
+        // The fight: four enemy tanks in a column beyond the flag, each down with one S.P.E.C hit; then back to base to repair.
         var combatTanks = Build.Obj("CombatTanks", null, false).transform;
-        for (int i = 0; i < 4; i++) Assets.Standing("CombatTank" + i, combatTanks, "enemy", new Vector3(0, 0, 85 + 5 * i)).gameObject.SetActive(true);
+        for (int i = 0; i < 4; i++)
+        {
+            var enemy = Assets.Standing("CombatTank" + i, combatTanks, "enemy", new Vector3(0, 0, 76 + 8 * i));
+            enemy.UseThisHitpoint = 400;
+            enemy.gameObject.SetActive(true);
+        }
         tutorial.CombatTanksPack = combatTanks.gameObject;
         var playerFlag = Build.Obj("PlayerFlag");
         playerFlag.transform.position = new Vector3(0, 0, -10);

@@ -21,6 +21,7 @@ public partial class CameraShake : MonoBehaviour
 		}
 
 		// Starts disabled; enabling the component runs one shake.
+		shakeDuration = Duration;
 		enabled = false;
 	}
 

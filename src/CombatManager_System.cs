@@ -105,6 +105,7 @@ public partial class CombatManager_System : MonoBehaviour
 	{
 		//Ally Flag
 		string NjName = PlayerPrefs.GetString("NATION_NAME");
+		AllyFlagID = -1;
 		for (int i = 0; i < nationmanager.Nation.Length; i++)
 		{
 			if (nationmanager.Nation[i].Name == NjName)
@@ -113,13 +114,13 @@ public partial class CombatManager_System : MonoBehaviour
 				break;
 			}
 		}
-		// Index 0 doubles as "not found", so a nation stored at index 0 is never kept; a random
-		// nation from index 1 upward is picked instead.
-		if (AllyFlagID == 0)
+		// A name that matches no nation picks a random nation from index 1 upward.
+		if (AllyFlagID == -1)
 			AllyFlagID = Random.Range(1, nationmanager.Nation.Length);
 
 		//Enemy Flag
 		NjName = PlayerPrefs.GetString("NATION_NAME_ENEMY");
+		EnemyFlagID = -1;
 		for (int i = 0; i < nationmanager.Nation.Length; i++)
 		{
 			if (nationmanager.Nation[i].Name == NjName)
@@ -128,9 +129,8 @@ public partial class CombatManager_System : MonoBehaviour
 				break;
 			}
 		}
-		// Same fallback as the ally flag: a match at index 0 is replaced by a random nation from 1
-		// upward.
-		if (EnemyFlagID == 0)
+		// Same fallback as the ally flag (the default "random" matches no nation).
+		if (EnemyFlagID == -1)
 			EnemyFlagID = Random.Range(1, nationmanager.Nation.Length);
 
 		//Difficault Process

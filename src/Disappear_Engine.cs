@@ -26,7 +26,11 @@ public class Disappear_Engine : MonoBehaviour
 
     void OnDisable()
     {
-        ChangeToNormalState();
+        // A shot in the first 1.5 s ends the ability before the tank turned see-through: nothing to restore.
+        if (OriginMat)
+        {
+            ChangeToNormalState();
+        }
     }
 
     IEnumerator Proc()
@@ -93,6 +97,7 @@ public class Disappear_Engine : MonoBehaviour
         }
 
         CombatManager_System.ProcessWithTransList(tankinstaller.MainBody, TransListOrder.Add);
+        OriginMat = null;
     }
 
     private void ChangeMeshMat(MeshRenderer mesh, Material mat)

@@ -10,7 +10,7 @@ using System.Collections;
 
 /// <summary>
 /// Picks the nearest visible enemy twice a second and turns the turret toward it every frame;
-/// firing is only flagged, not performed, here.
+/// once on target it fires, which here is the gun's recoil.
 /// </summary>
 public class GunPlacement_Engine : MonoBehaviour {
 
@@ -101,6 +101,7 @@ public class GunPlacement_Engine : MonoBehaviour {
 				if (!b_FireWeapon)
 				{
 					b_FireWeapon = true;
+					StartCoroutine(PerformMainGunShoot());
 				}
 			}
 			else

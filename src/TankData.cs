@@ -192,8 +192,8 @@ public class TankData : MonoBehaviour
                 if (IsPlayer)
                 {
                     //fail
-                    gpmanager.LooseTheGame(true);
                     StartCoroutine(ClearEverything());
+                    gpmanager.LooseTheGame(true);
                     tanksoundengine.PlayExplosionSound();
                 }
                 else

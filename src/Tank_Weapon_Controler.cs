@@ -161,7 +161,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
     public Ability_countdown smokeartillerycd;
     public GameObject smokeArtillery_Barrage;
     public Ability_countdown airdroprepaircd;
-    public AirDrop_Support airdroprepair_Support;
+    public AirDropRepair_Support airdroprepair_Support;
     public Ability_countdown airdropMinecd;
     public AirDrop_Support airdropMine_Support;
     public Ability_countdown missilecalllockedcd;

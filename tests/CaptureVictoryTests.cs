@@ -51,7 +51,8 @@ public class CaptureVictoryTests
         Assert.Equal(victory.NoneColor, GameObject.Find("RadarPointA").GetComponent<Image>().color);
 
         player.Wait(3f);
-        Assert.Equal("2", Shown("AllyPoints"));
+        Assert.True(int.Parse(victory.EnemyRemainingText.text) < 0);
+        Assert.Equal("2", victory.AllyRemainingText.text);
         Assert.Equal("Victory", Shown("Victory"));
         Assert.Null(GameObject.Find("Defeated"));
         Assert.Equal(1004, SaveLoadSystem.LoadCoinCollected());   // 3 for destruction and 20% of it (1) for a Medium victory
@@ -88,8 +89,8 @@ public class CaptureVictoryTests
         Assert.Equal(CombatManager_System.EnemyTransList.Count, Icons("RadarEnemies"));
         Assert.Equal(CombatManager_System.AllyTransList.Count, Icons("RadarAllies"));
         var me = GamePlay_Manager.Instance.Player.position;
-        Assert.Equal(new Vector2(me.x, me.z) * 0.2f, GameObject.Find("RadarPlayer").GetComponent<RectTransform>().anchoredPosition);
-        Assert.Equal(new Vector2(-20, 0), GameObject.Find("RadarPointA").GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(new Vector2(me.x, me.z), GameObject.Find("RadarPlayer").GetComponent<RectTransform>().anchoredPosition);
+        Assert.Equal(new Vector2(-100, 0), GameObject.Find("RadarPointA").GetComponent<RectTransform>().anchoredPosition);
 
         var radar = UIRadar_Engine.Instance;
         var fighter = new GameObject("Fighter").transform;
@@ -99,7 +100,7 @@ public class CaptureVictoryTests
         player.Wait(0.2f);
         var icon = (RectTransform)GameObject.Find("RadarFighters").transform.GetChild(0);
         Assert.True(icon.gameObject.activeSelf);
-        Assert.Equal(new Vector2(20, 10), icon.anchoredPosition);
+        Assert.Equal(new Vector2(100, 50), icon.anchoredPosition);
         var mark = GameObject.Find("RadarSignals").transform.GetChild(signal);
         Assert.True(mark.gameObject.activeSelf);
         Assert.Equal(Color.green, mark.GetComponent<Image>().color);

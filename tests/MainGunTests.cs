@@ -3,12 +3,14 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class MainGunTests
 {
-    /// <summary>A first start with the given SPEC stock, then the trial of the current tank: the test battle.</summary>
+    /// <summary>A first start with the given SPEC stock, then the trial of the current tank: the test battle, waited
+    /// for from its start.</summary>
     static Player TestBattle(string name, int spec, float wait)
     {
         var player = Run.Start(name);
@@ -19,6 +21,7 @@ public class MainGunTests
         player.Wait(1f);
         player.Run("click Trial");
         player.Run("click ConfirmTestMode");
+        while (SceneManager.GetActiveScene().buildIndex != Scenes.TestMode) player.Wait(0.1f);
         player.Wait(wait);
         return player;
     }
@@ -26,42 +29,46 @@ public class MainGunTests
     static TankData Target(string name) { return GameObject.Find(name + "(Clone)").GetComponent<TankInstaller>().MainBody.GetComponent<TankData>(); }
     static string Shown(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
 
-    /// <summary>Lifts the view onto the tank straight ahead, loads SPEC and fires twice, a reload apart.</summary>
+    /// <summary>Lifts the view onto the tank straight ahead, loads SPEC and fires, a reload apart, until the tank is
+    /// destroyed: a SPEC shell deals 1.5 to 2 times the gun's damage (320), so one or two shots. The test battle
+    /// replaces its destroyed tanks every 10 s from its start, so the first shot goes just after the check at 10 s and
+    /// the wreck is seen before the one at 20 s.</summary>
     [Fact]
     public void PlayersShotsDestroyAnEnemyTankCountedInTheRecord()
     {
-        var player = TestBattle("main-gun", 30, 10f);
+        var player = TestBattle("main-gun", 30, 9f);
         var target = Target("TestTarget1");
         Assert.Equal("", player.Run("drag TouchScreen 0 15"));
-        player.Wait(1f);
+        player.Wait(1.1f);
         Assert.Equal("198m", Shown("Distance"));
         Assert.Equal("", player.Run("click APDS"));
         Assert.Equal("", player.Run("click SPEC"));
-        for (int i = 0; i < 2; i++)
+        int shots = 0;
+        while (!target.Destroyed && shots < 2)
         {
+            if (shots++ > 0) player.Wait(6.5f);
             Assert.Equal("", player.Run("press Fire"));
             Assert.Equal("", player.Run("release Fire"));
-            player.Wait(i == 0 ? 7f : 0.5f);
+            player.Wait(0.5f);
         }
 
         Assert.True(target.Destroyed);
-        Assert.Equal(2, CombatRecord_System.GetShotMake());
-        Assert.Equal(2, CombatRecord_System.GetShotHit());
+        Assert.Equal(shots, CombatRecord_System.GetShotMake());
+        Assert.Equal(shots, CombatRecord_System.GetShotHit());
         Assert.Equal(1, CombatRecord_System.GetDestroyed());
         Assert.Equal(target.MaxHealth - target.Health, CombatRecord_System.GetDamdeal(), 2);
-        Assert.Equal(28, SaveLoadSystem.LoadSPEC());
-        Assert.Equal("28", Shown("SPECCount"));
-        // The wreck: off the enemy list, its hull no longer hit.
-        player.Wait(2.5f);
-        Assert.DoesNotContain(target.transform, CombatManager_System.EnemyTransList);
-        Assert.Equal(2, CombatManager_System.EnemyTransList.Count);
+        Assert.Equal(30 - shots, SaveLoadSystem.LoadSPEC());
+        Assert.Equal((30 - shots).ToString(), Shown("SPECCount"));
+        // The wreck (2 s on): its hull no longer hit, off the enemy list.
+        for (int i = 0; i < 30 && target.GetComponent<BoxCollider>().enabled; i++) player.Wait(0.1f);
         Assert.False(target.GetComponent<BoxCollider>().enabled);
+        Assert.DoesNotContain(target.transform, CombatManager_System.EnemyTransList);
     }
 
     [Fact]
     public void SpecShotsSpendTheSavedStockThenTheGunFallsBackToApds()
     {
-        var player = TestBattle("spec-stock", 1, 10f);
+        var player = TestBattle("spec-stock", 1, 9f);
         var weapon = UnityEngine.Object.FindObjectOfType<GamePlay_Manager>().Player.GetComponent<Weapon_AS_Engine>();
         player.Run("click APDS");
         player.Run("click SPEC");
@@ -86,7 +93,7 @@ public class MainGunTests
     [Fact]
     public void ShellsPenetrateByThicknessAndSlopeAndSmokeHalvesThem()
     {
-        var player = TestBattle("penetration", 30, 3f);
+        var player = TestBattle("penetration", 30, 1f);
         var target = Target("TestTarget1");
         var plate = UnityEngine.Object.FindObjectsOfType<Amor_Engine>().Single(a => a.tankdata == target && a.name == "TurretArmorsFront");
         plate.Thickness = 100;
@@ -113,23 +120,23 @@ public class MainGunTests
         Assert.Equal(target.MaxHealth - target.Health, CombatRecord_System.GetDamdeal(), 2);
     }
 
-    /// <summary>The player's HE shell (range 10, damage 1000: 30 to 40 % of it at the blast) and a barrage shell
-    /// (range 10, damage 300) burst on the ground beside the tank ahead: the nearer the blast, the more damage; out of
-    /// range, none. The record takes each hit once.</summary>
+    /// <summary>The player's HE shell (range 10, damage 500: 30 to 40 % of it at the blast), fired from 20 m at the gun's
+    /// speed, and a barrage shell (range 10, damage 150), dropped from 1 m, burst on the ground beside the tank ahead:
+    /// the nearer the blast, the more damage; out of range, none. The record takes each hit once.</summary>
     [Fact]
     public void SplashFallsOffWithDistanceFromTheBlast()
     {
-        var player = TestBattle("splash", 30, 3f);
+        var player = TestBattle("splash", 30, 1f);
         var target = Target("TestTarget1");
         var gun = new GameObject("TestGun").transform;
-        gun.eulerAngles = new Vector3(90, 0, 0);
         float Blast(float x, bool barrage)
         {
             float before = target.Health;
-            gun.position = target.transform.position + new Vector3(x, 2, 0);
-            gun.position -= Vector3.up * gun.position.y;
-            if (barrage) Assets.Amunation.ShootHEBarrage(gun.position + Vector3.up, gun.rotation, 300, 10);
-            else Assets.Amunation.ShootHE(gun, 1000, 10, AIType.Enemy, true, 1);
+            var ground = new Vector3(target.transform.position.x + x, 0, target.transform.position.z);
+            gun.position = ground + new Vector3(0, 3, -20);
+            gun.LookAt(ground);
+            if (barrage) Assets.Amunation.ShootHEBarrage(ground + Vector3.up, gun.rotation, 150, 10);
+            else Assets.Amunation.ShootHE(gun, 500, 10, AIType.Enemy, true, 1500);
             player.Wait(1f);
             return before - target.Health;
         }

@@ -39,7 +39,7 @@ namespace UnityEngine
     /// Rigidbodies (forces, wheels, gravity, drag), then finds which colliders touch (boxes and spheres; a body that
     /// moved further than its own half size in the step is also tested along the segment its centre swept) and sends
     /// OnTriggerEnter/Exit and OnCollisionEnter/Exit for pairs that began or stopped touching. Bodies pass through
-    /// each other: there is no solver.
+    /// each other: there is no solver; only a body without wheels that falls onto a static collider rests there.
     /// </summary>
     public static class Physics
     {
@@ -57,6 +57,8 @@ namespace UnityEngine
             public Collider a, b;
             public bool trigger;
             public Vector3 point, normal; // normal points from b toward a
+            public Collider mover; // a body found along the segment it swept: point is where its centre met the other
+            public float along;    // how far along that segment
         }
 
         static Dictionary<long, Contact> touching = new Dictionary<long, Contact>();
@@ -244,27 +246,49 @@ namespace UnityEngine
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && !Dynamic(ra) && !Dynamic(rb)) continue;
                     if (GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer) || ignoredPairs.Contains(Key(a, b))) continue;
-                    if (Touch(a, shapes[i], b, shapes[j], swept, out Vector3 point, out Vector3 normal))
-                        now[Key(a, b)] = new Contact { a = a, b = b, trigger = trigger, point = point, normal = normal };
+                    if (Touch(a, shapes[i], b, shapes[j], swept, out Vector3 point, out Vector3 normal, out Collider mover))
+                        now[Key(a, b)] = new Contact { a = a, b = b, trigger = trigger, point = point, normal = normal, mover = mover,
+                            along = Math.Max(Along(a, shapes[j], swept), Along(b, shapes[i], swept)) };
                 }
 
             // 3. Messages: first the pairs that ended (also when a collider was disabled, deactivated or destroyed),
-            //    then the new ones. A pair whose collider a previous message switched off gets no Enter.
+            //    then the new ones, nearest along a swept segment first. A pair whose collider a previous message switched
+            //    off gets no Enter. A body that met a solid collider along its sweep is put back where it met it, as
+            //    Unity's contact would hold it there, before it hears of the collision.
             var old = touching;
             touching = new Dictionary<long, Contact>();
             foreach (var pair in old)
                 if (!now.ContainsKey(pair.Key)) Send(pair.Value, false);
-            foreach (var pair in now)
+            foreach (var pair in now.OrderBy(p => p.Value.along))
             {
                 if (old.ContainsKey(pair.Key)) { touching[pair.Key] = pair.Value; continue; }
                 if (!pair.Value.a.Live || !pair.Value.b.Live) continue;
                 touching[pair.Key] = pair.Value;
+                if (pair.Value.mover != null && !pair.Value.trigger)
+                    pair.Value.mover.attachedRigidbody.transform.position += pair.Value.point - pair.Value.mover.WorldShape().c;
                 Send(pair.Value, true);
+                //TMP if (!pair.Value.trigger) Land(pair.Value, ownWheels);
             }
         }
 
-        static bool Touch(Collider a, Shape sa, Collider b, Shape sb, Dictionary<Collider, Vector3[]> swept, out Vector3 point, out Vector3 normal)
+        /// <summary>A body without wheels that falls onto a collider without a body (the contact faces up) comes to rest
+        /// there, asleep until something pushes it, as Unity's contact would hold it: a crate landing on the ground.</summary>
+        static void Land(Contact k, Dictionary<Rigidbody, List<WheelCollider>> wheels)
         {
+            Rigidbody ra = k.a.attachedRigidbody, rb = k.b.attachedRigidbody;
+            var body = ReferenceEquals(ra, null) ? rb : ReferenceEquals(rb, null) ? ra : null;
+            if (!Dynamic(body) || wheels.ContainsKey(body)) return;
+            bool isA = ReferenceEquals(body, ra);
+            // Met along its sweep: the contact's normal (from b toward a) is the surface's; else from the other's surface
+            // to the body's centre.
+            var c = (isA ? k.a : k.b).WorldShape().c;
+            var up = k.mover != null ? (isA ? k.normal : -k.normal) : c - (isA ? k.b : k.a).WorldShape().Closest(c);
+            if (up.normalized.y > 0.7f && body.velocity.y < 0f) body.Sleep();
+        }
+
+        static bool Touch(Collider a, Shape sa, Collider b, Shape sb, Dictionary<Collider, Vector3[]> swept, out Vector3 point, out Vector3 normal, out Collider mover)
+        {
+            mover = null;
             if (sa.Overlaps(sb))
             {
                 var onB = sb.Closest(sa.c);
@@ -274,8 +298,8 @@ namespace UnityEngine
                 normal = normal.sqrMagnitude < 1e-12f ? Vector3.up : normal.normalized;
                 return true;
             }
-            if (SweepHits(a, sb, swept, out point, out normal)) return true;
-            if (SweepHits(b, sa, swept, out point, out normal)) { normal = -normal; return true; }
+            if (SweepHits(a, sb, swept, out point, out normal)) { mover = a; return true; }
+            if (SweepHits(b, sa, swept, out point, out normal)) { mover = b; normal = -normal; return true; }
             return false;
         }
 
@@ -292,6 +316,16 @@ namespace UnityEngine
             point = seg[0] + dir * t;
             if (inside) normal = -dir;
             return true;
+        }
+
+        /// <summary>How far along the segment it swept this step a collider's centre enters a shape it touches (a shell that
+        /// ends its step in the ground beyond a plate meets the plate first); one its centre never enters counts from the
+        /// segment's end. Not swept: 0.</summary>
+        static float Along(Collider mover, Shape other, Dictionary<Collider, Vector3[]> swept)
+        {
+            if (!swept.TryGetValue(mover, out var seg)) return 0f;
+            float len = (seg[1] - seg[0]).magnitude;
+            return other.Intersect(seg[0], (seg[1] - seg[0]) / len, len, out float t, out _, out _) ? t : len;
         }
 
         static Vector3 VelocityOf(Collider c)

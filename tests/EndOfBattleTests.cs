@@ -1,0 +1,106 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class EndOfBattleTests
+{
+    static string Shown(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+
+    /// <summary>A hit that destroys the player's tank.</summary>
+    static void FatalHit(TankData td) { td.TakeDamage(td.Health + 1, Vector3.forward); }
+
+    [Fact]
+    public void DeathOffersOneRespawnTheAdRespawnsThenDefeatIsSavedAndTheMenuFollows()
+    {
+        var player = CaptureVictoryTests.Battle("end-of-battle", 500, "MEDIUM");
+        player.Wait(4.5f);   // after "BATTLE !"
+        var gm = GamePlay_Manager.Instance;
+        var td = gm.Player.GetComponent<TankData>();
+        var start = td.transform.position;
+        td.transform.position += new Vector3(20, 0, 20);
+        FatalHit(td);
+        player.Wait(0.1f);
+        Assert.True(Time.timeScale < 0.5f);
+        Assert.Null(GameObject.Find("MainCanvas"));
+        player.Wait(2.2f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal("", player.Run("click RespawnAd"));
+        player.Wait(1f);
+        Assert.Equal(start, td.transform.position);
+        Assert.Equal(td.MaxHealth, td.Health);
+        Assert.NotNull(GameObject.Find("MainCanvas"));
+        var music = GameObject.Find("Music").GetComponent<AudioSource>();
+        Assert.Equal("Battle 1", music.clip.name);
+        Assert.True(music.isPlaying);
+
+        FatalHit(td);
+        player.Wait(3.5f);
+        Assert.Null(GameObject.Find("RespawnBoard"));
+        Assert.Equal("Defeated", Shown("Defeated"));
+        Assert.Equal("+3", Shown("CoinsCollected"));
+        Assert.Equal(1003, SaveLoadSystem.LoadCoinCollected());
+        Assert.Equal(1f, SaveLoadSystem.LoadProfileData().Death);
+        music.time = music.clip.length;   // the battle track plays to its end
+        player.Wait(2f);
+        Assert.Equal("Victory", music.clip.name);
+
+        Assert.Equal("", player.Run("click BackToMenu"));
+        player.Wait(1.9f);
+        Assert.InRange(GameObject.Find("Curtain").GetComponent<Image>().color.a, 0.9f, 1f);
+        player.Wait(1.5f);
+        Assert.Contains(SceneManager.GetActiveScene().buildIndex, new[] { Scenes.MenuDay, Scenes.MenuNight });
+        Assert.Equal("1003", Shown("Coin"));
+    }
+
+    [Fact]
+    public void VictoryCoinsAddTheDifficultyBonusAndACoinRespawnCostsThirty()
+    {
+        var player = CaptureVictoryTests.Battle("victory-coins", 500, "HARD");
+        player.Wait(4.5f);
+        var gm = GamePlay_Manager.Instance;
+        // Two kills, an assist and 4500 damage: 4 + 1 + 3 = 8 coins from destruction.
+        CombatRecord_System.AddDestroyed();
+        CombatRecord_System.AddDestroyed();
+        CombatRecord_System.AddAssist();
+        CombatRecord_System.AddDamageDeal(4500);
+        gm.RespawnAccepted(true);
+        gm.WinTheGame();
+        Assert.Equal("+8", Shown("CoinsDestruction"));
+        Assert.Equal("+4", Shown("CoinsBonus"));
+        Assert.Equal("-30", Shown("CoinsRepair"));
+        Assert.Equal("-18", Shown("CoinsCollected"));
+        Assert.Equal(982, SaveLoadSystem.LoadCoinCollected());
+
+        foreach (var (difficulty, win, bonus) in new[] { (GameplayDifficulty.Medium, true, "+2"), (GameplayDifficulty.Easy, true, "+0"), (GameplayDifficulty.Hard, false, "+0") })
+        {
+            CombatManager_System.Difficulty = difficulty;
+            gm.SaveAndShowEverything(win);
+            Assert.Equal(bonus, Shown("CoinsBonus"));
+        }
+    }
+
+    [Fact]
+    public void PauseResumesOrQuitsAndRestartBeginsTheRecordsAgain()
+    {
+        var player = CaptureVictoryTests.Battle("pause-restart", 500, "MEDIUM");
+        player.Wait(4.5f);
+        Assert.Equal("", player.Run("click PauseButton"));
+        Assert.True(Time.timeScale < 0.001f);
+        Assert.Equal("", player.Run("click Resume"));
+        Assert.Equal(1f, Time.timeScale);
+        CombatRecord_System.AddShot();
+        player.Run("click PauseButton");
+        Assert.Equal("", player.Run("click QuitBattle"));
+        Assert.Equal("Defeated", Shown("Defeated"));
+
+        Assert.Equal("", player.Run("click Restart"));
+        player.Wait(2.05f);
+        Assert.Equal(Scenes.Loader, SceneManager.GetActiveScene().buildIndex);
+        CombatRecord_System.AddDamageDeal(250);   // a hit recorded after the old battle's last pop-up check
+        player.Wait(1f);
+        Assert.Equal(Scenes.Maps[0, 0], SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(0, CombatRecord_System.GetShotMake());
+        Assert.False(Object.FindObjectOfType<CombatRecord_System>().PenUI.activeSelf);
+    }
+}
