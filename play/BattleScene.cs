@@ -278,6 +278,7 @@ public static partial class Scenes
         musicPlayer.gameplaymanager = gm; musicPlayer.MaxVolume = 0.5f; musicPlayer.VictoryMusic = new AudioClip("Victory", 60f);
         musicPlayer.MusicClip = new[] { new AudioClip("Battle 1", 120f), new AudioClip("Battle 2", 120f) };
         if (!arena) { combat.AutoSpawnAI = false; return; }
+        SceneObjects(player.MainBody);
 
         if (test)
         {

@@ -116,10 +116,11 @@ public static partial class Assets
         t.BoxColliderCenter = new Vector3(0, 1.2f, 0); t.BoxColliderScale = new Vector3(3.6f, 2.4f, 7.8f);
         t.MG_LocalPos = new Vector3(0.5f, 2.3f, 0.5f);
         t.TurretArmorsLocalPos = new[] { new Vector3(0, 0, 1.5f), new Vector3(1, 0, 0), new Vector3(0, 0, -1.5f) };
-        t.TurretArmorsLocalEuler = new Vector3[3];
+        // Each plate faces outward (front, right side, rear): a shell's angle on a plate is taken from its forward.
+        t.TurretArmorsLocalEuler = new[] { Vector3.zero, new Vector3(0, 90, 0), new Vector3(0, 180, 0) };
         t.TurretArmorsLocalScale = new[] { Vector3.one, Vector3.one, Vector3.one };
         t.BodyArmorsLocalPos = new[] { new Vector3(0, 0, 3.5f), new Vector3(1.7f, 0, 0), new Vector3(0, 0, -3.5f) };
-        t.BodyArmorsLocalEuler = new Vector3[3];
+        t.BodyArmorsLocalEuler = new[] { Vector3.zero, new Vector3(0, 90, 0), new Vector3(0, 180, 0) };
         t.BodyArmorsLocalScale = new[] { Vector3.one, Vector3.one, Vector3.one };
         t.EngineStartSmokeLocalPos = new[] { new Vector3(-0.8f, 1.5f, -3.5f), new Vector3(0.8f, 1.5f, -3.5f) };
         t.EngineStartSmokeLocalEuler = new Vector3[2];

@@ -324,7 +324,7 @@ public partial class AI_Move_Engine : MonoBehaviour {
     }
 
     bool ChangeToNextNode() {
-        if (CurrentNode < MovePathPosition.Node.Length - 1) {
+        if (CurrentNode < MovePathPosition.Node.Length - 1 || BackToBase) {
             if (!BackToBase) {
                 CurrentNode++;
             }

@@ -93,8 +93,7 @@ public class AITests
         // The first enemies leave their base (while one is in range, it stays theirs); then the player drives onto it.
         for (int i = 0; i < 20 && CombatManager_System.EnemyTransList.Any(e => Vector3.Distance(e.position, enemyBase.transform.position) < 40); i++) player.Wait(0.5f);
         tank.position = enemyBase.transform.position + Vector3.up * home.y;
-        player.Wait(2f);
-        { var b = enemyBase; System.Console.WriteLine($"DBG t={Time.timeSinceLevelLoad} base={b.transform.position} e={b.e_count} a={b.a_count} cur={b.CurrentPoint} bc={b.BeingCapture} last={b.lastcapstate} st={b.state} tank={tank.position} enemies={string.Join(",", CombatManager_System.EnemyTransList.Select(x => x.position))} allies={CombatManager_System.AllyTransList.Count}"); }
+        for (int i = 0; i < 8 && !enemyBase.BeingCapture; i++) player.Wait(0.5f);
         Assert.True(enemyBase.BeingCapture);
 
         // A path from its base end (z 200) to its front (z 160); the tank stands short of the front and heads there.

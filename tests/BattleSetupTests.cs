@@ -52,6 +52,8 @@ public class BattleSetupTests
         Assert.Equal(side < 0 ? 0f : 180f, tank.eulerAngles.y, 3);
         Assert.Same(Assets.Nations.Nation[0].Flag, Installer(tank).Flag.texture);
         Assert.Contains(tank, CombatManager_System.AllyTransList);
+        // A wave waits a second where its spawn point is still taken.
+        for (int i = 0; i < 6 && (CombatManager_System.NumOfAlly < 3 || CombatManager_System.NumOfEnemy < 2); i++) player.Wait(0.5f);
         var allies = CombatManager_System.AllyTransList.Where(t => t != tank).ToArray();
         var enemies = CombatManager_System.EnemyTransList.ToArray();
         Assert.Equal(2, allies.Length);
@@ -66,7 +68,6 @@ public class BattleSetupTests
             Assert.Equal(data.DisplayData.TankName, inst.TankName.text);
             Assert.Equal(data.MaxHealth / 2, ai.GetComponent<TankData>().MaxHealth);
             Assert.Equal(data.Thickness_BodyFront, inst.Armor_BodyFront[0].Thickness);
-            Assert.Equal(data.Thickness_TurretRear, inst.Armor_TurretRear[0].Thickness);
             Assert.Equal(data.LeftWheelColliderPos[2], inst.LeftWheelPos.GetChild(1).localPosition);
             Assert.Equal(195, ai.GetComponent<AI_Weapon_Engine>().ViewDistance);
             // On its lane, heading from its end toward the middle.

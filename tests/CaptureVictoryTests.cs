@@ -85,9 +85,13 @@ public class CaptureVictoryTests
     {
         var player = Battle("radar", 500, "MEDIUM");
         player.Wait(4.5f);   // "BATTLE !" shows the radar
-        int Icons(string pack) { return GameObject.Find(pack).transform.Cast<Transform>().Count(c => c.gameObject.activeSelf); }
-        Assert.Equal(CombatManager_System.EnemyTransList.Count, Icons("RadarEnemies"));
-        Assert.Equal(CombatManager_System.AllyTransList.Count, Icons("RadarAllies"));
+        void OnRadar(string pack, Transform tank)
+        {
+            var icons = GameObject.Find(pack).transform.Cast<RectTransform>().Where(c => c.gameObject.activeSelf);
+            Assert.Contains(icons, c => Vector2.Distance(c.anchoredPosition, new Vector2(tank.position.x, tank.position.z)) < 3f);
+        }
+        Assert.All(CombatManager_System.EnemyTransList, t => OnRadar("RadarEnemies", t));
+        Assert.All(CombatManager_System.AllyTransList, t => OnRadar("RadarAllies", t));
         var me = GamePlay_Manager.Instance.Player.position;
         Assert.Equal(new Vector2(me.x, me.z), GameObject.Find("RadarPlayer").GetComponent<RectTransform>().anchoredPosition);
         Assert.Equal(new Vector2(-100, 0), GameObject.Find("RadarPointA").GetComponent<RectTransform>().anchoredPosition);

@@ -88,35 +88,40 @@ public class MainGunTests
 
     /// <summary>Volleys of ten player APDS shells (damage 10, penetration 200) from 5 m at the turret front plate of
     /// the tank ahead, made 100 thick: every shell goes through the plate that faces the gun; turned 88 degrees, the
-    /// plate throws nearly all of them off; through a cover smoke their damage is halved. A shell that bounces counts
-    /// as a hit and deals nothing.</summary>
+    /// plate throws nearly all of them off; five at the rear plate from behind, as thick, go through for double damage;
+    /// through a cover smoke their damage is halved. A shell that bounces counts as a hit and deals nothing.</summary>
     [Fact]
-    public void ShellsPenetrateByThicknessAndSlopeAndSmokeHalvesThem()
+    public void ShellsPenetrateByThicknessAndSlopeRearsTakeDoubleAndSmokeHalvesThem()
     {
         var player = TestBattle("penetration", 30, 1f);
         var target = Target("TestTarget1");
-        var plate = UnityEngine.Object.FindObjectsOfType<Amor_Engine>().Single(a => a.tankdata == target && a.name == "TurretArmorsFront");
-        plate.Thickness = 100;
+        Amor_Engine Plate(string name) { return UnityEngine.Object.FindObjectsOfType<Amor_Engine>().Single(a => a.tankdata == target && a.name == name); }
+        var plate = Plate("TurretArmorsFront");
+        plate.Thickness = Plate("TurretArmorsRear").Thickness = 100;
         var gun = new GameObject("TestGun").transform;
         gun.position = plate.transform.position - Vector3.forward * 5;
-        float Volley()
+        var rearGun = new GameObject("TestRearGun").transform;
+        rearGun.position = Plate("TurretArmorsRear").transform.position + Vector3.forward * 5;
+        rearGun.eulerAngles = new Vector3(0, 180, 0);
+        float Volley(Transform from, int count)
         {
             float before = target.Health;
-            for (int i = 0; i < 10; i++) Assets.Amunation.ShootAPDS(gun, 10, 200, true, "ally", 50);
+            for (int i = 0; i < count; i++) Assets.Amunation.ShootAPDS(from, 10, 200, true, "ally", 50);
             player.Wait(0.5f);
             return before - target.Health;
         }
 
         // 200 / 100 = 2: each shell deals 12 (the most) times 0.8 to 1.2.
-        Assert.InRange(Volley(), 96f, 144f);
+        Assert.InRange(Volley(gun, 10), 96f, 144f);
         plate.transform.Rotate(0, 88, 0);
         // 2 * cos 88 = 0.07: a shell that does go through deals 8 times 0.8 to 1.2.
-        Assert.True(Volley() < 64f);
+        Assert.True(Volley(gun, 10) < 64f);
         plate.transform.Rotate(0, -88, 0);
+        Assert.InRange(Volley(rearGun, 5), 96f, 144f);
         Assets.Amunation.ShootCoverSmoke(gun.position);
-        Assert.InRange(Volley(), 48f, 72f);
+        Assert.InRange(Volley(gun, 10), 48f, 72f);
 
-        Assert.Equal(30, CombatRecord_System.GetShotHit());
+        Assert.Equal(35, CombatRecord_System.GetShotHit());
         Assert.Equal(target.MaxHealth - target.Health, CombatRecord_System.GetDamdeal(), 2);
     }
 

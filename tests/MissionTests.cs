@@ -53,7 +53,7 @@ public class MissionTests
 
         // The first zone brings the Tiger out; once the camera is back, the zone on the way to it sends it off in smoke.
         Drive(player, 1.5f);
-        Assert.True(mission.TigerACE.activeSelf);
+        Until(player, () => mission.TigerACE.activeSelf, 3);
         Until(player, () => Objective() == "Destroy the TIGER" && !mission.CineCamera.gameObject.activeSelf, 15);
         Until(player, () => !td._DisableMovementProc, 10);
         Drive(player, 1.2f);

@@ -267,7 +267,7 @@ namespace UnityEngine
                 if (pair.Value.mover != null && !pair.Value.trigger)
                     pair.Value.mover.attachedRigidbody.transform.position += pair.Value.point - pair.Value.mover.WorldShape().c;
                 Send(pair.Value, true);
-                //TMP if (!pair.Value.trigger) Land(pair.Value, ownWheels);
+                if (!pair.Value.trigger) Land(pair.Value, ownWheels);
             }
         }
 
