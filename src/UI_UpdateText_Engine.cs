@@ -22,6 +22,8 @@ public class UI_UpdateText_Engine : MonoBehaviour
 
     public void UpdateText(string newText, bool onlyUpdateValue)
     {
+        // A newer text replaces one still fading, so two fades never pull the alpha against each other.
+        StopAllCoroutines();
         StartCoroutine(UpdateNewTextProc(newText, onlyUpdateValue));
     }
 

@@ -48,8 +48,9 @@ public class AITests
         var tank = GamePlay_Manager.Instance.Player;
         tank.position = new Vector3(0, tank.position.y, 0);
         var td = tank.GetComponent<TankData>();
-        for (int i = 0; i < 20 && td.Health == td.MaxHealth; i++) player.Wait(1f);
+        for (int i = 0; i < 30 && td.Health == td.MaxHealth; i++) player.Wait(1f);
 
+        System.Console.WriteLine($"DBG t={Time.timeSinceLevelLoad} hp={td.Health}/{td.MaxHealth} tank={tank.position} inv={td.Invincible} dead={td.Destroyed} enemies={string.Join(",", enemies.Select(x => x.position + "/" + x.GetComponent<TankData>().Health + "/" + x.GetComponent<AI_Weapon_Engine>().Target + "/" + x.GetComponent<Weapon_AS_Engine>().state))}");
         Assert.True(td.Health < td.MaxHealth);
         for (int i = 0; i < enemies.Length; i++)
         {

@@ -72,6 +72,7 @@ public class AirTests
     public void HealingPointMendsOnlyTheAlliesInsideIt()
     {
         var player = CaptureVictoryTests.Battle("air-healing", 2, "EASY");
+        GameObject.Find("AllyRocketLauncher").SetActive(false);   // it would fire at the enemy by the base
         var me = Me();
         var allyBase = Object.FindObjectOfType<VictoryPoint_Manager>().AllyBase_Capture_Point.transform.position;
         var between = Vector3.Lerp(me.transform.position, allyBase, 0.5f);

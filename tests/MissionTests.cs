@@ -60,15 +60,21 @@ public class MissionTests
         Until(player, () => !mission.TigerACE.activeSelf, 3);
         Assert.False(mission.TigerDisappearEventGet.activeSelf);
 
-        // Squad 1 comes out with its count; once it is gone, squad 2.
+        // Squad 1 comes out with its count (the last count shows, however close the kills); once it is gone, squad 2.
         Assert.True(mission.Squad1Parent.gameObject.activeSelf);
         Until(player, () => Objective() == "Destroy Enemy (0/6)", 15);
         Destroy(mission.Squad1Parent, 0, 1);
         player.Wait(1.5f);
         Assert.Equal("Destroy Enemy (1/6)", Objective());
         Assert.False(mission.Squad2Parent.gameObject.activeSelf);
-        Destroy(mission.Squad1Parent, 1, 5);
+        for (int i = 1; i < 6; i++)
+        {
+            Destroy(mission.Squad1Parent, i, 1);
+            player.Wait(0.3f);
+        }
         Until(player, () => mission.Squad2Parent.gameObject.activeSelf, 2);
+        player.Wait(1f);
+        Assert.Equal("Destroy Enemy (6/6)", Objective());
 
         // Squad 2 gone, the air raid comes over the player, then victory.
         Until(player, () => !mission.CineCamera.gameObject.activeSelf && mission.PlayerCanvas.activeSelf, 15);

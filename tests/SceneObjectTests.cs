@@ -19,31 +19,71 @@ public class SceneObjectTests
         return player;
     }
 
+    /// <summary>The tree or the parked vehicle by the player's spawn (the player starts at either end).</summary>
+    static GameObject Near(string name)
+    {
+        var tank = GamePlay_Manager.Instance.Player.position;
+        foreach (var t in Object.FindObjectsOfType<Transform>())
+            if (t.name == name && Vector3.Distance(t.position, tank) < 40) return t.gameObject;
+        return null;
+    }
+
     /// <summary>A shot straight ahead blows up the vehicle parked on the gun's line; driving on knocks down the tree by the
     /// spawn, which tips over and goes.</summary>
     [Fact]
     public void AShellBlowsUpTheParkedVehicleAndTheTankFellsTheTree()
     {
         var player = Battle("scene-objects");
-        var vehicle = GameObject.Find("ParkedVehicle");
+        var vehicle = Near("ParkedVehicle");
         var explosion = vehicle.transform.GetChild(0).gameObject;
-        var tree = GameObject.Find("Tree");
+        var tree = Near("Tree");
         Assert.False(explosion.activeSelf);
 
         player.Run("press Fire");
         player.Run("release Fire");
-        for (int k = 0; k < 25; k++) { player.Wait(0.02f); var sh = GameObject.Find("APDS(Clone)"); System.IO.File.AppendAllText("/tmp/p18/dbg.txt", Time.time + " " + (sh ? sh.transform.position.ToString() + sh.activeInHierarchy : "none") + " tank " + GamePlay_Manager.Instance.Player.position + " " + GamePlay_Manager.Instance.Player.eulerAngles + " w " + GamePlay_Manager.Instance.Player.GetComponent<Weapon_AS_Engine>().shelltype + "\n"); }
+        player.Wait(0.5f);
         Assert.True(explosion.activeSelf);
         Assert.True(explosion.GetComponent<ParticleSystem>().isPlaying);
-        Assert.False(vehicle.GetComponent<BoxCollider>().enabled);
 
         player.Run("press Joystick");
         player.Run("drag Joystick 0 100");
         player.Wait(1.5f);
-        Assert.False(tree.GetComponent<BoxCollider>().enabled);
         Assert.NotNull(tree.transform.parent);
         player.Run("release Joystick");
         player.Wait(1f);
         Assert.True(tree == null);
+    }
+
+    /// <summary>The wreck takes no second explosion from a second shot, sinks from 10 s after the hit and is gone by 12 s;
+    /// the tree takes no second hit (its box is off) while it falls.</summary>
+    [Fact]
+    public void AVehicleBlowsUpOnceAndSinksAwayATreeFallsOnce()
+    {
+        var player = Battle("scene-objects-once");
+        var vehicle = Near("ParkedVehicle");
+        var smoke = vehicle.transform.GetChild(0).GetComponent<ParticleSystem>();
+        var tree = Near("Tree");
+        player.Run("press Fire");
+        player.Run("release Fire");
+        player.Wait(0.5f);
+        Assert.False(vehicle.GetComponent<BoxCollider>().enabled);
+        smoke.Stop();
+        float height = vehicle.transform.position.y;
+
+        player.Run("press Joystick");
+        player.Run("drag Joystick 0 100");
+        for (int i = 0; i < 20 && !tree.transform.parent; i++) player.Wait(0.1f);
+        Assert.NotNull(tree.transform.parent);
+        Assert.False(tree.GetComponent<BoxCollider>().enabled);
+        player.Run("release Joystick");
+
+        player.Wait(6.5f);
+        player.Run("press Fire");
+        player.Run("release Fire");
+        player.Wait(0.5f);
+        Assert.False(smoke.isPlaying);
+        Assert.Equal(height, vehicle.transform.position.y);
+        player.Wait(5f);
+        Assert.True(vehicle == null);
     }
 }

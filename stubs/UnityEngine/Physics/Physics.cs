@@ -234,12 +234,25 @@ namespace UnityEngine
 
             // 2. Contacts: pairs with at least one body; a non-trigger pair needs a non-kinematic body.
             var shapes = solid.Select(c => c.WorldShape()).ToArray();
+            var bodies = solid.Select(c => bodyOf[c]).ToArray();
+            // Each collider's box, grown over the segment it swept, rules out the pairs that cannot touch.
+            var lo = new Vector3[solid.Length];
+            var hi = new Vector3[solid.Length];
+            for (int i = 0; i < solid.Length; i++)
+            {
+                lo[i] = shapes[i].min; hi[i] = shapes[i].max;
+                if (!swept.TryGetValue(solid[i], out var seg)) continue;
+                var back = seg[0] - seg[1];
+                lo[i] = Vector3.Min(lo[i], lo[i] + back); hi[i] = Vector3.Max(hi[i], hi[i] + back);
+            }
             var now = new Dictionary<long, Contact>();
             for (int i = 0; i < solid.Length; i++)
                 for (int j = i + 1; j < solid.Length; j++)
                 {
+                    if (lo[i].x > hi[j].x || lo[j].x > hi[i].x || lo[i].y > hi[j].y || lo[j].y > hi[i].y
+                        || lo[i].z > hi[j].z || lo[j].z > hi[i].z) continue;
                     Collider a = solid[i], b = solid[j];
-                    Rigidbody ra = bodyOf[a], rb = bodyOf[b];
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     if (ReferenceEquals(ra, null) && ReferenceEquals(rb, null)) continue;
                     if (ReferenceEquals(ra, rb)) continue;
                     if ((ra != null && !ra.detectCollisions) || (rb != null && !rb.detectCollisions)) continue;
