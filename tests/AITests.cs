@@ -44,13 +44,12 @@ public class AITests
         var enemies = CombatManager_System.EnemyTransList.ToArray();
         Assert.NotEmpty(enemies);
         var spawns = enemies.Select(e => e.position).ToArray();
-        // The player has driven to the middle point, on the enemies' way.
+        // The player has driven to the middle, on the first enemy's lane.
         var tank = GamePlay_Manager.Instance.Player;
-        tank.position = new Vector3(0, tank.position.y, 0);
+        tank.position = new Vector3(spawns[0].x, tank.position.y, 0);
         var td = tank.GetComponent<TankData>();
         for (int i = 0; i < 30 && td.Health == td.MaxHealth; i++) player.Wait(1f);
 
-        System.Console.WriteLine($"DBG t={Time.timeSinceLevelLoad} hp={td.Health}/{td.MaxHealth} tank={tank.position} inv={td.Invincible} dead={td.Destroyed} enemies={string.Join(",", enemies.Select(x => x.position + "/" + x.GetComponent<TankData>().Health + "/" + x.GetComponent<AI_Weapon_Engine>().Target + "/" + x.GetComponent<Weapon_AS_Engine>().state))}");
         Assert.True(td.Health < td.MaxHealth);
         for (int i = 0; i < enemies.Length; i++)
         {
