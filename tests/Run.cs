@@ -18,6 +18,8 @@ public static class Run
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
         var player = new Player();
         player.Start();
+        // The same draws each run, so a test's battle plays out the same way every time.
+        UnityEngine.Random.InitState(1);
         return player;
     }
 }
