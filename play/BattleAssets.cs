@@ -266,20 +266,9 @@ public static partial class Assets
     {
         var data = Tanks[0];
         string foe = side == "ally" ? "enemy" : "ally";
-        Transform O(string n, Transform p, Vector3 at = default(Vector3), bool on = true)
-        {
-            var t = Build.Obj(n, p, on).transform;
-            t.localPosition = at;
-            return t;
-        }
-        Transform Mesh(string n, Transform p, Vector3 at = default(Vector3))
-        {
-            var t = O(n, p, at);
-            t.gameObject.AddComponent<MeshFilter>();
-            t.gameObject.AddComponent<MeshRenderer>();
-            return t;
-        }
-        T Add<T>(string n, Transform p, Vector3 at = default(Vector3)) where T : Component { return O(n, p, at).gameObject.AddComponent<T>(); }
+        Transform O(string n, Transform p, Vector3 at = default(Vector3), bool on = true) { return Build.At(n, p, at, on); }
+        Transform Mesh(string n, Transform p, Vector3 at = default(Vector3)) { return Build.Mesh(n, p, at); }
+        T Add<T>(string n, Transform p, Vector3 at = default(Vector3)) where T : Component { return Build.At(n, p, at).gameObject.AddComponent<T>(); }
 
         var root = Build.Obj(name, parent, active);
         root.tag = side;

@@ -6,19 +6,7 @@ using Xunit;
 
 public class DrivingTests
 {
-    /// <summary>The first map by day, opened as MainMenu_Manager.EnterScene does, waited until the HUD shows.</summary>
-    static Player Battle(string name)
-    {
-        var player = Run.Start(name);
-        PlayerPrefs.SetString("NATION_NAME", "USA");
-        player.Wait(1f);
-        PlayerPrefs.SetString("ARCADE_TIMECONDITION", "DAY");
-        PlayerPrefs.SetString("ARCADE_DIFFICULTY", "MEDIUM");
-        Object.FindObjectOfType<MainMenu_Manager>().EnterScene(0);
-        player.Wait(1f);
-        for (int i = 0; i < 12 && !GamePlay_Manager.Instance.MainCanvas.activeSelf; i++) player.Wait(0.5f);
-        return player;
-    }
+    static Player Battle(string name) { return Run.Map0(name); }
 
     static float Yaw(Transform t) { return t.eulerAngles.y; }
 

@@ -22,4 +22,18 @@ public static class Run
         UnityEngine.Random.InitState(1);
         return player;
     }
+
+    /// <summary>The first map by day, opened as MainMenu_Manager.EnterScene does, waited until the HUD shows.</summary>
+    public static Player Map0(string name)
+    {
+        var player = Start(name);
+        UnityEngine.PlayerPrefs.SetString("NATION_NAME", "USA");
+        player.Wait(1f);
+        UnityEngine.PlayerPrefs.SetString("ARCADE_TIMECONDITION", "DAY");
+        UnityEngine.PlayerPrefs.SetString("ARCADE_DIFFICULTY", "MEDIUM");
+        UnityEngine.Object.FindObjectOfType<MainMenu_Manager>().EnterScene(0);
+        player.Wait(1f);
+        for (int i = 0; i < 12 && !GamePlay_Manager.Instance.MainCanvas.activeSelf; i++) player.Wait(0.5f);
+        return player;
+    }
 }
