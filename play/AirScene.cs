@@ -11,18 +11,8 @@ public static partial class Scenes
     static void Aircraft(Tank_Weapon_Controler aim, TankInstaller player, Transform pack, UIRadar_Engine radar, Assets.BattlePrefabs prefabs)
     {
         var a = Assets.Amunation;
-        Transform Obj(string name, Transform parent, Vector3 at = default(Vector3), bool active = false)
-        {
-            var t = Build.Obj(name, parent, active).transform;
-            t.localPosition = at;
-            return t;
-        }
-        Ability_countdown Ability(string name, UnityAction onClick)
-        {
-            var cd = Build.Button(name, pack, onClick).gameObject.AddComponent<Ability_countdown>();
-            cd.CountdownImage = Build.Add<Image>(name + "Countdown", cd.transform);
-            return cd;
-        }
+        Transform Obj(string name, Transform parent, Vector3 at = default(Vector3), bool active = false) { return Build.At(name, parent, at, active); }
+        Ability_countdown Ability(string name, UnityAction onClick) { return AbilityButton(name, pack, onClick); }
 
         // Fighters for 20 s: two A-10s (guns) or two Typhoons (rockets) on the enemies within 300 of the tank (the zone's
         // x scale times 10).

@@ -28,13 +28,7 @@ public static partial class Scenes
         Text T(string name, Transform parent, string text = "") { return Build.Text(name, parent, text); }
         Image Img(string name, Transform parent, bool active = true) { return Build.Add<Image>(name, parent, active); }
         Button B(string name, Transform parent, UnityAction onClick, bool active = true) { return Build.Button(name, parent, onClick, active); }
-        // An ability button: its countdown shows on a child image.
-        Ability_countdown Ability(string name, Transform parent, UnityAction onClick)
-        {
-            var cd = B(name, parent, onClick).gameObject.AddComponent<Ability_countdown>();
-            cd.CountdownImage = Img(name + "Countdown", cd.transform);
-            return cd;
-        }
+        Ability_countdown Ability(string name, Transform parent, UnityAction onClick) { return AbilityButton(name, parent, onClick); }
 
         // ---- Managers. SaveLoadSystem comes first: its Awake sets the save paths that the tanks read when installed.
         Obj("SaveLoadSystem").gameObject.AddComponent<SaveLoadSystem>();

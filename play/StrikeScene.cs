@@ -9,21 +9,19 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
+    /// <summary>An ability button in the tank's pack, with its Ability_countdown and countdown image.</summary>
+    static Ability_countdown AbilityButton(string name, Transform pack, UnityAction onClick)
+    {
+        var cd = Build.Button(name, pack, onClick).gameObject.AddComponent<Ability_countdown>();
+        cd.CountdownImage = Build.Add<Image>(name + "Countdown", cd.transform);
+        return cd;
+    }
+
     static void Strikes(Tank_Weapon_Controler aim, TankInstaller player, TankData td, Transform pack)
     {
         var a = Assets.Amunation;
-        Transform Obj(string name, Transform parent, Vector3 at = default(Vector3))
-        {
-            var t = Build.Obj(name, parent, false).transform;
-            t.localPosition = at;
-            return t;
-        }
-        Ability_countdown Ability(string name, UnityAction onClick)
-        {
-            var cd = Build.Button(name, pack, onClick).gameObject.AddComponent<Ability_countdown>();
-            cd.CountdownImage = Build.Add<Image>(name + "Countdown", cd.transform);
-            return cd;
-        }
+        Transform Obj(string name, Transform parent, Vector3 at = default(Vector3)) { return Build.At(name, parent, at, false); }
+        Ability_countdown Ability(string name, UnityAction onClick) { return AbilityButton(name, pack, onClick); }
 
         // The aim stick: how far it is pushed puts the focus point between the muzzle and 200 ahead of the turret.
         var stick = Build.Add<JoyStick_Manager>("BarrageAim", pack);

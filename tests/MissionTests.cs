@@ -10,12 +10,7 @@ public class MissionTests
     static void Click(Player player, string name) { Assert.Equal("", player.Run("click " + name)); }
     static string Objective() { return GameObject.Find("ObjectiveText").GetComponent<Text>().text; }
 
-    /// <summary>Runs the frames until the condition holds, for at most the given game seconds.</summary>
-    static void Until(Player player, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f) player.Wait(0.5f);
-        Assert.True(done());
-    }
+    static void Until(Player player, Func<bool> done, float seconds) { Run.Until(player, done, seconds); }
 
     static void Drive(Player player, float seconds)
     {

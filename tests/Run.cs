@@ -36,4 +36,11 @@ public static class Run
         for (int i = 0; i < 12 && !GamePlay_Manager.Instance.MainCanvas.activeSelf; i++) player.Wait(0.5f);
         return player;
     }
+
+    /// <summary>Runs the frames until the condition holds, for at most the given game seconds.</summary>
+    public static void Until(Player player, Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.5f) player.Wait(0.5f);
+        Assert.True(done());
+    }
 }

@@ -11,12 +11,7 @@ public class TutorialTests
     static bool On(string name) { return GameObject.Find(name) != null; }
     static int Scene() { return SceneManager.GetActiveScene().buildIndex; }
 
-    /// <summary>Runs the frames until the condition holds, for at most the given game seconds.</summary>
-    static void Until(Player player, Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f) player.Wait(0.5f);
-        Assert.True(done());
-    }
+    static void Until(Player player, Func<bool> done, float seconds) { Run.Until(player, done, seconds); }
 
     static void Drive(Player player, int dy, float seconds)
     {
