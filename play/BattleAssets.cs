@@ -434,6 +434,8 @@ public static partial class Assets
             bar.FillImage = Build.Add<Image>("HealthFill", bar.transform);
             bar.BG = Build.Add<RawImage>("DamageNotice", bar.transform, false);
             bar.DM = Build.Text(side == "ally" ? "AllyDamage" : "EnemyDamage", bar.BG.transform);
+            bar.RepairFill = Build.Add<Image>("RepairFill", bar.transform, false);
+            bar.RepairText = Build.Text(side == "ally" ? "AllyRepair" : "EnemyRepair", bar.RepairFill.transform);
             inst.TankName = Build.Text(side == "ally" ? "AllyName" : "EnemyName", holder.transform);
             Build.Set(td, "HealthBarHolder", holder);
             Build.Set(sound, "aimoveengine", move);

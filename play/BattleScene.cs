@@ -134,6 +134,10 @@ public static partial class Scenes
 
         var health = td.healthbar = Build.Add<HealthBar_Engine>("HealthBar", canvas);
         health.FillImage = Img("HealthFill", health.transform);
+        health.RepairFill = Img("RepairFill", health.transform, false);
+        health.RepairText = T("RepairText", health.RepairFill.transform);
+        td.RepairingDisplayUI = T("Repairing", hud, "Repairing").gameObject;
+        td.RepairingDisplayUI.SetActive(false);
         var directions = Ui("HitDirections", hud);
         var damDirection = Build.Add<DamDirection_System>("DamDirection", directions);
         damDirection.CamPlacement = placement; damDirection.TimeForEach = 2; damDirection.amunation = Assets.Amunation;
@@ -303,7 +307,8 @@ public static partial class Scenes
         combat.HTL_CombatPath_Container = Paths("HTL", false);
         combat.LTH_CombatPath_Container = Paths("LTH", true);
 
-        // Capture points: three in the middle, a base at each end (the base counts its owner present while unopposed).
+        // Capture points: three in the middle, a base at each end where the middle path ends (the base counts its owner present
+        // while unopposed).
         var points = Obj("CapturePoints");
         CapturePoint_Engine Point(string name, Vector3 position, FlagState owner)
         {
@@ -329,8 +334,8 @@ public static partial class Scenes
             Point("PointB", new Vector3(Lanes[1], 0, 0), FlagState.None),
             Point("PointC", new Vector3(Lanes[2], 0, 0), FlagState.None),
         };
-        victory.AllyBase_Capture_Point = Point("AllyBase", new Vector3(0, 0, -430), FlagState.Ally);
-        victory.EnemyBase_Capture_Point = Point("EnemyBase", new Vector3(0, 0, 430), FlagState.Enemy);
+        victory.AllyBase_Capture_Point = Point("AllyBase", new Vector3(0, 0, -400), FlagState.Ally);
+        victory.EnemyBase_Capture_Point = Point("EnemyBase", new Vector3(0, 0, 400), FlagState.Enemy);
         HealingPoint(victory.AllyBase_Capture_Point.transform);
         // The guns by the bases (they go with their base when the ends swap): the enemy's AT gun and gun placement, the
         // allies' rocket launcher.

@@ -58,6 +58,7 @@ public class Mission1Manager : MonoBehaviour
     void DisableTiger()
     {
         TigerACE.SetActive(false);
+        CombatManager_System.ProcessWithTransList(TigerACE.GetComponent<TankInstaller>().MainBody, TransListOrder.Remove);
         AnnouceSystem_Engine.Instance.AnnouceBad("Where he go ???", 2);
         StartCoroutine(SquadAppear_Cinematic(Squad1CameraPos, Squad1Parent, "Enemy incoming !!!", 3f, Squad2Begin));
         //Begin Squad 1 Now

@@ -243,7 +243,7 @@ public class TankData : MonoBehaviour
             // Clamping stops repair from pushing Health above MaxHealth; the check above skips the
             // health bar update when health is already full.
             Health = Mathf.Clamp(Health, 0, MaxHealth);
-            healthbar.ChangeHealthBar(Health, MaxHealth);
+            healthbar.PerformRepair(Health, MaxHealth, HealthGet);
         }
     }
 
@@ -554,7 +554,8 @@ public class TankData : MonoBehaviour
     private IEnumerator ClearEverything()
     {
         // Switching off control scripts and making the body kinematic freezes the destroyed player
-        // vehicle so RespawnProc can turn it back on.
+        // vehicle so RespawnProc can turn it back on; the wreck leaves the combat lists until then.
+        CombatManager_System.ProcessWithTransList(transform, TransListOrder.Remove);
         Tank_Weapon_Controler twc = GetComponent<Tank_Weapon_Controler>();
         if (twc)
         {
@@ -593,6 +594,7 @@ public class TankData : MonoBehaviour
 
         transform.position = pos;
         transform.eulerAngles = euler;
+        CombatManager_System.ProcessWithTransList(transform, TransListOrder.Add);
 
         if (DestroyEffect)
         {

@@ -131,11 +131,9 @@ public class UIRadar_Engine : MonoBehaviour
     // Whenever the radar panel is called, process radar
     private void OnEnable()
     {
-        // ProcessNew draws the tanks and the player, Process the mission objects and aircraft (its
-        // tank pass must find the same tanks through CastMask); both stop whenever this object is
-        // disabled and restart fresh on the next enable.
+        // Runs ProcessNew, not Process; the coroutine stops whenever this object is disabled and
+        // restarts fresh on the next enable.
         StartCoroutine(ProcessNew());
-        StartCoroutine(Process());
         // Hides every direct child, including the icon packs and player point, right after
         // enabling; callers turn the display on with DisplayActive(true).
         DisplayActive(false);
@@ -151,7 +149,7 @@ public class UIRadar_Engine : MonoBehaviour
 
     /// <summary>
     /// Physics-based variant: finds units by tag inside an overlap sphere and also draws mission
-    /// objects and fighters.
+    /// objects and fighters. Nothing shown starts it.
     /// </summary>
     IEnumerator Process()
     {

@@ -93,6 +93,7 @@ public class AITests
         // The first enemies leave their base (while one is in range, it stays theirs); then the player drives onto it.
         for (int i = 0; i < 20 && CombatManager_System.EnemyTransList.Any(e => Vector3.Distance(e.position, enemyBase.transform.position) < 40); i++) player.Wait(0.5f);
         tank.position = enemyBase.transform.position + Vector3.up * home.y;
+        tank.GetComponent<TankData>().Invincible = true;   // the enemies called back would destroy it, and a wreck takes no base
         for (int i = 0; i < 8 && !enemyBase.BeingCapture; i++) player.Wait(0.5f);
         Assert.True(enemyBase.BeingCapture);
 

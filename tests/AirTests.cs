@@ -23,10 +23,10 @@ public class AirTests
     static TankData Me() { return GamePlay_Manager.Instance.Player.GetComponent<TankData>(); }
     static int AircraftOnRadar() { return UIRadar_Engine.Instance.FightersPack.Cast<Transform>().Count(t => t.gameObject.activeInHierarchy); }
 
-    /// <summary>The dive bombers go where the camera looks (the enemy 200 ahead), show on the radar and bomb the enemy
-    /// there; the bombs hurt either side, but only within 20 of where they fall.</summary>
+    /// <summary>The dive bombers go where the camera looks (the enemy 200 ahead) and bomb the enemy there (the radar's
+    /// ProcessNew draws no aircraft); the bombs hurt either side, but only within 20 of where they fall.</summary>
     [Fact]
-    public void DiveBombersShowOnTheRadarAndBombTheEnemyTheCameraLooksAt()
+    public void DiveBombersBombTheEnemyTheCameraLooksAt()
     {
         var player = TestBattle("air-dive");
         var there = Target("TestTarget1");
@@ -35,7 +35,7 @@ public class AirTests
         player.Wait(1f);
         Assert.Equal("", player.Run("click DiveBomberButton"));
         player.Wait(1f);
-        Assert.Equal(3, AircraftOnRadar());
+        Assert.Equal(0, AircraftOnRadar());
         player.Wait(3f);
         Assert.True(there.Health < health);
         Assert.Equal(Me().MaxHealth, Me().Health);
@@ -52,7 +52,7 @@ public class AirTests
         Assert.Equal(500, me.Health);
         Assert.Equal("", player.Run("click RepairDropButton"));
         player.Wait(1f);
-        Assert.Equal(1, AircraftOnRadar());
+        Assert.Equal(0, AircraftOnRadar());
         player.Wait(6f);
         var crates = Object.FindObjectsOfType<RepairCore_Engine>();
         Assert.Equal(2, crates.Length);
@@ -73,6 +73,7 @@ public class AirTests
     {
         var player = CaptureVictoryTests.Battle("air-healing", 2, "EASY");
         GameObject.Find("AllyRocketLauncher").SetActive(false);   // it would fire at the enemy by the base
+        foreach (var ally in Object.FindObjectsOfType<AI_Weapon_Engine>().Where(w => w.CompareTag("ally"))) ally.ViewDistance = 0;   // so would the allies' tanks
         var me = Me();
         var allyBase = Object.FindObjectOfType<VictoryPoint_Manager>().AllyBase_Capture_Point.transform.position;
         var between = Vector3.Lerp(me.transform.position, allyBase, 0.5f);

@@ -81,7 +81,7 @@ public class CaptureVictoryTests
     }
 
     [Fact]
-    public void RadarShowsTheTanksThePointsTheAircraftAndTheSupportSignals()
+    public void RadarShowsTheTanksThePointsAndTheSupportSignalsNotTheAircraft()
     {
         var player = Battle("radar", 500, "MEDIUM");
         player.Wait(4.5f);   // "BATTLE !" shows the radar
@@ -102,9 +102,7 @@ public class CaptureVictoryTests
         radar.AddFighterObject(fighter);
         int signal = radar.CreateSupportSignal(2f, Color.green);
         player.Wait(0.2f);
-        var icon = (RectTransform)GameObject.Find("RadarFighters").transform.GetChild(0);
-        Assert.True(icon.gameObject.activeSelf);
-        Assert.Equal(new Vector2(100, 50), icon.anchoredPosition);
+        Assert.Equal(0, GameObject.Find("RadarFighters").transform.childCount);   // ProcessNew, as the first commit runs it, draws no aircraft
         var mark = GameObject.Find("RadarSignals").transform.GetChild(signal);
         Assert.True(mark.gameObject.activeSelf);
         Assert.Equal(Color.green, mark.GetComponent<Image>().color);
@@ -112,7 +110,6 @@ public class CaptureVictoryTests
         radar.RemoveFighterObject(fighter);
         radar.RemoveSupportSignal(signal);
         player.Wait(0.2f);
-        Assert.False(icon.gameObject.activeSelf);
         Assert.False(mark.gameObject.activeSelf);
     }
 }

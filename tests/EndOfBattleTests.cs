@@ -53,6 +53,31 @@ public class EndOfBattleTests
         Assert.Equal("1003", Shown("Coin"));
     }
 
+    /// <summary>The player's wreck leaves the allies' list: killed by the spawn, the ad's respawn still comes there; killed
+    /// on a point all but ours, the wreck does not take it.</summary>
+    [Fact]
+    public void ADeadPlayersTankNeitherBlocksItsOwnRespawnNorCaptures()
+    {
+        var player = Run.Map0("dead-player");
+        var gm = GamePlay_Manager.Instance;
+        var td = gm.Player.GetComponent<TankData>();
+        var start = td.transform.position;
+        td.transform.position += new Vector3(2, 0, 2);   // a few metres on from the spawn
+        FatalHit(td);
+        player.Wait(2.3f);
+        Assert.Equal("", player.Run("click RespawnAd"));
+        player.Wait(1f);
+        Assert.Equal(start, td.transform.position);
+        Assert.True(gm.MainCanvas.activeSelf);
+
+        var pointB = Object.FindObjectOfType<VictoryPoint_Manager>().World_Capture_Point[1];
+        td.transform.position = new Vector3(pointB.transform.position.x, start.y, pointB.transform.position.z);
+        pointB.CurrentPoint = pointB.MaxPoint - 1;
+        FatalHit(td);
+        player.Wait(3.5f);
+        Assert.Equal(CapturePointState.None, pointB.state);
+    }
+
     [Fact]
     public void VictoryCoinsAddTheDifficultyBonusAndACoinRespawnCostsThirty()
     {
