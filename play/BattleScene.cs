@@ -257,8 +257,6 @@ public static partial class Scenes
         curtain.gameObject.AddComponent<Image>();
         curtain.IsFadeOut = true;
         gm.SceneCurtain = curtain.gameObject;
-        // A network player's tank, spawned as a NetworkManager would, when the setting asks for it (play/NetworkScene.cs).
-        if (NetworkHost) NetworkManager(gm);
 
         // ---- The combat: nations, difficulty, paths and spawns (the test mode respawns standing targets instead).
         var combatObject = Obj("CombatManager");

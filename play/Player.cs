@@ -1,5 +1,6 @@
 // The host's frame loop and typed input: `click NAME`, `press NAME`, `release NAME`, `drag NAME DX DY`,
-// `type NAME TEXT`, `set NAME VALUE`, `wait SECONDS`, `quit`. Each acts on the active object of that name.
+// `type NAME TEXT`, `set NAME VALUE`, `wait SECONDS`, `quit`. Each acts on the active object of that name (`NAME#N`: the
+// Nth of several).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -40,12 +41,22 @@ public class Player
             return "";
         }
         if (parts.Length < 2) return "usage: " + verb + " NAME";
-        var target = GameObject.Find(parts[1]);
+        var target = Find(parts[1]);
         if (target == null) return "no active object named " + parts[1];
         string rest = parts.Length > 2 ? parts[2] : "";
         string answer = Act(verb, target, rest);
         Engine.Step();
         return answer;
+    }
+
+    /// <summary>The active object of that name; `NAME#N` is the Nth of several that share the name.</summary>
+    static GameObject Find(string name)
+    {
+        int hash = name.LastIndexOf('#');
+        if (hash < 0 || !int.TryParse(name.Substring(hash + 1), out var n)) return GameObject.Find(name);
+        name = name.Substring(0, hash);
+        var all = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name).ToArray();
+        return n >= 1 && n <= all.Length ? all[n - 1].gameObject : null;
     }
 
     static string Act(string verb, GameObject target, string rest)

@@ -9,14 +9,6 @@ public class NationTests
     static Texture Flag(string nation) { return Assets.Nations.Nation.First(n => n.Name == nation).Flag; }
     static Texture Raw(string name) { return GameObject.Find(name).GetComponent<RawImage>().texture; }
 
-    // The cloned items share one name, so a pick goes through the handler that the item's click calls.
-    static void Choose(string nation)
-    {
-        Object.FindObjectsOfType<NationItem_Engine>()
-            .First(i => i.transform.GetChild(0).GetComponent<Text>().text == nation).OnPointerClick(null);
-        Engine.Step();
-    }
-
     [Fact]
     public void FirstStartSavesNicknameAndAnyNationAndTheFlagsFollow()
     {
@@ -28,7 +20,8 @@ public class NationTests
         var listed = Object.FindObjectsOfType<NationItem_Engine>().Select(i => i.transform.GetChild(0).GetComponent<Text>().text);
         Assert.Equal(new[] { "China", "Germany", "Russia", "USA" }, listed.OrderBy(n => n));
 
-        Choose("China");
+        // The template item lists USA, its clones Russia, Germany and China.
+        player.Run("click NationItem(Clone)#3");
         Assert.Equal("You're from China?", GameObject.Find("ConfirmNationText").GetComponent<Text>().text);
         player.Run("click ConfirmNation");
         Assert.Equal("China", PlayerPrefs.GetString("NATION_NAME"));
@@ -54,7 +47,7 @@ public class NationTests
         player.Run("click Map0");
         player.Run("click EnemyNation");
         player.Wait(1f);
-        Choose("China");
+        player.Run("click NationItem(Clone)#3");
         Assert.Equal("China", PlayerPrefs.GetString("NATION_NAME_ENEMY"));
         Assert.Equal("USA", PlayerPrefs.GetString("NATION_NAME"));
         Assert.Same(Flag("China"), Raw("EnemyFlag"));
@@ -67,7 +60,7 @@ public class NationTests
         player.Run("click Settings");
         player.Wait(1.5f);
         player.Run("click ChangeNation");
-        Choose("Germany");
+        player.Run("click NationItem(Clone)#2");
         Assert.Equal("Germany", PlayerPrefs.GetString("NATION_NAME"));
         Assert.Equal("China", PlayerPrefs.GetString("NATION_NAME_ENEMY"));
         Assert.Same(Flag("Germany"), Raw("SettingsFlag"));
