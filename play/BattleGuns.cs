@@ -6,23 +6,16 @@ using UnityEngine.UI;
 
 public static partial class Assets
 {
-    static Transform GunPart(string name, Transform parent, Vector3 at = default(Vector3))
-    {
-        var t = Build.Obj(name, parent).transform;
-        t.localPosition = at;
-        return t;
-    }
-
     /// <summary>An AT gun of the given side (the tag of its shells) that engages the other side's tanks.</summary>
     public static ATGun_Engine ATGun(string name, Transform parent, Vector3 at, string side)
     {
         // TankData reads its parent when the gun is destroyed (ClearEverythingAI), so the gun sits under a root of its own.
-        var body = GunPart("Body", GunPart(name, parent, at)).gameObject;
+        var body = Build.At("Body", Build.At(name, parent, at)).gameObject;
         body.tag = side; body.layer = TankLayer;
         body.AddComponent<BoxCollider>().size = new Vector3(3, 2, 3);
         var td = body.AddComponent<TankData>();
         td.MaxHealth = 400; td.amunation = Amunation; td.UnitPoint = 5; td.UnitRewardRange = new Vector2Int(1, 2);
-        var shield = GunPart("Shield", body.transform, new Vector3(0, 1, 1.5f)).gameObject.AddComponent<Amor_Engine>();
+        var shield = Build.At("Shield", body.transform, new Vector3(0, 1, 1.5f)).gameObject.AddComponent<Amor_Engine>();
         shield.gameObject.tag = side; shield.gameObject.layer = ArmorLayer;
         shield.gameObject.AddComponent<BoxCollider>().size = new Vector3(3, 2, 0.3f);
         shield.tankdata = td; shield.Thickness = 40;
@@ -30,27 +23,27 @@ public static partial class Assets
         bar.FillImage = Build.Add<Image>("HealthFill", bar.transform);
         bar.BG = Build.Add<RawImage>("DamageNotice", bar.transform, false);
         bar.DM = Build.Text(side == "ally" ? "AllyDamage" : "EnemyDamage", bar.BG.transform);
-        var sound = GunPart("Sound", body.transform).gameObject.AddComponent<TankSound_Engine>();
-        sound.ShootSound = GunPart("ShootSound", sound.transform).gameObject.AddComponent<AudioSource>();
-        sound.ExplosionSound = GunPart("ExplosionSound", sound.transform).gameObject.AddComponent<AudioSource>();
+        var sound = Build.At("Sound", body.transform).gameObject.AddComponent<TankSound_Engine>();
+        sound.ShootSound = Build.At("ShootSound", sound.transform).gameObject.AddComponent<AudioSource>();
+        sound.ExplosionSound = Build.At("ExplosionSound", sound.transform).gameObject.AddComponent<AudioSource>();
         sound.TankShootSoundVol = 1; sound.ExplosionSoundDelay = 0.2f;
         Build.Set(td, "tanksoundengine", sound);
 
-        var turret = GunPart("Turret", body.transform, new Vector3(0, 1.2f, 0));
-        var gun = GunPart("MainGun", turret, new Vector3(0, 0, 1));
-        var shootPos = GunPart("ShootPos", gun, new Vector3(0, 0, 2));
+        var turret = Build.At("Turret", body.transform, new Vector3(0, 1.2f, 0));
+        var gun = Build.At("MainGun", turret, new Vector3(0, 0, 1));
+        var shootPos = Build.At("ShootPos", gun, new Vector3(0, 0, 2));
         var weapon = body.AddComponent<Weapon_AS_Engine>();
         Build.Set(weapon, "ShootPosition", shootPos);
         Build.Set(weapon, "MainGun", gun);
         Build.Set(weapon, "Turret", turret);
         Build.Set(weapon, "tanksoundengine", sound);
-        weapon.Amunation = Amunation; weapon.ShootEffect = GunPart("ShootEffect", shootPos).gameObject.AddComponent<ParticleSystem>();
+        weapon.Amunation = Amunation; weapon.ShootEffect = Build.At("ShootEffect", shootPos).gameObject.AddComponent<ParticleSystem>();
         weapon.APDam = 250; weapon.APPen = 500; weapon.ShellSpeed = 1500; weapon.ReloadTime = 8;
 
         var atGun = body.AddComponent<ATGun_Engine>();
         atGun.TargetType = side == "ally" ? AIType.Enemy : AIType.Ally; atGun.ViewDistance = 250; atGun.CheckMask = GroundMask;
         atGun.MainGunClampAngle = new Vector2(-10, 15); atGun.TurretRotateSpeed = 1; atGun.TurretSensitive = 0.3f;
-        atGun.Navigator = GunPart("Navigator", body.transform, turret.localPosition);
+        atGun.Navigator = Build.At("Navigator", body.transform, turret.localPosition);
         atGun.Turret = turret; atGun.MainGun = gun; atGun.RaycastPosition = atGun.Navigator; atGun.weaponasengine = weapon;
         return atGun;
     }
@@ -58,13 +51,13 @@ public static partial class Assets
     /// <summary>A rocket launcher of the given side: it turns to a tank of the other side, fires a salvo and turns back.</summary>
     public static RocketSystem_Engine RocketLauncher(string name, Transform parent, Vector3 at, string side)
     {
-        var root = GunPart(name, parent, at);
+        var root = Build.At(name, parent, at);
         root.tag = side;
-        var rotator = GunPart("Rotator", root, new Vector3(0, 1, 0));
-        var turret = GunPart("Turret", rotator);
+        var rotator = Build.At("Rotator", root, new Vector3(0, 1, 0));
+        var turret = Build.At("Turret", rotator);
         turret.localEulerAngles = new Vector3(358, 0, 0);
-        var rails = GunPart("ShootPositions", turret, new Vector3(0, 0.5f, 1));
-        for (int i = 0; i < 4; i++) GunPart("Rail" + i, rails, new Vector3(i - 1.5f, 0, 0));
+        var rails = Build.At("ShootPositions", turret, new Vector3(0, 0.5f, 1));
+        for (int i = 0; i < 4; i++) Build.At("Rail" + i, rails, new Vector3(i - 1.5f, 0, 0));
         var rockets = root.gameObject.AddComponent<RocketSystem_Engine>();
         Build.Set(rockets, "amunation", Amunation);
         Build.Set(rockets, "ShootPosParent", rails);
@@ -87,14 +80,14 @@ public static partial class Assets
     /// <summary>A gun placement that turns to the nearest tank of the other side in sight and fires (its recoil).</summary>
     public static GunPlacement_Engine GunPlacement(string name, Transform parent, Vector3 at, string side)
     {
-        var root = GunPart(name, parent, at);
-        var turret = GunPart("Turret", root, new Vector3(0, 1.5f, 0));
-        var gun = GunPart("MainGun", turret, new Vector3(0, 0, 1));
+        var root = Build.At(name, parent, at);
+        var turret = Build.At("Turret", root, new Vector3(0, 1.5f, 0));
+        var gun = Build.At("MainGun", turret, new Vector3(0, 0, 1));
         var placement = root.gameObject.AddComponent<GunPlacement_Engine>();
-        Build.Set(placement, "Aimer", GunPart("Aimer", root, turret.localPosition));
+        Build.Set(placement, "Aimer", Build.At("Aimer", root, turret.localPosition));
         Build.Set(placement, "Turret", turret);
         Build.Set(placement, "MainGun", gun);
-        Build.Set(placement, "ShootPos", GunPart("ShootPos", gun, new Vector3(0, 0, 2)));
+        Build.Set(placement, "ShootPos", Build.At("ShootPos", gun, new Vector3(0, 0, 2)));
         Build.Set(placement, "TargetMask", (LayerMask)(1 << TankLayer));
         Build.Set(placement, "CheckMask", (LayerMask)(GroundMask | 1 << TankLayer));
         placement.Vision = 250; placement.MainGunMoveDistance = 0.5f; placement.TargetTag = side == "ally" ? "enemy" : "ally";

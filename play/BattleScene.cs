@@ -95,10 +95,7 @@ public static partial class Scenes
 
         var hud = Ui("MainCanvas", canvas, false);
         gm.MainCanvas = hud.gameObject;
-        var joystick = Build.Add<JoyStick_Manager>("Joystick", hud);
-        joystick.gameObject.AddComponent<Image>();
-        joystick.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 200);
-        Img("JoystickKnob", joystick.transform);
+        var joystick = JoyStick("Joystick", hud);
         Build.Set(move, "MoveJS", joystick);
         // The in-tank display: one sign per way the stick drives the tank, shown while it does.
         foreach (var way in new[] { "Forward", "ForwardLeft", "ForwardRight", "TurnLeft", "TurnRight", "Backward", "BackwardLeft", "BackwardRight" })

@@ -17,6 +17,18 @@ public static partial class Scenes
         return cd;
     }
 
+    /// <summary>A touch stick: its own rect (200 square) is the background, its child the knob.</summary>
+    static JoyStick_Manager JoyStick(string name, Transform parent)
+    {
+        var stick = Build.Add<JoyStick_Manager>(name, parent);
+        stick.gameObject.AddComponent<Image>();
+        var background = stick.GetComponent<RectTransform>();
+        background.sizeDelta = new Vector2(200, 200);
+        Build.Set(stick, "Background", background);
+        Build.Set(stick, "Knob", Build.Add<Image>(name + "Knob", stick.transform).GetComponent<RectTransform>());
+        return stick;
+    }
+
     static void Strikes(Tank_Weapon_Controler aim, TankInstaller player, TankData td, Transform pack)
     {
         var a = Assets.Amunation;
@@ -24,10 +36,7 @@ public static partial class Scenes
         Ability_countdown Ability(string name, UnityAction onClick) { return AbilityButton(name, pack, onClick); }
 
         // The aim stick: how far it is pushed puts the focus point between the muzzle and 200 ahead of the turret.
-        var stick = Build.Add<JoyStick_Manager>("BarrageAim", pack);
-        stick.gameObject.AddComponent<Image>();
-        stick.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 200);
-        Build.Add<Image>("BarrageAimKnob", stick.transform);
+        var stick = JoyStick("BarrageAim", pack);
         stick.gameObject.AddComponent<PointerTrigger>().Drag.AddListener(aim.SetFocusPoint);
         Build.Set(aim, "ShootJS", stick);
 

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 
 /// <summary>
 /// Touch joystick. The drag offset from the centre of Background, over half its size, gives the
-/// axes from -1 to 1; the knob (the first child unless set) follows it and recentres on release.
+/// axes from -1 to 1; the knob follows it and recentres on release.
 /// </summary>
 public class JoyStick_Manager : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
@@ -11,14 +11,6 @@ public class JoyStick_Manager : MonoBehaviour, IPointerDownHandler, IPointerUpHa
     [SerializeField] RectTransform Knob;
     public bool Holding;
     Vector2 input = Vector2.zero;
-
-    private void Awake()
-    {
-        if (!Background)
-            Background = GetComponent<RectTransform>();
-        if (!Knob && transform.childCount > 0)
-            Knob = transform.GetChild(0).GetComponent<RectTransform>();
-    }
 
     public float Horizontal()
     {
@@ -40,17 +32,15 @@ public class JoyStick_Manager : MonoBehaviour, IPointerDownHandler, IPointerUpHa
     {
         Vector2 radius = Background.sizeDelta / 2;
         Vector2 offset = eventData.position - (Vector2)Background.position;
-        input = new Vector2(radius.x > 0 ? offset.x / radius.x : 0, radius.y > 0 ? offset.y / radius.y : 0);
+        input = new Vector2(offset.x / radius.x, offset.y / radius.y);
         input = Vector2.ClampMagnitude(input, 1);
-        if (Knob)
-            Knob.anchoredPosition = new Vector2(input.x * radius.x, input.y * radius.y);
+        Knob.anchoredPosition = new Vector2(input.x * radius.x, input.y * radius.y);
     }
 
     public void OnPointerUp(PointerEventData eventData)
     {
         Holding = false;
         input = Vector2.zero;
-        if (Knob)
-            Knob.anchoredPosition = Vector2.zero;
+        Knob.anchoredPosition = Vector2.zero;
     }
 }

@@ -13,8 +13,6 @@ public class SupportSignalRadar_Engine : MonoBehaviour
     {
         gameObject.SetActive(true);
         transform.localScale = new Vector3(scale, scale, scale);
-        if (!SignalImage)
-            SignalImage = GetComponent<Image>();
         SignalImage.color = color;
     }
 

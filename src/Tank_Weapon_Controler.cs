@@ -195,7 +195,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
     private void FixedUpdate()
     {
         // While the fire button is held, the gun fires again each physics step in which the weapon
-        // reports Prepared.
+        // is Ready.
         if (ShootingHolding)
         {
             if (wcontroler.state == GunState.Ready)

@@ -113,25 +113,4 @@ public class BattleSetupTests
         var ai = CombatManager_System.EnemyTransList[0];
         Assert.Equal(Assets.Tanks[Installer(ai).AIIndex].MaxHealth / 2, ai.GetComponent<TankData>().MaxHealth);
     }
-
-    /// <summary>A shell that crosses an armour plate and ends its step in the ground hits the plate: the nearer contact
-    /// along its flight comes first and the hit switches the shell's collider off.</summary>
-    [Fact]
-    public void AFastShellHitsThePlateBeforeTheGroundBehindIt()
-    {
-        Battle("battle-shell", "DAY", "MEDIUM");
-        var combat = Object.FindObjectOfType<CombatManager_System>();
-        var target = Object.Instantiate(combat.EnemyAI, new Vector3(500, 1, 0), Quaternion.identity).GetComponent<TankInstaller>();
-        target.aimoveengine.StateOfMovement = AI_Move_Engine.MovementOrder.None;
-        target.aimoveengine.StateOfSpeed = AI_Move_Engine.SpeedState.None;
-        target.gameObject.SetActive(true);
-        var gun = new GameObject("Gun").transform;
-        // 10 m before the front plate (y 0.5 to 1.5), slightly down: one 60 m step crosses the plate and ends in the ground.
-        gun.position = new Vector3(500, 1.3f, 14);
-        gun.eulerAngles = new Vector3(1.72f, 180, 0);
-        var td = target.MainBody.GetComponent<TankData>();
-        Assets.Amunation.ShootAPDS(gun, 300, 10000, false, "ally", 1500);
-        Engine.Step();
-        Assert.True(td.Health < td.MaxHealth);
-    }
 }

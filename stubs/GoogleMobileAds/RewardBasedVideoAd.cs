@@ -3,10 +3,9 @@ using System;
 
 namespace GoogleMobileAds.Api
 {
-    public class RewardBasedVideoAd
+    public class RewardBasedVideoAd : LoadedAd
     {
         private static RewardBasedVideoAd instance;
-        private bool loaded;
 
         public static RewardBasedVideoAd Instance
         {
@@ -20,12 +19,8 @@ namespace GoogleMobileAds.Api
             }
         }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         private RewardBasedVideoAd()
@@ -38,38 +33,21 @@ namespace GoogleMobileAds.Api
             instance = null;
         }
 
-        /// <summary>Loads at once and raises OnAdLoaded, or OnAdFailedToLoad when MobileAds.adsAvailable is false.</summary>
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            if (MobileAds.adsAvailable)
-            {
-                loaded = true;
-                if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-            }
-            else
-            {
-                loaded = false;
-                if (OnAdFailedToLoad != null) OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-            }
-        }
-
-        public bool IsLoaded()
-        {
-            return loaded && MobileAds.adsAvailable;
+            Load();
         }
 
         /// <summary>Plays a loaded video to the end; the video is used up, so another LoadAd is needed before the next Show.</summary>
         public void Show()
         {
-            if (!IsLoaded())
+            if (!Open())
             {
                 return;
             }
-            loaded = false;
-            if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
             if (OnAdStarted != null) OnAdStarted(this, EventArgs.Empty);
             if (OnAdRewarded != null) OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
-            if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
+            Close();
         }
     }
 }
