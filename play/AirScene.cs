@@ -83,6 +83,7 @@ public static partial class Scenes
     static void HealingPoint(Transform allyBase)
     {
         var point = Build.Obj("HealingPoint", allyBase);
+        point.layer = Assets.ZoneLayer;
         var zone = point.AddComponent<SphereCollider>();
         zone.isTrigger = true; zone.radius = 60;
         var healing = point.AddComponent<HealingPoint_Engine>();

@@ -39,6 +39,14 @@ public class Player
             Engine.RunFor(parts.Length > 1 ? Number(parts[1]) : 1f);
             return "";
         }
+        if (verb == "tilt")
+        {
+            var a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (a.Length < 4) return "usage: tilt X Y Z";
+            Input.acceleration = new Vector3(Number(a[1]), Number(a[2]), Number(a[3]));
+            Engine.Step();
+            return "";
+        }
         if (parts.Length < 2) return "usage: " + verb + " NAME";
         var target = GameObject.Find(parts[1]);
         if (target == null) return "no active object named " + parts[1];

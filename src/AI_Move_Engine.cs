@@ -315,6 +315,7 @@ public partial class AI_Move_Engine : MonoBehaviour {
             if (RemainingDistance < MaxMoveVision) {//when reach distance then change to next node
                 if (!ChangeToNextNode()) {//Then stop.
                     StateOfSpeed = SpeedState.SlowDown;
+                    _MoveAlongPathAttackTarget = false;
                     break;
                 }
             }

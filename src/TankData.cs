@@ -179,7 +179,7 @@ public class TankData : MonoBehaviour
                     CombatRecord_System.AddDamageDeal(damtaken);
                 }
 
-                healthbar.AnnouceDamage(Mathf.RoundToInt(damtaken));
+                if (damtaken > 0) healthbar.AnnouceDamage(Mathf.RoundToInt(damtaken));
             }
 
             // Destroyed is set first so that later hits in the same frame skip all of this,

@@ -353,6 +353,8 @@ public class TankInstaller : MonoBehaviour
 		// Round(1.2, 1) = 1.2, giving 6.8; a reload of 2.2 with the same bonus would come to 1.87
 		// and is lifted back to 2.
 		ws.ReloadTime = Mathf.Clamp (ws.ReloadTime - (float)System.Math.Round (ws.ReloadTime * _freloadtimepercent, 1), 2f, 100f);
+		ws.APDam = (int)(ws.APDam * _ffirepowerpercent);
+		ws.HEDam = (int)(ws.HEDam * _ffirepowerpercent);
 		
 		// Health is refilled to the new maximum, so this must run after
 		// CalculateAndInstallProperties has set MaxHealth, or the rank bonus is lost when it is

@@ -98,7 +98,7 @@ public class BattleSetupTests
     }
 
     /// <summary>Rank 3 (4000 XP, here 4500): reload 6 % shorter rounded to a tenth of a second, 6 % more manoeuvre
-    /// (first gear, turret) and 9 % more health; the AI tanks get no bonus.</summary>
+    /// (first gear, turret), 9 % more health and 8 % more gun damage (APDS 320, HE 480); the AI tanks get no bonus.</summary>
     [Fact]
     public void RankBonusesImproveThePlayersTankOnly()
     {
@@ -108,6 +108,8 @@ public class BattleSetupTests
         Assert.Equal(1200 * 1.09f, data.MaxHealth, 3);
         Assert.Equal(data.MaxHealth, data.Health);
         Assert.Equal(6.1f, tank.GetComponent<Weapon_AS_Engine>().ReloadTime, 4);
+        Assert.Equal(345, tank.GetComponent<Weapon_AS_Engine>().APDam);
+        Assert.Equal(518, tank.GetComponent<Weapon_AS_Engine>().HEDam);
         Assert.Equal(15 * 1.06f, tank.GetComponent<Tank_Movement_Controler>().FirstGearMaximumSpeed, 4);
         Assert.Equal(2 * 1.06f, tank.GetComponent<Tank_Weapon_Controler>().TurretRotateSpeed, 4);
         var ai = CombatManager_System.EnemyTransList[0];

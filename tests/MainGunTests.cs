@@ -65,10 +65,12 @@ public class MainGunTests
         Assert.DoesNotContain(target.transform, CombatManager_System.EnemyTransList);
     }
 
+    /// <summary>Two minutes into the battle: the reload after the SPEC shot still takes its 6.5 s (and one 0.1 s step
+    /// more, as the count of tenths ends just above zero).</summary>
     [Fact]
     public void SpecShotsSpendTheSavedStockThenTheGunFallsBackToApds()
     {
-        var player = TestBattle("spec-stock", 1, 9f);
+        var player = TestBattle("spec-stock", 1, 120f);
         var weapon = UnityEngine.Object.FindObjectOfType<GamePlay_Manager>().Player.GetComponent<Weapon_AS_Engine>();
         player.Run("click APDS");
         player.Run("click SPEC");
@@ -78,7 +80,8 @@ public class MainGunTests
         Assert.Equal("0", Shown("SPECCount"));
         Assert.Equal(ShellType.SPEC, weapon.shelltype);
 
-        player.Wait(7f);
+        player.Wait(6.6f);
+        Assert.Equal(GunState.Ready, weapon.state);
         player.Run("press Fire");
         player.Run("release Fire");
         Assert.Equal(ShellType.APDS, weapon.shelltype);

@@ -10,23 +10,23 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        public const double FrameTime = 0.02;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static int loading;
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<Invocation> invokes = new List<Invocation>();
-        static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
+        static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-        static float fixedAccumulator;
+        static double fixedAccumulator;
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at, rate; }
+        class Invocation { public MonoBehaviour owner; public string method; public double at, rate; }
 
         /// <summary>Destroys every object, kept ones too, and resets time: a new run of the player.</summary>
         public static void Reset()
         {
             foreach (var go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-            fixedAccumulator = 0f;
+            fixedAccumulator = 0;
             Time.Reset();
             SceneManagement.SceneManager.Reset();
             PlayerPrefs.Reload();
@@ -47,11 +47,11 @@ namespace UnityEngine
         /// <summary>Runs frames until the given game seconds (scaled time) have passed, or until the frame limit.</summary>
         public static void RunFor(float seconds)
         {
-            float end = Time.time + seconds;
-            for (int i = 0; i < 1000000 && Time.time < end - 1e-5f && !Application.quitting; i++)
+            double end = Time.timeAsDouble + seconds;
+            for (int i = 0; i < 1000000 && Time.timeAsDouble < end - 1e-5 && !Application.quitting; i++)
             {
                 Step();
-                if (Time.timeScale <= 0f && Time.unscaledTime > end + 600f) break;
+                if (Time.timeScale <= 0f && Time.unscaledTimeAsDouble > end + 600) break;
             }
         }
 
@@ -75,7 +75,7 @@ namespace UnityEngine
             ForEachLive("LateUpdate");
             ResumeCoroutines(Phase.EndOfFrame);
             foreach (var d in doomed.ToArray())
-                if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }
+                if (d.Value <= Time.timeAsDouble) { doomed.Remove(d); DestroyNow(d.Key); }
             SceneManagement.SceneManager.EndOfFrame();
         }
 
@@ -145,9 +145,9 @@ namespace UnityEngine
                 if (child.gameObject.activeSelf) Deactivate(child.gameObject);
         }
 
-        internal static void ScheduleDestroy(Object obj, float at)
+        internal static void ScheduleDestroy(Object obj, double at)
         {
-            if (!doomed.Any(d => ReferenceEquals(d.Key, obj) && d.Value <= at)) doomed.Add(new KeyValuePair<Object, float>(obj, at));
+            if (!doomed.Any(d => ReferenceEquals(d.Key, obj) && d.Value <= at)) doomed.Add(new KeyValuePair<Object, double>(obj, at));
         }
 
         internal static void DestroyNow(Object obj)
@@ -239,8 +239,8 @@ namespace UnityEngine
             if (!more) { co.done = true; coroutines.Remove(co); return; }
             var y = co.routine.Current;
             co.wait = y;
-            if (y is WaitForSeconds s) co.until = Time.time + s.seconds;
-            else if (y is WaitForSecondsRealtime r) co.until = Time.realtimeSinceStartup + r.waitTime;
+            if (y is WaitForSeconds s) co.until = Time.timeAsDouble + s.seconds;
+            else if (y is WaitForSecondsRealtime r) co.until = Time.realtimeSinceStartupAsDouble + r.waitTime;
             else if (y is IEnumerator nested && !(y is CustomYieldInstruction)) co.wait = StartCoroutine(co.owner, nested);
         }
 
@@ -254,8 +254,8 @@ namespace UnityEngine
                 if (w is WaitForFixedUpdate) ready = phase == Phase.Fixed;
                 else if (w is WaitForEndOfFrame) ready = phase == Phase.EndOfFrame;
                 else if (phase != Phase.Update) ready = false;
-                else if (w is WaitForSeconds) ready = Time.time >= co.until - 1e-5f;
-                else if (w is WaitForSecondsRealtime) ready = Time.realtimeSinceStartup >= co.until - 1e-5f;
+                else if (w is WaitForSeconds) ready = Time.timeAsDouble >= co.until - 1e-5;
+                else if (w is WaitForSecondsRealtime) ready = Time.realtimeSinceStartupAsDouble >= co.until - 1e-5;
                 else if (w is Coroutine c) ready = c.done;
                 else if (w is AsyncOperation op) ready = op.isDone;
                 else if (w is CustomYieldInstruction cy) ready = !cy.keepWaiting;
@@ -268,7 +268,7 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, rate = rate });
+            invokes.Add(new Invocation { owner = owner, method = method, at = Time.timeAsDouble + time, rate = rate });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
@@ -283,8 +283,8 @@ namespace UnityEngine
         {
             foreach (var i in invokes.OrderBy(x => x.at).ToArray())
             {
-                if (!invokes.Contains(i) || i.at > Time.time + 1e-5f) continue;
-                if (i.rate > 0f) i.at += i.rate; else invokes.Remove(i);
+                if (!invokes.Contains(i) || i.at > Time.timeAsDouble + 1e-5) continue;
+                if (i.rate > 0) i.at += i.rate; else invokes.Remove(i);
                 if (!i.owner.destroyed && !Call(i.owner, i.method, null))
                     Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
             }
@@ -299,7 +299,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal string methodName;
         internal object wait;
-        internal float until;
+        internal double until;
         internal bool done;
     }
 
@@ -321,15 +321,15 @@ namespace UnityEngine
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
         public float waitTime { get; set; }
-        float until = -1f;
+        double until = -1;
         public WaitForSecondsRealtime(float time) { waitTime = time; }
         public override bool keepWaiting
         {
             get
             {
-                if (until < 0f) until = Time.realtimeSinceStartup + waitTime;
-                if (Time.realtimeSinceStartup < until) return true;
-                until = -1f;
+                if (until < 0) until = Time.realtimeSinceStartupAsDouble + waitTime;
+                if (Time.realtimeSinceStartupAsDouble < until) return true;
+                until = -1;
                 return false;
             }
         }
@@ -357,37 +357,44 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get; private set; }
+        public static float time { get { return (float)timeAsDouble; } }
+        public static double timeAsDouble { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
+        public static float unscaledTime { get { return (float)unscaledTimeAsDouble; } }
+        public static double unscaledTimeAsDouble { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedTime { get; private set; }
+        public static float fixedTime { get { return (float)fixedTimeAsDouble; } }
+        public static double fixedTimeAsDouble { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
+        public static float realtimeSinceStartup { get { return (float)realtimeSinceStartupAsDouble; } }
+        public static double realtimeSinceStartupAsDouble { get; private set; }
+        public static float timeSinceLevelLoad { get { return (float)timeSinceLevelLoadAsDouble; } }
+        public static double timeSinceLevelLoadAsDouble { get { return timeAsDouble - levelLoadTime; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
-        static float levelLoadTime, frameDelta;
+        static double levelLoadTime;
+        static float frameDelta;
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = realtimeSinceStartup = levelLoadTime = 0f;
+            timeAsDouble = unscaledTimeAsDouble = fixedTimeAsDouble = realtimeSinceStartupAsDouble = levelLoadTime = 0;
+            deltaTime = unscaledDeltaTime = 0f;
             fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0;
         }
-        internal static void BeginFrame(float dt)
+        internal static void BeginFrame(double dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
-            realtimeSinceStartup += dt;
-            frameDelta = deltaTime = dt * timeScale;
-            time += deltaTime;
+            unscaledDeltaTime = (float)dt;
+            unscaledTimeAsDouble += dt;
+            realtimeSinceStartupAsDouble += dt;
+            frameDelta = deltaTime = (float)(dt * timeScale);
+            timeAsDouble += dt * timeScale;
         }
-        internal static void BeginFixed() { fixedTime += fixedDeltaTime; deltaTime = fixedDeltaTime; }
+        internal static void BeginFixed() { fixedTimeAsDouble += fixedDeltaTime; deltaTime = fixedDeltaTime; }
         internal static void EndFixed() { deltaTime = frameDelta; }
-        internal static void LevelLoaded() { levelLoadTime = time; }
+        internal static void LevelLoaded() { levelLoadTime = timeAsDouble; }
     }
 }
