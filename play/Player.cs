@@ -1,6 +1,6 @@
 // The host's frame loop and typed input: `click NAME`, `press NAME`, `release NAME`, `drag NAME DX DY`,
-// `type NAME TEXT`, `set NAME VALUE`, `wait SECONDS`, `quit`. Each acts on the active object of that name (`NAME#N`: the
-// Nth of several).
+// `type NAME TEXT`, `set NAME VALUE`, `wait SECONDS`, `tilt X Y Z` (the device's tilt), `quit`. Each acts on the active
+// object of that name (`NAME#N`: the Nth of several).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
