@@ -206,6 +206,9 @@ public static partial class Assets
         var mine = mineCore.AddComponent<Mine_Engine>();
         Build.Set(mine, "amunation", a);
         mine.LifeTime = 60; mine.Damage = 300; mine.DamageRange = 8; mine.EngineDamageTime = 5; mine.TargetMask = 1 << TankLayer;
+        // Its light blinks while it lies armed.
+        var mineLight = Build.Obj("MineLight", a.Mine.transform).AddComponent<SpriteRenderer>();
+        Build.Set(mineLight.gameObject.AddComponent<SpriteFliker>(), "sprite", mineLight);
         a.HealthDrop = P("HealthDrop", typeof(Rigidbody), typeof(SphereCollider));
         a.CoinDrop = P("CoinDrop", typeof(Rigidbody), typeof(SphereCollider));
         a.APDSHit = Effect("APDSHit");
@@ -427,9 +430,10 @@ public static partial class Assets
             inst.Body_LOD1 = Mesh("Body_LOD1", body);
             inst.Turret_LOD1 = Mesh("Turret_LOD1", turret);
             inst.MainGun_LOD1 = Mesh("MainGun_LOD1", gun);
-            // The floating health bar with the damage notice and the tank's name.
+            // The floating health bar, turned to the camera, with the damage notice and the tank's name.
             var holder = Build.Ui("HealthBarHolder", main.transform);
             holder.transform.localPosition = new Vector3(0, 5, 0);
+            holder.AddComponent<AutoLookAtCamera>();
             var bar = td.healthbar = Build.Add<HealthBar_Engine>("HealthBar", holder.transform);
             bar.FillImage = Build.Add<Image>("HealthFill", bar.transform);
             bar.BG = Build.Add<RawImage>("DamageNotice", bar.transform, false);

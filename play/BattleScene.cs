@@ -81,6 +81,8 @@ public static partial class Scenes
         var aimColor = gunDirection.gameObject.AddComponent<AimingPoint_ColorEngine>();
         aimColor.RedObject = Obj("AimRed", gunDirection).gameObject;
         aimColor.GreenObject = Obj("AimGreen", gunDirection).gameObject;
+        // The aim marker faces the camera and grows with its distance (HormingAutoLookAt, the weapon controller's hormer).
+        Build.Set(aim, "hormer", gunDirection.gameObject.AddComponent<HormingAutoLookAt>());
         aim.MainCamera = mainCamera; aim.ZoomCamera = zoom; aim.GunDirection = gunDirection;
         aim.AimPoint = aimPoint; aim.AimPointZoom = aimPointZoom;
         Build.Set(aim, "FocusPoint", Obj("FocusPoint"));
@@ -114,9 +116,16 @@ public static partial class Scenes
         var shells = Build.Add<ShellChoose_Engine>("Shells", hud);
         shells.Contain = new RectTransform[3];
         for (int i = 0; i < 3; i++) shells.Contain[i] = Ui("ShellSlot" + i, shells.transform).GetComponent<RectTransform>();
+        // Each shell button lights its own icon and dims the others (CanvasButtonHandler); the APDS shell is loaded at first.
+        var shellIcons = canvas.gameObject.AddComponent<CanvasButtonHandler>();
+        shellIcons.ShellIcon = new Image[3];
         RectTransform Shell(string name, int slot, UnityAction load, UnityAction choose)
         {
-            return B(name, shells.Contain[slot], () => { load(); choose(); }).GetComponent<RectTransform>();
+            var button = B(name, shells.Contain[slot], null);
+            var icon = shellIcons.ShellIcon[slot] = Img(name + "Icon", button.transform);
+            icon.color = new Color(1, 1, 1, slot == 0 ? 1 : 0.5f);
+            button.onClick.AddListener(() => { load(); choose(); shellIcons.SwitchShellTo(icon); });
+            return button.GetComponent<RectTransform>();
         }
         shells.APDS = Shell("APDS", 0, weapon.LoadAPDS, shells.ChangeToAPDS);
         shells.HE = Shell("HE", 1, weapon.LoadHE, shells.ChangeToHE);
@@ -134,6 +143,12 @@ public static partial class Scenes
 
         var health = td.healthbar = Build.Add<HealthBar_Engine>("HealthBar", canvas);
         health.FillImage = Img("HealthFill", health.transform);
+        // The fill turns yellow below 60 % and red below 30 %.
+        var fillColor = health.FillImage.gameObject.AddComponent<FillAmountToColor_Engine>();
+        fillColor.TargetTexture = health.FillImage; fillColor.UpdateRate = 0.2f;
+        fillColor.Range1LowerThan = 1; fillColor.Range1Color = Color.green;
+        fillColor.Range2LowerThan = 0.6f; fillColor.Range2Color = Color.yellow;
+        fillColor.Range3LowerThan = 0.3f; fillColor.Range3Color = Color.red;
         var directions = Ui("HitDirections", hud);
         var damDirection = Build.Add<DamDirection_System>("DamDirection", directions);
         damDirection.CamPlacement = placement; damDirection.TimeForEach = 2; damDirection.amunation = Assets.Amunation;
@@ -227,6 +242,8 @@ public static partial class Scenes
         var respawn = Ui("RespawnBoard", canvas, false);
         gm.RespawnCheckBoard = respawn.gameObject;
         gm.RespawnCheckTime = Img("RespawnTime", respawn);
+        // The offer's clock counts 0:10 down to 0:01, then goes (CountDownTimer).
+        T("RespawnCountDown", respawn).gameObject.AddComponent<CountDownTimer>().duration = 10;
         B("RespawnCoin", respawn, () => gm.RespawnAccepted(true));
         B("RespawnAd", respawn, gm.ShowAds);
         B("RespawnDeny", respawn, gm.RespawnDenied);

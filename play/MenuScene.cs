@@ -197,11 +197,13 @@ public static partial class Scenes
         B("CloseProfile", profile, ui.CloseAchievement);
 
         // ---- Battle menu: maps, operations, tutorial, and the arcade options.
+        // Each map's signal (tagged "uisignal"): the first time the board opens they light up one by one (SignalRandomActive_Engine).
         ui.BattleOptionAnimator = battle.gameObject.AddComponent<Animator>();
+        battle.gameObject.AddComponent<SignalRandomActive_Engine>().randomrange = new Vector2(0.3f, 1f);
         for (int i = 0; i < Scenes.Maps.GetLength(0); i++)
         {
             int map = i;
-            B("Map" + map, battle, () => ui.RefreshArcadeDetail(map));
+            Img("Map" + map + "Signal", B("Map" + map, battle, () => ui.RefreshArcadeDetail(map)).transform).gameObject.tag = "uisignal";
             B("Operation" + map, battle, () => ui.RefreshOperationDetail(map));
         }
         ui.TutorialMapButton = Rect(B("TutorialMap", battle, ui.GoTutorialVerify));

@@ -1,8 +1,8 @@
 // The battle scene's strikes, as the scene file would hold them beside the M1A1's pack of ability buttons: the barrage aim
 // stick (Tank_Weapon_Controler's ShootJS; dragging it sets the focus point), and for each strike its button (with its
 // Ability_countdown) and its engine object. Strikes that the handler places (artillery, barrages, missiles, the phosphoric
-// drop) stand alone in the scene; the line smoke and the ATGM launcher ride on the turret, the EMP and the mine drop on
-// the tank.
+// drop) stand alone in the scene; the line smoke and the ATGM launcher ride on the turret, the EMP (with its spreading
+// wave) and the mine drop on the tank.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -112,6 +112,8 @@ public static partial class Scenes
         var emp = Obj("AntiEngineElectric", player.MainBody).gameObject.AddComponent<AntiEngineElec_Engine>();
         Build.Set(emp, "amunation", a);
         emp.DamagePerTank = 150; emp.targettag = "enemy"; emp.MaxDistance = 100;
+        // Its wave spreads out to its reach each time it goes off.
+        Build.At("EMPWave", emp.transform).gameObject.AddComponent<CircleAutoExpand>().maxscale = 2 * emp.MaxDistance;
         aim.AntiEngineElectric = emp.gameObject;
         aim.antiengeleccd = Ability("EMPButton", aim.EnableAntiEngineElectric);
         var mineDrop = Obj("MineDrop", player.MainBody, new Vector3(0, -Assets.TankHeight, -5)).gameObject.AddComponent<MineDrop_Engine>();

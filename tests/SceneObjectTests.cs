@@ -1,5 +1,5 @@
 // J23: the scenery of a battle map: the tree that falls when the player's tank drives into it, the parked vehicle that blows
-// up when the player's shell hits it.
+// up when the player's shell hits it; the player's health bar, whose colour follows its fill.
 using UnityEngine;
 using Xunit;
 
@@ -73,5 +73,24 @@ public class SceneObjectTests
         Assert.Equal(height, vehicle.transform.position.y);
         player.Wait(5f);
         Assert.True(vehicle == null);
+    }
+
+    /// <summary>The player's health bar turns yellow below 60 % of the tank's health and red below 30 % (away from the base,
+    /// whose healing point doubles the damage taken).</summary>
+    [Fact]
+    public void TheHealthBarTurnsYellowThenRedAsTheTankLosesHealth()
+    {
+        var player = Battle("health-colour");
+        var td = GamePlay_Manager.Instance.Player.GetComponent<TankData>();
+        var fill = td.healthbar.FillImage;
+        Assert.Equal(Color.green, fill.color);
+        td.transform.position += new Vector3(0, 0, -Mathf.Sign(td.transform.position.z) * 150);
+        player.Wait(0.5f);
+        td.TakeDamage(td.MaxHealth * 0.5f, Vector3.forward);
+        player.Wait(2f);
+        Assert.Equal(Color.yellow, fill.color);
+        td.TakeDamage(td.MaxHealth * 0.3f, Vector3.forward);
+        player.Wait(2f);
+        Assert.Equal(Color.red, fill.color);
     }
 }
