@@ -81,11 +81,13 @@ public static partial class Scenes
         var aimColor = gunDirection.gameObject.AddComponent<AimingPoint_ColorEngine>();
         aimColor.RedObject = Obj("AimRed", gunDirection).gameObject;
         aimColor.GreenObject = Obj("AimGreen", gunDirection).gameObject;
-        // The aim marker faces the camera and grows with its distance (HormingAutoLookAt, the weapon controller's hormer).
-        Build.Set(aim, "hormer", gunDirection.gameObject.AddComponent<HormingAutoLookAt>());
         aim.MainCamera = mainCamera; aim.ZoomCamera = zoom; aim.GunDirection = gunDirection;
         aim.AimPoint = aimPoint; aim.AimPointZoom = aimPointZoom;
-        Build.Set(aim, "FocusPoint", Obj("FocusPoint"));
+        // The strikes' focus point marker faces the camera and grows with its distance (HormingAutoLookAt, the weapon
+        // controller's hormer); the aim marker is sized by the weapon controller itself.
+        var focusPoint = Obj("FocusPoint");
+        Build.Set(aim, "FocusPoint", focusPoint);
+        Build.Set(aim, "hormer", focusPoint.gameObject.AddComponent<HormingAutoLookAt>());
 
         // ---- The canvas: the touch area that turns the view, the HUD (shown when the battle starts), radar and boards.
         var canvas = Ui("Canvas", null);
