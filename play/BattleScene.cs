@@ -83,7 +83,11 @@ public static partial class Scenes
         aimColor.GreenObject = Obj("AimGreen", gunDirection).gameObject;
         aim.MainCamera = mainCamera; aim.ZoomCamera = zoom; aim.GunDirection = gunDirection;
         aim.AimPoint = aimPoint; aim.AimPointZoom = aimPointZoom;
-        Build.Set(aim, "FocusPoint", Obj("FocusPoint"));
+        // The strikes' focus point marker faces the camera and grows with its distance (HormingAutoLookAt, the weapon
+        // controller's hormer); the aim marker is sized by the weapon controller itself.
+        var focusPoint = Obj("FocusPoint");
+        Build.Set(aim, "FocusPoint", focusPoint);
+        Build.Set(aim, "hormer", focusPoint.gameObject.AddComponent<HormingAutoLookAt>());
 
         // ---- The canvas: the touch area that turns the view, the HUD (shown when the battle starts), radar and boards.
         var canvas = Ui("Canvas", null);
@@ -95,10 +99,7 @@ public static partial class Scenes
 
         var hud = Ui("MainCanvas", canvas, false);
         gm.MainCanvas = hud.gameObject;
-        var joystick = Build.Add<JoyStick_Manager>("Joystick", hud);
-        joystick.gameObject.AddComponent<Image>();
-        joystick.GetComponent<RectTransform>().sizeDelta = new Vector2(200, 200);
-        Img("JoystickKnob", joystick.transform);
+        var joystick = JoyStick("Joystick", hud);
         Build.Set(move, "MoveJS", joystick);
         // The in-tank display: one sign per way the stick drives the tank, shown while it does.
         foreach (var way in new[] { "Forward", "ForwardLeft", "ForwardRight", "TurnLeft", "TurnRight", "Backward", "BackwardLeft", "BackwardRight" })
@@ -114,9 +115,16 @@ public static partial class Scenes
         var shells = Build.Add<ShellChoose_Engine>("Shells", hud);
         shells.Contain = new RectTransform[3];
         for (int i = 0; i < 3; i++) shells.Contain[i] = Ui("ShellSlot" + i, shells.transform).GetComponent<RectTransform>();
+        // Each shell button lights its own icon and dims the others (CanvasButtonHandler); the APDS shell is loaded at first.
+        var shellIcons = canvas.gameObject.AddComponent<CanvasButtonHandler>();
+        shellIcons.ShellIcon = new Image[3];
         RectTransform Shell(string name, int slot, UnityAction load, UnityAction choose)
         {
-            return B(name, shells.Contain[slot], () => { load(); choose(); }).GetComponent<RectTransform>();
+            var button = B(name, shells.Contain[slot], null);
+            var icon = shellIcons.ShellIcon[slot] = Img(name + "Icon", button.transform);
+            icon.color = new Color(1, 1, 1, slot == 0 ? 1 : 0.5f);
+            button.onClick.AddListener(() => { load(); choose(); shellIcons.SwitchShellTo(icon); });
+            return button.GetComponent<RectTransform>();
         }
         shells.APDS = Shell("APDS", 0, weapon.LoadAPDS, shells.ChangeToAPDS);
         shells.HE = Shell("HE", 1, weapon.LoadHE, shells.ChangeToHE);
@@ -134,6 +142,12 @@ public static partial class Scenes
 
         var health = td.healthbar = Build.Add<HealthBar_Engine>("HealthBar", canvas);
         health.FillImage = Img("HealthFill", health.transform);
+        // The fill turns yellow below 60 % and red below 30 %.
+        var fillColor = health.FillImage.gameObject.AddComponent<FillAmountToColor_Engine>();
+        fillColor.TargetTexture = health.FillImage; fillColor.UpdateRate = 0.2f;
+        fillColor.Range1LowerThan = 1; fillColor.Range1Color = Color.green;
+        fillColor.Range2LowerThan = 0.6f; fillColor.Range2Color = Color.yellow;
+        fillColor.Range3LowerThan = 0.3f; fillColor.Range3Color = Color.red;
         health.RepairFill = Img("RepairFill", health.transform, false);
         health.RepairText = T("RepairText", health.RepairFill.transform);
         td.RepairingDisplayUI = T("Repairing", hud, "Repairing").gameObject;
@@ -231,6 +245,8 @@ public static partial class Scenes
         var respawn = Ui("RespawnBoard", canvas, false);
         gm.RespawnCheckBoard = respawn.gameObject;
         gm.RespawnCheckTime = Img("RespawnTime", respawn);
+        // The offer's clock counts 0:10 down to 0:01, then goes (CountDownTimer).
+        T("RespawnCountDown", respawn).gameObject.AddComponent<CountDownTimer>().duration = 10;
         B("RespawnCoin", respawn, () => gm.RespawnAccepted(true));
         B("RespawnAd", respawn, gm.ShowAds);
         B("RespawnDeny", respawn, gm.RespawnDenied);
@@ -261,8 +277,6 @@ public static partial class Scenes
         curtain.gameObject.AddComponent<Image>();
         curtain.IsFadeOut = true;
         gm.SceneCurtain = curtain.gameObject;
-        // A network player's tank, spawned as a NetworkManager would, when the setting asks for it (play/NetworkScene.cs).
-        if (NetworkHost) NetworkManager(gm);
 
         // ---- The combat: nations, difficulty, paths and spawns (the test mode respawns standing targets instead).
         var combatObject = Obj("CombatManager");

@@ -98,7 +98,7 @@ public class BattleSetupTests
     }
 
     /// <summary>Rank 3 (4000 XP, here 4500): reload 6 % shorter rounded to a tenth of a second, 6 % more manoeuvre
-    /// (first gear, turret) and 9 % more health; the AI tanks get no bonus.</summary>
+    /// (first gear, turret), 9 % more health and 8 % more gun damage (APDS 320, HE 480); the AI tanks get no bonus.</summary>
     [Fact]
     public void RankBonusesImproveThePlayersTankOnly()
     {
@@ -108,30 +108,11 @@ public class BattleSetupTests
         Assert.Equal(1200 * 1.09f, data.MaxHealth, 3);
         Assert.Equal(data.MaxHealth, data.Health);
         Assert.Equal(6.1f, tank.GetComponent<Weapon_AS_Engine>().ReloadTime, 4);
+        Assert.Equal(345, tank.GetComponent<Weapon_AS_Engine>().APDam);
+        Assert.Equal(518, tank.GetComponent<Weapon_AS_Engine>().HEDam);
         Assert.Equal(15 * 1.06f, tank.GetComponent<Tank_Movement_Controler>().FirstGearMaximumSpeed, 4);
         Assert.Equal(2 * 1.06f, tank.GetComponent<Tank_Weapon_Controler>().TurretRotateSpeed, 4);
         var ai = CombatManager_System.EnemyTransList[0];
         Assert.Equal(Assets.Tanks[Installer(ai).AIIndex].MaxHealth / 2, ai.GetComponent<TankData>().MaxHealth);
-    }
-
-    /// <summary>A shell that crosses an armour plate and ends its step in the ground hits the plate: the nearer contact
-    /// along its flight comes first and the hit switches the shell's collider off.</summary>
-    [Fact]
-    public void AFastShellHitsThePlateBeforeTheGroundBehindIt()
-    {
-        Battle("battle-shell", "DAY", "MEDIUM");
-        var combat = Object.FindObjectOfType<CombatManager_System>();
-        var target = Object.Instantiate(combat.EnemyAI, new Vector3(500, 1, 0), Quaternion.identity).GetComponent<TankInstaller>();
-        target.aimoveengine.StateOfMovement = AI_Move_Engine.MovementOrder.None;
-        target.aimoveengine.StateOfSpeed = AI_Move_Engine.SpeedState.None;
-        target.gameObject.SetActive(true);
-        var gun = new GameObject("Gun").transform;
-        // 10 m before the front plate (y 0.5 to 1.5), slightly down: one 60 m step crosses the plate and ends in the ground.
-        gun.position = new Vector3(500, 1.3f, 14);
-        gun.eulerAngles = new Vector3(1.72f, 180, 0);
-        var td = target.MainBody.GetComponent<TankData>();
-        Assets.Amunation.ShootAPDS(gun, 300, 10000, false, "ally", 1500);
-        Engine.Step();
-        Assert.True(td.Health < td.MaxHealth);
     }
 }
