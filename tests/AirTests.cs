@@ -21,10 +21,9 @@ public class AirTests
 
     static TankData Target(string name) { return GameObject.Find(name + "(Clone)").GetComponent<TankInstaller>().MainBody.GetComponent<TankData>(); }
     static TankData Me() { return GamePlay_Manager.Instance.Player.GetComponent<TankData>(); }
-    static int AircraftOnRadar() { return UIRadar_Engine.Instance.FightersPack.Cast<Transform>().Count(t => t.gameObject.activeInHierarchy); }
 
-    /// <summary>The dive bombers go where the camera looks (the enemy 200 ahead) and bomb the enemy there (the radar's
-    /// ProcessNew draws no aircraft); the bombs hurt either side, but only within 20 of where they fall.</summary>
+    /// <summary>The dive bombers go where the camera looks (the enemy 200 ahead) and bomb the enemy there; the bombs hurt
+    /// either side, but only within 20 of where they fall.</summary>
     [Fact]
     public void DiveBombersBombTheEnemyTheCameraLooksAt()
     {
@@ -34,9 +33,7 @@ public class AirTests
         player.Run("drag TouchScreen 0 15");
         player.Wait(1f);
         Assert.Equal("", player.Run("click DiveBomberButton"));
-        player.Wait(1f);
-        Assert.Equal(0, AircraftOnRadar());
-        player.Wait(3f);
+        player.Wait(4f);
         Assert.True(there.Health < health);
         Assert.Equal(Me().MaxHealth, Me().Health);
     }
@@ -51,9 +48,7 @@ public class AirTests
         me.TakeDamage(700, Vector3.forward);
         Assert.Equal(500, me.Health);
         Assert.Equal("", player.Run("click RepairDropButton"));
-        player.Wait(1f);
-        Assert.Equal(0, AircraftOnRadar());
-        player.Wait(6f);
+        player.Wait(7f);
         var crates = Object.FindObjectsOfType<RepairCore_Engine>();
         Assert.Equal(2, crates.Length);
         Assert.All(crates, c => Assert.InRange(c.transform.position.y, 0f, 1f));

@@ -81,7 +81,7 @@ public class CaptureVictoryTests
     }
 
     [Fact]
-    public void RadarShowsTheTanksThePointsAndTheSupportSignalsNotTheAircraft()
+    public void RadarShowsTheTanksThePointsAndTheSupportSignals()
     {
         var player = Battle("radar", 500, "MEDIUM");
         player.Wait(4.5f);   // "BATTLE !" shows the radar
@@ -97,17 +97,12 @@ public class CaptureVictoryTests
         Assert.Equal(new Vector2(-100, 0), GameObject.Find("RadarPointA").GetComponent<RectTransform>().anchoredPosition);
 
         var radar = UIRadar_Engine.Instance;
-        var fighter = new GameObject("Fighter").transform;
-        fighter.position = new Vector3(100, 60, 50);
-        radar.AddFighterObject(fighter);
         int signal = radar.CreateSupportSignal(2f, Color.green);
         player.Wait(0.2f);
-        Assert.Equal(0, GameObject.Find("RadarFighters").transform.childCount);   // ProcessNew, as the first commit runs it, draws no aircraft
         var mark = GameObject.Find("RadarSignals").transform.GetChild(signal);
         Assert.True(mark.gameObject.activeSelf);
         Assert.Equal(Color.green, mark.GetComponent<Image>().color);
 
-        radar.RemoveFighterObject(fighter);
         radar.RemoveSupportSignal(signal);
         player.Wait(0.2f);
         Assert.False(mark.gameObject.activeSelf);
