@@ -15,7 +15,6 @@ namespace UnityEngine.UI
 
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(Sprite image) { this.image = image; }
             public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
 
             public string text { get { return m_Text; } set { m_Text = value; } }
@@ -44,7 +43,6 @@ namespace UnityEngine.UI
         [NonSerialized] private bool m_OnValueChangedOwned;
 
         public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
-        public Image captionImage { get { return m_CaptionImage; } set { m_CaptionImage = value; RefreshShownValue(); } }
 
         // A clone gets its own copy of the options on first use.
         public List<OptionData> options
@@ -83,11 +81,6 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public void SetValueWithoutNotify(int input)
-        {
-            Set(input, false);
-        }
-
         // As Unity while playing: ignored when unchanged or when there are no options; else clamped
         // to the option indices.
         private void Set(int value, bool sendCallback = true)
@@ -112,33 +105,6 @@ namespace UnityEngine.UI
                 m_CaptionImage.sprite = data != null ? data.image : null;
                 m_CaptionImage.enabled = m_CaptionImage.sprite != null;
             }
-        }
-
-        public void AddOptions(List<OptionData> options)
-        {
-            this.options.AddRange(options);
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (string s in options)
-                this.options.Add(new OptionData(s));
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<Sprite> options)
-        {
-            foreach (Sprite s in options)
-                this.options.Add(new OptionData(s));
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
         }
     }
 }

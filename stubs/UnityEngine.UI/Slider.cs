@@ -6,20 +6,15 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-
         [Serializable]
         public class SliderEvent : UnityEvent<float> { }
 
-        [SerializeField] private Direction m_Direction = Direction.LeftToRight;
         [SerializeField] private float m_MinValue = 0;
         [SerializeField] private float m_MaxValue = 1;
         [SerializeField] private bool m_WholeNumbers = false;
         [SerializeField] protected float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
         [NonSerialized] private bool m_OnValueChangedOwned;
-
-        public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
 
         // Changing a limit re-clamps the value (with the callback if it moves), as in Unity.
         public float minValue
@@ -46,26 +41,10 @@ namespace UnityEngine.UI
             set { Set(value); }
         }
 
-        public float normalizedValue
-        {
-            get
-            {
-                if (Mathf.Approximately(minValue, maxValue))
-                    return 0;
-                return Mathf.InverseLerp(minValue, maxValue, value);
-            }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
-
         public SliderEvent onValueChanged
         {
             get { return UnityEventBase.Own(ref m_OnValueChanged, ref m_OnValueChangedOwned); }
             set { m_OnValueChanged = value; m_OnValueChangedOwned = true; }
-        }
-
-        public virtual void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
         }
 
         private float ClampValue(float input)

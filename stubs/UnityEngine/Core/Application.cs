@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application, Debug, PlayerPrefs, Input and Screen.
+// Stand-in for UnityEngine.Application, Debug, PlayerPrefs and Input.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,8 +6,6 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer, Android, IPhonePlayer, LinuxPlayer }
-
     public static class Application
     {
         /// <summary>The folder named by PERSISTENT_DATA_PATH, else save/ in the working folder.</summary>
@@ -21,12 +19,7 @@ namespace UnityEngine
                 return Path.GetFullPath(path);
             }
         }
-        public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
         public static string version { get; set; } = "1.0";
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying { get { return true; } }
         /// <summary>Set by Quit: the start program ends its run.</summary>
         public static bool quitting { get; private set; }
         /// <summary>Every URL that OpenURL was asked to open, in order.</summary>
@@ -40,17 +33,9 @@ namespace UnityEngine
     {
         public static bool echo = Environment.GetEnvironmentVariable("UNITY_LOG") == "1";
         public static void Log(object message) { if (echo) Console.Error.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { if (echo) Console.Error.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
     }
 
     /// <summary>Kept in playerprefs.json in Application.persistentDataPath, written at each change.</summary>
@@ -78,13 +63,10 @@ namespace UnityEngine
 
         static void Remove(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
         public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
         public static int GetInt(string key, int defaultValue = 0) { return Data.ints.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Data.floats.TryGetValue(key, out var v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Data.strings.TryGetValue(key, out var v) ? v : defaultValue; }
         public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Remove(key); Save(); }
         public static void DeleteAll() { store = new Store(); loadedFrom = File; Save(); }
     }
 
@@ -92,14 +74,5 @@ namespace UnityEngine
     {
         /// <summary>The device's tilt; the start program or a test sets it.</summary>
         public static Vector3 acceleration { get; set; }
-        public static int touchCount { get { return 0; } }
-    }
-
-    public static class Screen
-    {
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
-        public static float dpi { get { return 320f; } }
-        public static int sleepTimeout { get; set; }
     }
 }

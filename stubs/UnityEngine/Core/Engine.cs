@@ -274,10 +274,6 @@ namespace UnityEngine
         {
             invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Any(i => i.owner == owner && (method == null || i.method == method));
-        }
 
         static void RunInvokes()
         {
@@ -297,7 +293,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal object wait;
         internal double until;
         internal bool done;
@@ -334,25 +329,12 @@ namespace UnityEngine
             }
         }
     }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     public static class Time
@@ -363,17 +345,10 @@ namespace UnityEngine
         public static float unscaledTime { get { return (float)unscaledTimeAsDouble; } }
         public static double unscaledTimeAsDouble { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float fixedTime { get { return (float)fixedTimeAsDouble; } }
         public static double fixedTimeAsDouble { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
         public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup { get { return (float)realtimeSinceStartupAsDouble; } }
         public static double realtimeSinceStartupAsDouble { get; private set; }
-        public static float timeSinceLevelLoad { get { return (float)timeSinceLevelLoadAsDouble; } }
-        public static double timeSinceLevelLoadAsDouble { get { return timeAsDouble - levelLoadTime; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
         static double levelLoadTime;
         static float frameDelta;

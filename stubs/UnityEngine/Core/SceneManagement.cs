@@ -2,7 +2,6 @@
 // program registers for its index (RegisterScene, the one member Unity lacks); switching happens at the end of the frame.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
@@ -10,7 +9,6 @@ namespace UnityEngine.SceneManagement
     {
         public int buildIndex { get; internal set; }
         public string name { get; internal set; }
-        public bool isLoaded { get { return true; } }
     }
 
     public enum LoadSceneMode { Single, Additive }
@@ -21,8 +19,6 @@ namespace UnityEngine.SceneManagement
         static Scene active = new Scene { buildIndex = -1, name = "" };
         static int pending = -1;
         static AsyncOperation pendingOperation;
-
-        public static int sceneCountInBuildSettings { get { return scenes.Count == 0 ? 0 : scenes.Keys.Max() + 1; } }
 
         /// <summary>Registers what a scene holds: the set-up that builds its objects in code.</summary>
         public static void RegisterScene(int buildIndex, string name, Action setup)
@@ -39,20 +35,12 @@ namespace UnityEngine.SceneManagement
             pending = sceneBuildIndex;
             pendingOperation = null;
         }
-        public static void LoadScene(string sceneName) { LoadScene(IndexOf(sceneName)); }
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
         {
             LoadScene(sceneBuildIndex);
             pendingOperation = new AsyncOperation();
             return pendingOperation;
-        }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(IndexOf(sceneName)); }
-
-        static int IndexOf(string sceneName)
-        {
-            foreach (var s in scenes) if (s.Value.Key == sceneName) return s.Key;
-            return -1;
         }
 
         internal static void Reset() { active = new Scene { buildIndex = -1, name = "" }; pending = -1; pendingOperation = null; }

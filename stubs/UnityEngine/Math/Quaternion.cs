@@ -42,8 +42,6 @@ namespace UnityEngine
             }
         }
 
-        public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
-
         public static Quaternion identity { get { return new Quaternion(0F, 0F, 0F, 1F); } }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
@@ -78,10 +76,6 @@ namespace UnityEngine
             return res;
         }
 
-        // Equal when they describe (almost) the same rotation, as in Unity.
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) { return IsEqualUsingDot(Dot(lhs, rhs)); }
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) { return !(lhs == rhs); }
-
         private static bool IsEqualUsingDot(float dot) { return dot > 1.0f - kEpsilon; }
 
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
@@ -104,10 +98,6 @@ namespace UnityEngine
             if (mag < Mathf.Epsilon) return identity;
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
-
-        public void Normalize() { this = Normalize(this); }
-
-        public Quaternion normalized { get { return Normalize(this); } }
 
         // Rotation of angle degrees around axis.
         public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -351,14 +341,6 @@ namespace UnityEngine
             else
                 r = new Quaternion(a.x + t * (b.x - a.x), a.y + t * (b.y - a.y), a.z + t * (b.z - a.z), a.w + t * (b.w - a.w));
             return Normalize(r);
-        }
-
-        // Rotates from towards to by at most maxDegreesDelta degrees.
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0.0f) return to;
-            return SlerpCore(from, to, Mathf.Min(1.0f, maxDegreesDelta / angle));
         }
 
         public override bool Equals(object other)

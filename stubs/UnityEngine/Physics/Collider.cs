@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider and MeshCollider (PhysX shapes), plain: boxes and spheres.
+// Stand-in for UnityEngine.Collider, BoxCollider and SphereCollider (PhysX shapes), plain: boxes and spheres.
 using System;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public bool enabled { get { return enabledField; } set { enabledField = value; } }
         public bool isTrigger { get { return isTriggerField; } set { isTriggerField = value; } }
-        public float contactOffset { get; set; } = 0.01f;
 
         /// <summary>The nearest Rigidbody on this object or its parents, as in Unity.</summary>
         public Rigidbody attachedRigidbody
@@ -32,16 +31,6 @@ namespace UnityEngine
         internal virtual Shape WorldShape() { return Shape.Box(transform, Vector3.zero, Vector3.zero); }
 
         public Vector3 ClosestPoint(Vector3 position) { return WorldShape().Closest(position); }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = new RaycastHit();
-            var dir = ray.direction.normalized;
-            if (!Live || dir == Vector3.zero) return false;
-            if (!WorldShape().Intersect(ray.origin, dir, maxDistance, out float t, out Vector3 n, out bool inside) || inside) return false;
-            hitInfo = new RaycastHit(this, ray.origin + dir * t, n, t);
-            return true;
-        }
     }
 
     public class BoxCollider : Collider
@@ -56,23 +45,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         internal override Shape WorldShape() { return Shape.Sphere(transform, center, radius); }
-    }
-
-    /// <summary>Counts as the box around its mesh (sharedMesh, else the MeshFilter's mesh, else a unit box).</summary>
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
-        internal override Shape WorldShape()
-        {
-            var mesh = sharedMesh;
-            if (mesh == null) { var mf = GetComponent<MeshFilter>(); if (mf != null) mesh = mf.sharedMesh; }
-            var verts = mesh != null ? mesh.vertices : null;
-            if (verts == null || verts.Length == 0) return Shape.Box(transform, Vector3.zero, Vector3.one);
-            Vector3 min = verts[0], max = verts[0];
-            foreach (var v in verts) { min = Vector3.Min(min, v); max = Vector3.Max(max, v); }
-            return Shape.Box(transform, (min + max) * 0.5f, max - min);
-        }
     }
 
     /// <summary>A world-space oriented box (center c, unit axes, half extents e) or sphere (center c, radius r).</summary>

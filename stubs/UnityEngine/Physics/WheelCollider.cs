@@ -10,9 +10,6 @@ namespace UnityEngine
         public Vector3 normal;
         public Vector3 forwardDir;
         public Vector3 sidewaysDir;
-        public float force;
-        public float forwardSlip;
-        public float sidewaysSlip;
     }
 
     /// <summary>
@@ -27,9 +24,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float suspensionDistance { get; set; } = 0.3f;
-        public float mass { get; set; } = 20f;
-        public float wheelDampingRate { get; set; } = 0.25f;
-        public float forceAppPointDistance { get; set; }
         public float motorTorque { get; set; }
         public float brakeTorque { get; set; }
         public float steerAngle { get; set; }
@@ -38,17 +32,6 @@ namespace UnityEngine
         [NonSerialized] bool groundedField;
         [NonSerialized] WheelHit hitField;
         [NonSerialized] float groundDistance;
-
-        public float rpm { get { return rpmField; } }
-        public bool isGrounded { get { return groundedField; } }
-        public bool GetGroundHit(out WheelHit hit) { hit = hitField; return groundedField; }
-
-        public void GetWorldPose(out Vector3 pos, out Quaternion quat)
-        {
-            float drop = groundedField ? Mathf.Clamp(groundDistance - radius, 0f, suspensionDistance) : suspensionDistance;
-            pos = transform.TransformPoint(center) - transform.up * drop;
-            quat = transform.rotation * Quaternion.Euler(spin, steerAngle, 0f);
-        }
 
         internal override Shape WorldShape() { return Shape.Sphere(transform, center, radius); }
 

@@ -7,26 +7,13 @@ namespace UnityEngine
     {
         // Blank placeholder: one second of silence.
         public AudioClip() : this("", 1f) { }
-        public AudioClip(string name, float length) { this.name = name; this.length = length; frequency = 44100; channels = 1; }
+        public AudioClip(string name, float length) { this.name = name; this.length = length; }
 
         public float length { get; private set; }
-        public int frequency { get; private set; }
-        public int channels { get; private set; }
-        public int samples { get { return (int)(length * frequency); } }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            var clip = new AudioClip(name, frequency > 0 ? (float)lengthSamples / frequency : 0f);
-            clip.frequency = frequency;
-            clip.channels = channels;
-            return clip;
-        }
     }
 
     public class AudioListener : Behaviour
     {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class AudioSource : Behaviour
@@ -42,16 +29,8 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
-        public float minDistance { get; set; } = 1f;
         public float maxDistance { get; set; } = 500f;
-        public int priority { get; set; } = 128;
-        public float panStereo { get; set; }
-        public bool ignoreListenerPause { get; set; }
-        public int playOneShotCount { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
 
         public float pitch
         {
@@ -86,15 +65,6 @@ namespace UnityEngine
             if (clip == null || !isActiveAndEnabled) { playing = false; return; }
             playing = true; paused = false; position = 0f; since = Time.unscaledTime;
         }
-        public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); position = -Math.Max(0f, delay); }
-        public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; playOneShotCount++; }
         public void Stop() { Settle(); playing = false; paused = false; position = 0f; }
-        public void Pause() { Settle(); if (playing) paused = true; }
-        public void UnPause() { Settle(); paused = false; }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
     }
 }

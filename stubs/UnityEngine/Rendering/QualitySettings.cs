@@ -11,10 +11,5 @@ namespace UnityEngine
         public static int GetQualityLevel() { return level; }
         public static void SetQualityLevel(int index) { SetQualityLevel(index, true); }
         public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Math.Max(0, Math.Min(names.Length - 1, index)); }
-        public static void IncreaseLevel() { SetQualityLevel(level + 1); }
-        public static void DecreaseLevel() { SetQualityLevel(level - 1); }
-        public static int vSyncCount { get; set; } = 1;
-        public static int antiAliasing { get; set; }
-        public static float shadowDistance { get; set; } = 40f;
     }
 }
