@@ -3,11 +3,8 @@ namespace GoogleMobileAds.Api
 {
     public class InterstitialAd : LoadedAd
     {
-        private readonly string adUnitId;
-
         public InterstitialAd(string adUnitId)
         {
-            this.adUnitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)

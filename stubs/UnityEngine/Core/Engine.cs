@@ -344,32 +344,25 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get { return (float)unscaledTimeAsDouble; } }
         public static double unscaledTimeAsDouble { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static double fixedTimeAsDouble { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static double realtimeSinceStartupAsDouble { get; private set; }
-        public static int frameCount { get; private set; }
-        static double levelLoadTime;
         static float frameDelta;
 
         internal static void Reset()
         {
-            timeAsDouble = unscaledTimeAsDouble = fixedTimeAsDouble = realtimeSinceStartupAsDouble = levelLoadTime = 0;
-            deltaTime = unscaledDeltaTime = 0f;
-            fixedDeltaTime = 0.02f; timeScale = 1f; frameCount = 0;
+            timeAsDouble = unscaledTimeAsDouble = realtimeSinceStartupAsDouble = 0;
+            deltaTime = 0f;
+            fixedDeltaTime = 0.02f; timeScale = 1f;
         }
         internal static void BeginFrame(double dt)
         {
-            frameCount++;
-            unscaledDeltaTime = (float)dt;
             unscaledTimeAsDouble += dt;
             realtimeSinceStartupAsDouble += dt;
             frameDelta = deltaTime = (float)(dt * timeScale);
             timeAsDouble += dt * timeScale;
         }
-        internal static void BeginFixed() { fixedTimeAsDouble += fixedDeltaTime; deltaTime = fixedDeltaTime; }
+        internal static void BeginFixed() { deltaTime = fixedDeltaTime; }
         internal static void EndFixed() { deltaTime = frameDelta; }
-        internal static void LevelLoaded() { levelLoadTime = timeAsDouble; }
     }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine.SceneManagement
             foreach (var go in Engine.objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) Engine.DestroyNow(go);
             active = new Scene { buildIndex = index, name = scenes[index].Key };
-            Time.LevelLoaded();
             Engine.Build(scenes[index].Value);
             if (operation != null) { operation.progress = 1f; operation.isDone = true; }
         }

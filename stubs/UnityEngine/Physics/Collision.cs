@@ -1,23 +1,13 @@
-// Stand-in for UnityEngine.Collision and ContactPoint: what OnCollisionEnter receives, seen from one side.
+// Stand-in for UnityEngine.Collision: what OnCollisionEnter receives, seen from one side.
 namespace UnityEngine
 {
-    public struct ContactPoint
-    {
-        internal Vector3 pointField, normalField;
-        internal Collider thisField, otherField;
-    }
-
     public class Collision
     {
         readonly Collider colliderField;
-        readonly ContactPoint[] contactsField;
-        readonly Vector3 relativeVelocityField;
 
-        internal Collision(Collider other, ContactPoint[] contacts, Vector3 relativeVelocity)
+        internal Collision(Collider other)
         {
             colliderField = other;
-            contactsField = contacts;
-            relativeVelocityField = relativeVelocity;
         }
 
         public Rigidbody rigidbody { get { return colliderField != null ? colliderField.attachedRigidbody : null; } }

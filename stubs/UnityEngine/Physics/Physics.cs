@@ -19,9 +19,7 @@ namespace UnityEngine
         }
 
         public Vector3 point { get { return pointField; } set { pointField = value; } }
-        public Vector3 normal { get { return normalField; } set { normalField = value; } }
         public float distance { get { return distanceField; } set { distanceField = value; } }
-        public Collider collider { get { return colliderField; } }
         public Rigidbody rigidbody { get { return colliderField != null ? colliderField.attachedRigidbody : null; } }
         /// <summary>As in Unity: the hit body's transform if the collider has a Rigidbody, else the collider's.</summary>
         public Transform transform
@@ -305,12 +303,6 @@ namespace UnityEngine
             return other.Intersect(seg[0], (seg[1] - seg[0]) / len, len, out float t, out _, out _) ? t : len;
         }
 
-        static Vector3 VelocityOf(Collider c)
-        {
-            var rb = c.attachedRigidbody;
-            return rb != null ? rb.velocity : Vector3.zero;
-        }
-
         static void Send(Contact k, bool enter)
         {
             if (k.trigger)
@@ -321,11 +313,8 @@ namespace UnityEngine
                 return;
             }
             string name = enter ? "OnCollisionEnter" : "OnCollisionExit";
-            Vector3 va = VelocityOf(k.a), vb = VelocityOf(k.b);
-            var toA = new ContactPoint { pointField = k.point, normalField = k.normal, thisField = k.a, otherField = k.b };
-            var toB = new ContactPoint { pointField = k.point, normalField = -k.normal, thisField = k.b, otherField = k.a };
-            Deliver(k.a, name, new Collision(k.b, enter ? new[] { toA } : new ContactPoint[0], vb - va));
-            Deliver(k.b, name, new Collision(k.a, enter ? new[] { toB } : new ContactPoint[0], va - vb));
+            Deliver(k.a, name, new Collision(k.b));
+            Deliver(k.b, name, new Collision(k.a));
         }
 
         /// <summary>To the collider's object and, when the collider sits on a child of a body, to the body's object too.</summary>

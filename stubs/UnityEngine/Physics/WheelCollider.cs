@@ -1,17 +1,8 @@
-// Stand-in for UnityEngine.WheelCollider and WheelHit, plain: torque pushes the body, brakes slow it, steering turns it.
+// Stand-in for UnityEngine.WheelCollider, plain: torque pushes the body, brakes slow it, steering turns it.
 using System;
 
 namespace UnityEngine
 {
-    public struct WheelHit
-    {
-        public Collider collider;
-        public Vector3 point;
-        public Vector3 normal;
-        public Vector3 forwardDir;
-        public Vector3 sidewaysDir;
-    }
-
     /// <summary>
     /// Each fixed step (for a non-kinematic body): a ray down from the wheel centre, radius + suspensionDistance long,
     /// finds the ground; motorTorque / (radius * body mass) accelerates the body along the wheel's forward (turned by
@@ -30,8 +21,6 @@ namespace UnityEngine
 
         [NonSerialized] float rpmField, spin;
         [NonSerialized] bool groundedField;
-        [NonSerialized] WheelHit hitField;
-        [NonSerialized] float groundDistance;
 
         internal override Shape WorldShape() { return Shape.Sphere(transform, center, radius); }
 
@@ -43,10 +32,6 @@ namespace UnityEngine
             var down = -transform.up;
             groundedField = Physics.Cast(world, origin, down, radius + suspensionDistance, Physics.AllLayers,
                 QueryTriggerInteraction.Ignore, body, out RaycastHit hit, null);
-            groundDistance = hit.distance;
-            hitField = groundedField
-                ? new WheelHit { collider = hit.collider, point = hit.point, normal = hit.normal, forwardDir = Forward, sidewaysDir = transform.right }
-                : new WheelHit();
         }
 
         internal static Vector3 Drive(Rigidbody body, WheelCollider[] wheels, Collider[] world, Vector3 v, float step, out bool grounded)

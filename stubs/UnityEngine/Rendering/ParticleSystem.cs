@@ -1,28 +1,16 @@
-// Stand-in for UnityEngine.ParticleSystem (with MinMaxCurve): holds its values and play state on the game clock; nothing is drawn.
+// Stand-in for UnityEngine.ParticleSystem: holds its values and play state on the game clock; nothing is drawn.
 using System;
 
 namespace UnityEngine
 {
     public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
-    public enum ParticleSystemCurveMode { Constant = 0, Curve = 1, TwoCurves = 2, TwoConstants = 3 }
 
     public class ParticleSystem : Component
     {
-        public struct MinMaxCurve
-        {
-            public ParticleSystemCurveMode mode;
-            public float constantMin, constantMax;
-            public float curveMultiplier;
-
-            public MinMaxCurve(float constant) { mode = ParticleSystemCurveMode.Constant; constantMin = 0f; constantMax = constant; curveMultiplier = 1f; }
-
-            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
-        }
-
         // Settings (copied by Instantiate).
         float m_duration = 5f;
         bool m_loop = true;
-        MinMaxCurve m_startLifetime = 5f;
+        float m_startLifetime = 5f;
         float m_simulationSpeed = 1f;
         bool m_useUnscaledTime;
         bool m_playOnAwake = true;
@@ -30,18 +18,17 @@ namespace UnityEngine
         // Play state is runtime only: a clone starts fresh (and plays on awake like the original would).
         [NonSerialized] bool seen, playing, paused;
         [NonSerialized] float elapsed, since;
-        [NonSerialized] int emitted;
 
         float Now { get { return m_useUnscaledTime ? Time.unscaledTime : Time.time; } }
 
         // Brings the simulated time up to now; a non-looping system ends once its last particles would die.
         void Settle()
         {
-            if (!gameObject.activeInHierarchy) { seen = false; playing = false; paused = false; elapsed = 0f; emitted = 0; since = Now; return; }
+            if (!gameObject.activeInHierarchy) { seen = false; playing = false; paused = false; elapsed = 0f; since = Now; return; }
             if (!seen) { seen = true; since = Now; if (m_playOnAwake) { playing = true; elapsed = 0f; } }
             if (playing && !paused) elapsed += (Now - since) * m_simulationSpeed;
             since = Now;
-            if (playing && !m_loop && elapsed >= m_duration + m_startLifetime.constantMax) { playing = false; emitted = 0; }
+            if (playing && !m_loop && elapsed >= m_duration + m_startLifetime) playing = false;
         }
 
         ParticleSystem[] Targets(bool withChildren)
@@ -69,13 +56,12 @@ namespace UnityEngine
             {
                 ps.Settle();
                 ps.playing = false; ps.paused = false; ps.elapsed = 0f;
-                if (stopBehavior == ParticleSystemStopBehavior.StopEmittingAndClear) ps.emitted = 0;
             }
         }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren)
         {
-            foreach (var ps in Targets(withChildren)) { ps.Settle(); ps.emitted = 0; }
+            foreach (var ps in Targets(withChildren)) ps.Settle();
         }
     }
 }
