@@ -76,7 +76,7 @@ public class SceneObjectTests
     }
 
     /// <summary>The player's health bar turns yellow below 60 % of the tank's health and red below 30 % (away from the base,
-    /// whose healing point doubles the damage taken).</summary>
+    /// whose healing point would mend the tank, which takes double damage while it is being repaired).</summary>
     [Fact]
     public void TheHealthBarTurnsYellowThenRedAsTheTankLosesHealth()
     {
