@@ -72,6 +72,7 @@ public class Net_TankData : NetworkBehaviour
     public bool _DisableShootProc;
 
     private bool _StunCrew3DDisplay;
+    private Coroutine _UpSideDownCo;
 
     void Start ()
     {
@@ -115,8 +116,13 @@ public class Net_TankData : NetworkBehaviour
 
         Destroyed = false;
 
-        // The upside-down check is restarted on each enable.
-        StartCoroutine(CheckUpSideDown());
+        // The upside-down check is restarted on each enable; disabling the component does not
+        // stop a coroutine, so the earlier check is stopped here.
+        if (_UpSideDownCo != null)
+        {
+            StopCoroutine(_UpSideDownCo);
+        }
+        _UpSideDownCo = StartCoroutine(CheckUpSideDown());
     }
 
 
@@ -711,9 +717,8 @@ public class Net_TankData : NetworkBehaviour
         GetComponent<BoxCollider>().enabled = false;
 
         TankInstaller ti;
-        // The installer is looked up on the parent first, then on the tank itself; this assumes
-        // the tank has a parent.
-        if (ti = transform.parent.GetComponent<TankInstaller>())
+        // The installer is looked up on the parent first, where the tank has one, then on the tank itself.
+        if (transform.parent && (ti = transform.parent.GetComponent<TankInstaller>()))
         {
             ti.ScrashTheTank();
         }

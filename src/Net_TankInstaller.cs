@@ -105,9 +105,9 @@ public class Net_TankInstaller : NetworkBehaviour
     CalculateAndInstallProperties(DataBase[tankdataindex], DataBase[tankdataindex].VerifyName);
     CorrectThePropertyByRank();
     //for clients
-    RpcGenerateCatchedData(CatchedData.MainGunID[DataIndex], CatchedData.BodyFrontID[DataIndex], CatchedData.BodySideID[DataIndex], CatchedData.BodyRearID[DataIndex], CatchedData.TurretFrontID[DataIndex], CatchedData.TurretSideID[DataIndex], CatchedData.TurretRearID[DataIndex], CatchedData.WheelID[DataIndex]);
+    RpcGenerateCatchedData(CatchedData.MainGunID[DataIndex], CatchedData.BodyFrontID[DataIndex], CatchedData.BodySideID[DataIndex], CatchedData.BodyRearID[DataIndex], CatchedData.TurretFrontID[DataIndex], CatchedData.TurretSideID[DataIndex], CatchedData.TurretRearID[DataIndex], CatchedData.WheelID[DataIndex], CatchedData.EngineID[DataIndex], CatchedData.SmokeID[DataIndex], CatchedData.RadioID[DataIndex], CatchedData.SkinID[DataIndex]);
     RpcInstallForClient(tankdataindex, PlayerPrefs.GetString("NATION_NAME"));
-    CmdGenerateCatchedData(CatchedData.MainGunID[DataIndex], CatchedData.BodyFrontID[DataIndex], CatchedData.BodySideID[DataIndex], CatchedData.BodyRearID[DataIndex], CatchedData.TurretFrontID[DataIndex], CatchedData.TurretSideID[DataIndex], CatchedData.TurretRearID[DataIndex], CatchedData.WheelID[DataIndex]);
+    CmdGenerateCatchedData(CatchedData.MainGunID[DataIndex], CatchedData.BodyFrontID[DataIndex], CatchedData.BodySideID[DataIndex], CatchedData.BodyRearID[DataIndex], CatchedData.TurretFrontID[DataIndex], CatchedData.TurretSideID[DataIndex], CatchedData.TurretRearID[DataIndex], CatchedData.WheelID[DataIndex], CatchedData.EngineID[DataIndex], CatchedData.SmokeID[DataIndex], CatchedData.RadioID[DataIndex], CatchedData.SkinID[DataIndex]);
     CmdInstallForClient(tankdataindex, PlayerPrefs.GetString("NATION_NAME"));
   }
 
@@ -126,7 +126,7 @@ public class Net_TankInstaller : NetworkBehaviour
     }
   }
   [ClientRpc]
-  public void RpcGenerateCatchedData(int maingunid, int bfid, int bsid, int brid, int tfid, int tsid, int trid, int wheelid)
+  public void RpcGenerateCatchedData(int maingunid, int bfid, int bsid, int brid, int tfid, int tsid, int trid, int wheelid, int engineid, int smokeid, int radioid, int skinid)
   {
     CatchedData = new TankEquipSaveData();
     CatchedData.LoadOrCreate("client");
@@ -139,6 +139,10 @@ public class Net_TankInstaller : NetworkBehaviour
     CatchedData.TurretSideID[0] = tsid;
     CatchedData.TurretRearID[0] = trid;
     CatchedData.WheelID[0] = wheelid;
+    CatchedData.EngineID[0] = engineid;
+    CatchedData.SmokeID[0] = smokeid;
+    CatchedData.RadioID[0] = radioid;
+    CatchedData.SkinID[0] = skinid;
   }
   [ClientRpc]
   public void RpcInstallForClient(int installIndex, string flagname)
@@ -151,7 +155,7 @@ public class Net_TankInstaller : NetworkBehaviour
 
   }
   [Command]
-  public void CmdGenerateCatchedData(int maingunid, int bfid, int bsid, int brid, int tfid, int tsid, int trid, int wheelid)
+  public void CmdGenerateCatchedData(int maingunid, int bfid, int bsid, int brid, int tfid, int tsid, int trid, int wheelid, int engineid, int smokeid, int radioid, int skinid)
   {
     CatchedData = new TankEquipSaveData();
     CatchedData.LoadOrCreate("client");
@@ -164,6 +168,14 @@ public class Net_TankInstaller : NetworkBehaviour
     CatchedData.TurretSideID[0] = tsid;
     CatchedData.TurretRearID[0] = trid;
     CatchedData.WheelID[0] = wheelid;
+    CatchedData.EngineID[0] = engineid;
+    CatchedData.SmokeID[0] = smokeid;
+    CatchedData.RadioID[0] = radioid;
+    CatchedData.SkinID[0] = skinid;
+    if (!isLocalPlayer)
+    {
+      RpcGenerateCatchedData(maingunid, bfid, bsid, brid, tfid, tsid, trid, wheelid, engineid, smokeid, radioid, skinid);
+    }
   }
   [Command]
   public void CmdInstallForClient(int installIndex, string flagname)
@@ -177,6 +189,10 @@ public class Net_TankInstaller : NetworkBehaviour
     InstallFlag(DataBase[installIndex], flagname);
     Install_Equip_Player(DataBase[installIndex]);
     InstallAudio(DataBase[installIndex].MainGunEquip[CatchedData.MainGunID[DataIndex]].SoundClip, DataBase[installIndex].EngineEquip[CatchedData.EngineID[DataIndex]].SoundClip, DataBase[installIndex].EngineEquip[CatchedData.EngineID[DataIndex]].ExtraSoundClip);
+    if (!isLocalPlayer)
+    {
+      RpcInstallForClient(installIndex, flagname);
+    }
 
   }
   private static bool InRange(int index, int length)
@@ -232,6 +248,8 @@ public class Net_TankInstaller : NetworkBehaviour
 
     _Controler.TurretRotateSpeed = _Controler.TurretRotateSpeed * maneuverpercent;
     _Movement.FirstGearMaximumSpeed = _Movement.FirstGearMaximumSpeed * maneuverpercent;
+    _Weapon_AS.APDam = (int)(_Weapon_AS.APDam * firepowerpercent);
+    _Weapon_AS.HEDam = (int)(_Weapon_AS.HEDam * firepowerpercent);
     _Weapon_AS.ReloadTime = Mathf.Clamp(_Weapon_AS.ReloadTime - (float)Math.Round(_Weapon_AS.ReloadTime * reloadtimepercent, 1), 2, 100);
     _TankData.MaxHealth = _TankData.MaxHealth * protectionpercent;
     _TankData.Health = _TankData.MaxHealth;
@@ -471,6 +489,7 @@ public class Net_TankInstaller : NetworkBehaviour
     sheelspeed += data.SheelSpeed;
     stunduration += data.Stun_Duration;
     gunpower += data.GunPower;
+    gunmovedistance += data.MainGunMoveDistance;
     //movement
     weight += data.Weight;
     enginepower += data.EnginePower;

@@ -125,12 +125,14 @@ public class Net_Weapon_AS_Engine : NetworkBehaviour {
             }
             else if (shelltype == ShellType.SPEC) {             // 특수탄일 경우
                 // The SPEC count is read from the save, spent and written back on each shot, so
-                // the stock lasts across sessions.
+                // the stock lasts across sessions; only the shooter's own client spends its stock.
                 int loadedSpec = SaveLoadSystem.LoadSPEC();     // 저장된 SPEC탄 개수 불러옴
                 if (SaveLoadSystem.LoadSPEC() > 0) {            // SPEC탄이 한개 이상 남았을 경우
                     Amunation.ShootSPEC(ShootPosition, APDam, APPen,false,tag, ShellSpeed);             // 특수탄 발사
-                    loadedSpec -= 1;
-                    SaveLoadSystem.SaveSPEC(loadedSpec);        // 잔여 SPEC탄 개수를 다시 저장
+                    if (isLocalPlayer) {
+                        loadedSpec -= 1;
+                        SaveLoadSystem.SaveSPEC(loadedSpec);    // 잔여 SPEC탄 개수를 다시 저장
+                    }
                 }
                 else {
                     Amunation.ShootAPDS(ShootPosition, APDam, APPen,false,tag, ShellSpeed);             // SPEC탄이 없다면 철갑탄 발사
