@@ -14,17 +14,17 @@ public class TreeFallingInteract_Engine : MonoBehaviour
 
     /// <summary>
     /// Parents the tree under a new pivot at its base, turned to the source's heading. The pivot
-    /// then tips FallSpeed degrees about x every 0.02 s until x reaches 90. Destroying the pivot
+    /// then tips FallSpeed degrees about x every 0.02 s until it has tipped 90. Destroying the pivot
     /// also destroys the tree, its child.
     /// </summary>
     IEnumerator process(Transform angle){
         WaitForSeconds wfs = new WaitForSeconds(0.02f);
-        GameObject meobj = Instantiate(new GameObject()) as GameObject;
+        GameObject meobj = new GameObject();
         meobj.transform.position = transform.position;
         transform.parent = meobj.transform;
         Vector3 meAng = new Vector3(FallSpeed,0);
         meobj.transform.eulerAngles = new Vector3(0, angle.eulerAngles.y);
-        while(meobj.transform.eulerAngles.x < 90){
+        for(float fallen = 0; fallen < 90; fallen += FallSpeed){
             meobj.transform.eulerAngles += meAng;
             yield return wfs;
         }

@@ -43,7 +43,7 @@ public class SceneObjectTests
     }
 
     /// <summary>The wreck takes no second explosion from a second shot, sinks from 10 s after the hit and is gone by 12 s;
-    /// the tree takes no second hit (its box is off) while it falls.</summary>
+    /// the tree takes no second hit (its box is off) while it falls, and goes though its steps pass 90 degrees.</summary>
     [Fact]
     public void AVehicleBlowsUpOnceAndSinksAwayATreeFallsOnce()
     {
@@ -51,6 +51,7 @@ public class SceneObjectTests
         var vehicle = Near("ParkedVehicle");
         var smoke = vehicle.transform.GetChild(0).GetComponent<ParticleSystem>();
         var tree = Near("Tree");
+        tree.GetComponent<TreeFallingInteract_Engine>().FallSpeed = 7;
         player.Run("press Fire");
         player.Run("release Fire");
         player.Wait(0.5f);
@@ -73,6 +74,7 @@ public class SceneObjectTests
         Assert.Equal(height, vehicle.transform.position.y);
         player.Wait(5f);
         Assert.True(vehicle == null);
+        Assert.True(tree == null);
     }
 
     /// <summary>The player's health bar turns yellow below 60 % of the tank's health and red below 30 % (away from the base,
