@@ -237,8 +237,8 @@ public class UIRadar_Engine : MonoBehaviour
 
 
     /// <summary>
-    /// Refreshes enemy, ally and player icons every 0.1 s, reusing pooled icons instead of
-    /// destroying them.
+    /// Refreshes enemy, ally, mission object, fighter and player icons every 0.1 s, reusing pooled
+    /// icons instead of destroying them.
     /// </summary>
     IEnumerator ProcessNew()
     {
@@ -273,6 +273,24 @@ public class UIRadar_Engine : MonoBehaviour
                 Offset.Set(alltarget[i].target.position.x - SphereCastOrigin.position.x, alltarget[i].target.position.z - SphereCastOrigin.position.z);
                 DisplayAllyInRadar(Offset);
             }
+
+            for (int i = 0; i < MissionObjects.Count; i++)
+            {
+                if (MissionObjects[i])
+                {
+                    Offset.Set(MissionObjects[i].transform.position.x - SphereCastOrigin.position.x, MissionObjects[i].transform.position.z - SphereCastOrigin.position.z);
+                    DisplayMObjectsInRadar(Offset);
+                }
+            }
+
+            for (int i = 0; i < Fighters.Count; i++)
+            {
+                if (Fighters[i])
+                {
+                    Offset.Set(Fighters[i].transform.position.x - SphereCastOrigin.position.x, Fighters[i].transform.position.z - SphereCastOrigin.position.z);
+                    DisplayFighterInRadar(Offset, Fighters[i].eulerAngles.y);
+                }
+            }
             // Obtain position of the player
 
             Offset.Set(parent.position.x - SphereCastOrigin.position.x, parent.position.z - SphereCastOrigin.position.z);
@@ -295,6 +313,20 @@ public class UIRadar_Engine : MonoBehaviour
                 for (int i = c_allyindex; i < AllyPack.childCount; i++)
                 {
                     AllyPack.GetChild(i).gameObject.SetActive(false);
+                }
+            }
+            if (c_MObjectindex < MissionObjectsPack.childCount)
+            {
+                for (int i = c_MObjectindex; i < MissionObjectsPack.childCount; i++)
+                {
+                    MissionObjectsPack.GetChild(i).gameObject.SetActive(false);
+                }
+            }
+            if (c_Fightersindex < FightersPack.childCount)
+            {
+                for (int i = c_Fightersindex; i < FightersPack.childCount; i++)
+                {
+                    FightersPack.GetChild(i).gameObject.SetActive(false);
                 }
             }
 
@@ -479,7 +511,7 @@ public class UIRadar_Engine : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Filled by the Add and Remove methods; only the Process variant reads these lists.
+    /// Filled by the Add and Remove methods; both Process variants read these lists.
     /// </summary>
     List<Transform> MissionObjects = new List<Transform>();
     List<Transform> Fighters = new List<Transform>();

@@ -21,9 +21,10 @@ public class AirTests
 
     static TankData Target(string name) { return GameObject.Find(name + "(Clone)").GetComponent<TankInstaller>().MainBody.GetComponent<TankData>(); }
     static TankData Me() { return GamePlay_Manager.Instance.Player.GetComponent<TankData>(); }
+    static int AircraftOnRadar() { return UIRadar_Engine.Instance.FightersPack.Cast<Transform>().Count(t => t.gameObject.activeInHierarchy); }
 
-    /// <summary>The dive bombers go where the camera looks (the enemy 200 ahead) and bomb the enemy there; the bombs hurt
-    /// either side, but only within 20 of where they fall.</summary>
+    /// <summary>The dive bombers go where the camera looks (the enemy 200 ahead), shown on the radar, and bomb the enemy
+    /// there; the bombs hurt either side, but only within 20 of where they fall.</summary>
     [Fact]
     public void DiveBombersBombTheEnemyTheCameraLooksAt()
     {
@@ -33,7 +34,9 @@ public class AirTests
         player.Run("drag TouchScreen 0 15");
         player.Wait(1f);
         Assert.Equal("", player.Run("click DiveBomberButton"));
-        player.Wait(4f);
+        player.Wait(1f);
+        Assert.Equal(3, AircraftOnRadar());
+        player.Wait(3f);
         Assert.True(there.Health < health);
         Assert.Equal(Me().MaxHealth, Me().Health);
     }
