@@ -409,9 +409,9 @@ public class UIRadar_Engine : MonoBehaviour
             cached.gameObject.SetActive(true);
         }
         RectTransform rt = cached.GetComponent<RectTransform>();
-        // The check compares the unscaled world offset to the UI radius, and the clamped position
-        // is not scaled by UIandRealRation.
-        if (pos.magnitude > UIRadarRadius) // Not constraint radar borders will cause alerts outside radar
+        // The check compares the offset scaled by UIandRealRation to the UI radius; the clamped
+        // position is already in UI units.
+        if (pos.magnitude * UIandRealRation > UIRadarRadius) // Not constraint radar borders will cause alerts outside radar
         {
             // Pins the icon to the rim in the object's direction, e.g. offset (300, 400) with
             // radius 100 gives (60, 80).
@@ -442,7 +442,7 @@ public class UIRadar_Engine : MonoBehaviour
             cached.gameObject.SetActive(true);
         }
         RectTransform rt = cached.GetComponent<RectTransform>();
-        if (pos.magnitude > UIRadarRadius)
+        if (pos.magnitude * UIandRealRation > UIRadarRadius)
         {
             pos = pos.normalized * UIRadarRadius;
             rt.anchoredPosition = pos;
