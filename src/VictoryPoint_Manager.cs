@@ -161,7 +161,7 @@ public partial class VictoryPoint_Manager : MonoBehaviour
             }
             AllyRemainingText.text = AllyPointRemaining.ToString();
             EnemyRemainingText.text = EnemyPointRemaining.ToString();
-            // The 25 and 50 checks accept a 5-wide band because the score drops by up to 3 a tick
+            // The 25, 50 and 100 checks accept a 5-wide band because the score drops by up to 3 a tick
             // and could jump past an exact value. The flags and else-if allow each message only
             // once, and at most one per tick.
             if(!AllyAnnoucePoint[0] && AllyPointRemaining <= 27 && AllyPointRemaining >= 23){
@@ -170,19 +170,19 @@ public partial class VictoryPoint_Manager : MonoBehaviour
             } else if(!AllyAnnoucePoint[1] && AllyPointRemaining <= 52 && AllyPointRemaining >= 48){
                 annoucesystem.AnnouceBad("We have only 50 points left !!!", 3);
                 AllyAnnoucePoint[1] = true;
-            } else if(!AllyAnnoucePoint[2] && AllyPointRemaining == 100){
+            } else if(!AllyAnnoucePoint[2] && AllyPointRemaining <= 102 && AllyPointRemaining >= 98){
                 annoucesystem.AnnouceBad("We have only 100 points left !!!", 3);
                 AllyAnnoucePoint[2] = true;
             }
 
             if(!EnemyAnnoucePoint[0] && EnemyPointRemaining <= 27 && EnemyPointRemaining >= 23){
-                annoucesystem.AnnouceBad("25 points to victory !!!", 3);
+                annoucesystem.AnnouceGood("25 points to victory !!!", 3);
                 EnemyAnnoucePoint[0] = true;
             } else if(!EnemyAnnoucePoint[1] && EnemyPointRemaining <= 52 && EnemyPointRemaining >= 48){
-                annoucesystem.AnnouceBad("50 points to victory !!!", 3);
+                annoucesystem.AnnouceGood("50 points to victory !!!", 3);
                 EnemyAnnoucePoint[1] = true;
-            } else if(!EnemyAnnoucePoint[2] && EnemyPointRemaining == 100){
-                annoucesystem.AnnouceBad("100 points to victory !!!", 3);
+            } else if(!EnemyAnnoucePoint[2] && EnemyPointRemaining <= 102 && EnemyPointRemaining >= 98){
+                annoucesystem.AnnouceGood("100 points to victory !!!", 3);
                 EnemyAnnoucePoint[2] = true;
             }
 
