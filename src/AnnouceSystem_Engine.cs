@@ -60,8 +60,8 @@ public class AnnouceSystem_Engine : MonoBehaviour {
 		AnnouceText.color = new Color (1, 1, 0.2f);
 		AnnouceText.text = text;
 		ShowTheAnnouce ();
-		// The pending hide is not cancelled, so an earlier timed call can hide a newer message
-		// early.
+		// An earlier pending hide is cancelled, so it cannot hide this newer message early.
+		CancelInvoke ("HideTheAnnouce");
 		Invoke ("HideTheAnnouce", sec);
 	}
 
@@ -70,6 +70,7 @@ public class AnnouceSystem_Engine : MonoBehaviour {
 		AnnouceText.color = new Color (1, 1, 0.2f); //Show the Annouce
 		AnnouceText.text = text;
 		ShowTheAnnouce ();
+		CancelInvoke ("HideTheAnnouce");
 	}
 
 	//For Anounce Bad
@@ -77,6 +78,7 @@ public class AnnouceSystem_Engine : MonoBehaviour {
 		AnnouceText.color = new Color (1, 0.2f, 0.2f);
 		AnnouceText.text = text;
 		ShowTheAnnouce ();
+		CancelInvoke ("HideTheAnnouce");
 		Invoke ("HideTheAnnouce", sec);
 	}
 }
