@@ -24,12 +24,16 @@ public class AdmobVideo_Handler : MonoBehaviour
 
     void Start()
     {
+        // A later copy still runs Start before its object goes; it keeps the instance as it is.
+        if (instance != null)
+            return;
         // Keeps the handler and its loaded ads alive across scene loads.
         DontDestroyOnLoad(gameObject);
         instance = this;
 
         RequestInterstitial();
         RequestRewardBasedVideo();
+        rewardBasedVideo.OnAdRewarded += RewardBasedVideo_OnAdRewarded;
     }
 
 
@@ -64,8 +68,9 @@ public class AdmobVideo_Handler : MonoBehaviour
     #region REWARD VIDEO ADS
 
     /// <summary>
-    /// Subscribes here and unsubscribes in OnDisable as a pair, so the reward handler is not
-    /// attached twice.
+    /// The first OnEnable comes before Start assigns the reward video, so Start subscribes first;
+    /// after that this subscribes and OnDisable unsubscribes as a pair, so the reward handler is
+    /// not attached twice.
     /// </summary>
     private void OnEnable()
     {
@@ -87,12 +92,13 @@ public class AdmobVideo_Handler : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Runs when the interstitial closes, then loads again with the stored request.
+    /// Runs when the interstitial closes. A destroyed interstitial cannot load again, so a new
+    /// one is requested.
     /// </summary>
     private void HandleEventHandler(object sender, EventArgs e)
     {
         interstitial.Destroy();
-        this.interstitial.LoadAd(request);
+        RequestInterstitial();
     }
 
 

@@ -106,6 +106,17 @@ public class EndOfBattleTests
     }
 
     [Fact]
+    public void AfterThePauseInterstitialClosesANewOneIsLoadedForTheNextPause()
+    {
+        var player = Run.Map0("pause-interstitial");
+        var handler = Object.FindObjectOfType<AdmobVideo_Handler>();
+        var interstitial = typeof(AdmobVideo_Handler).GetField("interstitial", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        Assert.Equal("", player.Run("click PauseButton"));
+        Assert.Equal("", player.Run("click Resume"));
+        Assert.True(((GoogleMobileAds.Api.InterstitialAd)interstitial.GetValue(handler)).IsLoaded());
+    }
+
+    [Fact]
     public void PauseResumesOrQuitsAndRestartBeginsTheRecordsAgain()
     {
         var player = CaptureVictoryTests.Battle("pause-restart", 500, "MEDIUM");
