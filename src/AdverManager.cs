@@ -201,33 +201,37 @@ public class AdverManager : MonoBehaviour
     /// <summary>
     /// The balance is read from storage rather than from the on-screen text, so a counter that is
     /// out of date cannot lower the saved total. For example, a stored 40 with SPECperad 5 shows
-    /// and saves 45.
+    /// and saves 45. A menu that has gone since the ad began (its scene unloaded or reloaded) has
+    /// no labels left to update, and only the save is made.
     /// </summary>
     private void SPECAddResult()
     {
         int SPEC = SaveLoadSystem.LoadSPEC();
         SPEC += SPECperad;
 
-        foreach (Text spec in mainmanumanager.SPEC)
-        {
-            spec.text = SPEC.ToString();
-        }
+        if (mainmanumanager)
+            foreach (Text spec in mainmanumanager.SPEC)
+            {
+                spec.text = SPEC.ToString();
+            }
         SaveLoadSystem.SaveSPEC(SPEC);
     }
 
     /// <summary>
     /// Every coin label in the main menu is updated before the save, so all screens show the new
-    /// total. For example, a stored 100 with Coinperad 25 becomes 125.
+    /// total. For example, a stored 100 with Coinperad 25 becomes 125. A menu that has gone since
+    /// the ad began has no labels left to update, and only the save is made.
     /// </summary>
     private void CoinAddResult()
     {
         int Coin = SaveLoadSystem.LoadCoinCollected();
         Coin += Coinperad;
 
-        foreach(Text coin in mainmanumanager.Coin)
-        {
-            coin.text = Coin.ToString();
-        }
+        if (mainmanumanager)
+            foreach(Text coin in mainmanumanager.Coin)
+            {
+                coin.text = Coin.ToString();
+            }
 
         SaveLoadSystem.SaveCoinCollected(Coin);
     }
