@@ -546,6 +546,7 @@ public static partial class Scenes
         detail.BodySide = T("BodySide");
         detail.BodyRear = T("BodyRear");
         detail.TurretFront = T("TurretFront");
+        detail.TurretSide = T("TurretSide");
         detail.TurretRear = T("TurretRear");
         detail.Weight = T("Weight");
         detail.EnginePower = T("EnginePower");

@@ -50,7 +50,7 @@ public class FullDetailGenerator_Engine : MonoBehaviour
         BodySide.text = data.Thickness_BodySide.ToString();
         BodyRear.text = data.Thickness_BodyRear.ToString();
         TurretFront.text = data.Thickness_TurretFront.ToString();
-        // TurretSide is not filled here and keeps its scene text.
+        TurretSide.text = data.Thickness_TurretSide.ToString();
         TurretRear.text = data.Thickness_TurretRear.ToString();
 
 
