@@ -52,7 +52,9 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
             Vector3 skir = new Vector3(.6f, .6f, .6f);
             // The arguments are target scales for C_250, C_500 and C_1000 in that order, followed
             // by the left, centre and right slots. The chosen value gets full scale in the centre
-            // and the others get 0.6.
+            // and the others get 0.6. A switch still running is stopped first, so only this one
+            // lays the labels out and grows them.
+            StopAllCoroutines();
             StartCoroutine(ShrinkAndExpandProcess(Vector3.one, skir, skir, C_500, C_250, C_1000));
         }
     }
@@ -65,6 +67,7 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
             PlayStyle = ArcadePlayStyle.C_500;
 
             Vector3 skir = new Vector3(.6f, .6f, .6f);
+            StopAllCoroutines();
             StartCoroutine(ShrinkAndExpandProcess(skir, Vector3.one, skir, C_1000, C_500, C_250));
         }
     }
@@ -77,6 +80,7 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
             PlayStyle = ArcadePlayStyle.C_1000;
 
             Vector3 skir = new Vector3(.6f, .6f, .6f);
+            StopAllCoroutines();
             StartCoroutine(ShrinkAndExpandProcess(skir, skir, Vector3.one, C_250, C_1000, C_500));
         }
     }

@@ -40,11 +40,13 @@ public class SmoothChoose_Engine : MonoBehaviour
 
     public void SwitchToOption0()
     {
-        // Picking the current option does not replay the animation.
+        // Picking the current option does not replay the animation. A switch still running is
+        // stopped first, so only the latest one lays the labels out and grows them.
         if(Value != 0)
         {
             Value = 0;
             Vector3 scale = new Vector3(0.6f, 0.6f, 0.6f);
+            StopAllCoroutines();
             StartCoroutine(ShrinkAndExpandProcess(Vector3.one, scale, scale, Option1, Option0, Option2));
         }
     }
@@ -55,6 +57,7 @@ public class SmoothChoose_Engine : MonoBehaviour
         {
             Value = 1;
             Vector3 scale = new Vector3(0.6f, 0.6f, 0.6f);
+            StopAllCoroutines();
             StartCoroutine(ShrinkAndExpandProcess(scale, Vector3.one, scale, Option2, Option1, Option0));
         }
 
@@ -67,6 +70,7 @@ public class SmoothChoose_Engine : MonoBehaviour
         {
             Value = 2;
             Vector3 scale = new Vector3(0.6f, 0.6f, 0.6f);
+            StopAllCoroutines();
             StartCoroutine(ShrinkAndExpandProcess(scale, scale, Vector3.one, Option0, Option2, Option1));
         }
 
