@@ -25,6 +25,12 @@ public class TankDatabase : MonoBehaviour
         RefreshSample();
     }
 
+    private void OnDisable()
+    {
+        // Deactivating the object stops a running countdown, so the next preview starts a new one.
+        _BluringProcess = false;
+    }
+
     public void RefreshSample()
     {
         RefreshSample(SaveLoadSystem.LoadEquip());
