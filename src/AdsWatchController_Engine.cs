@@ -27,15 +27,18 @@ public class AdsWatchController_Engine : MonoBehaviour {
             if(PlayerPrefs.HasKey("ADSWATCH_REMAINING") && PlayerPrefs.HasKey("ADSWATCH_LASTDAY")) {
 
                 int lastDay = PlayerPrefs.GetInt("ADSWATCH_LASTDAY");
+                // The month of the last day, counted from year 0; a save without it counts as this month.
+                int lastMonth = PlayerPrefs.GetInt("ADSWATCH_LASTMONTH", onlineDate.Year * 12 + onlineDate.Month);
 
                 int remaining = PlayerPrefs.GetInt("ADSWATCH_REMAINING");
 
                 // A new day resets the count. For example, last day 14 and today 15 gives 70
-                // again.
-                if(onlineDate.Day != lastDay) {
+                // again, and so does the 14th of a later month.
+                if(onlineDate.Day != lastDay || onlineDate.Year * 12 + onlineDate.Month != lastMonth) {
 
                     remaining = adsperday;
                     PlayerPrefs.SetInt("ADSWATCH_LASTDAY",onlineDate.Day);
+                    PlayerPrefs.SetInt("ADSWATCH_LASTMONTH",onlineDate.Year * 12 + onlineDate.Month);
                     PlayerPrefs.SetInt("ADSWATCH_REMAINING",remaining);
 
                 } else { // 같은 날
@@ -55,6 +58,7 @@ public class AdsWatchController_Engine : MonoBehaviour {
                 // First play starts with the full daily allowance.
                 PlayerPrefs.SetInt("ADSWATCH_REMAINING",adsperday);
                 PlayerPrefs.SetInt("ADSWATCH_LASTDAY",onlineDate.Day);
+                PlayerPrefs.SetInt("ADSWATCH_LASTMONTH",onlineDate.Year * 12 + onlineDate.Month);
 
                 SetAdsAvailable(adsperday);
 
