@@ -88,7 +88,7 @@ public class SaveLoadSystem : MonoBehaviour
     {
         if (File.Exists(MaxPointPath))
         {
-            FileStream stream = new FileStream(MaxPointPath, FileMode.Open);
+            using FileStream stream = new FileStream(MaxPointPath, FileMode.Open);
 
             BinaryFormatter formatter = new BinaryFormatter();
 
@@ -123,7 +123,7 @@ public class SaveLoadSystem : MonoBehaviour
     {
         if (File.Exists(SPECShellDataPath))
         {
-            FileStream stream = new FileStream(SPECShellDataPath, FileMode.Open);
+            using FileStream stream = new FileStream(SPECShellDataPath, FileMode.Open);
 
             BinaryFormatter formatter = new BinaryFormatter();
 
@@ -158,7 +158,7 @@ public class SaveLoadSystem : MonoBehaviour
     {
         if (File.Exists(SceneLoadPath))
         {
-            FileStream stream = new FileStream(SceneLoadPath, FileMode.Open);
+            using FileStream stream = new FileStream(SceneLoadPath, FileMode.Open);
 
             BinaryFormatter formatter = new BinaryFormatter();
 
@@ -189,7 +189,7 @@ public class SaveLoadSystem : MonoBehaviour
     {
         if (File.Exists(CoinCollectedPath))
         {
-            FileStream stream = new FileStream(CoinCollectedPath, FileMode.Open);
+            using FileStream stream = new FileStream(CoinCollectedPath, FileMode.Open);
 
             BinaryFormatter formatter = new BinaryFormatter();
 
@@ -210,7 +210,7 @@ public class SaveLoadSystem : MonoBehaviour
     {
         if (File.Exists(ProfilePath))
         {
-            FileStream stream = new FileStream(ProfilePath, FileMode.Open);
+            using FileStream stream = new FileStream(ProfilePath, FileMode.Open);
 
             BinaryFormatter formatter = new BinaryFormatter();
 
@@ -252,7 +252,7 @@ public class SaveLoadSystem : MonoBehaviour
     {
         if (File.Exists(MainToWarPath))
         {
-            FileStream stream = new FileStream(MainToWarPath, FileMode.Open);
+            using FileStream stream = new FileStream(MainToWarPath, FileMode.Open);
 
             BinaryFormatter formatter = new BinaryFormatter();
 
@@ -283,7 +283,7 @@ public class SaveLoadSystem : MonoBehaviour
     {
         if (File.Exists(SettingDataPath))
         {
-            FileStream stream = new FileStream(SettingDataPath, FileMode.Open);
+            using FileStream stream = new FileStream(SettingDataPath, FileMode.Open);
 
             BinaryFormatter formatter = new BinaryFormatter();
 
@@ -314,7 +314,7 @@ public class SaveLoadSystem : MonoBehaviour
     {
         if (File.Exists(TankEquipSaveDataPath))
         {
-            FileStream stream = new FileStream(TankEquipSaveDataPath, FileMode.Open);
+            using FileStream stream = new FileStream(TankEquipSaveDataPath, FileMode.Open);
 
             BinaryFormatter formatter = new BinaryFormatter();
 
