@@ -135,6 +135,15 @@ public class Tank_Movement_Controler : MonoBehaviour
             if (tankdata._DisableMovementProc == true)
             {
                 rb.drag = DampingDrag;         
+                // The wheels keep their last torque until set, so it is cleared while movement is disabled.
+                foreach (WheelCollider wc in m_LeftWheels)
+                {
+                    wc.motorTorque = 0;
+                }
+                foreach (WheelCollider wc in m_RightWheels)
+                {
+                    wc.motorTorque = 0;
+                }
             }
             else
             {

@@ -85,4 +85,20 @@ public class DrivingTests
         player.Wait(2f);
         Assert.True(tank.InverseTransformDirection(tank.GetComponent<Rigidbody>().velocity).z < -1);
     }
+
+    /// <summary>Engine damage while the tank drives at speed, the stick still held: the wheels drive no more, so the
+    /// tank rolls to a stop.</summary>
+    [Fact]
+    public void AnEngineHitStopsATankDrivingAtSpeed()
+    {
+        var player = Battle("drive-engine-hit");
+        var tank = GamePlay_Manager.Instance.Player;
+        player.Run("press Joystick");
+        player.Run("drag Joystick 0 300");
+        player.Wait(2f);
+        Assert.True(tank.GetComponent<Rigidbody>().velocity.magnitude > 10);
+        tank.GetComponent<TankData>().DamageTheEngine(5);
+        player.Wait(3f);
+        Assert.True(tank.GetComponent<Rigidbody>().velocity.magnitude < 0.1f);
+    }
 }
