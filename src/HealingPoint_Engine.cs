@@ -66,8 +66,11 @@ public class HealingPoint_Engine : MonoBehaviour
 				}
 				else
 				{
-					// Missing or destroyed tanks are dropped from the list.
+					// Missing or destroyed tanks are dropped from the list, and are no longer being
+					// repaired; the index steps back because removal shifts the list.
+					tankdata[x].SeftRepairing = false;
 					tankdata.RemoveAt(x);
+					x--;
 				}
 			}
 			yield return new WaitForSeconds(1f);

@@ -76,6 +76,7 @@ public class TankData : MonoBehaviour
     public AnnouceSystem_Engine Annoucement;
     public AIType TypeOfAI;
     private Transform savedInvincibleEffectIndex;
+    private Coroutine upSideDownCo;
 
     private void Start()
     {
@@ -109,8 +110,11 @@ public class TankData : MonoBehaviour
         }
         Destroyed = false;
         // OnEnable runs again whenever the component is re-enabled, as after RespawnProc, so
-        // health and Destroyed are reset and a new upside-down check starts each time.
-        StartCoroutine(CheckUpSideDown());
+        // health and Destroyed are reset and a new upside-down check starts each time; disabling
+        // does not stop the old one, so it is stopped here.
+        if (upSideDownCo != null)
+            StopCoroutine(upSideDownCo);
+        upSideDownCo = StartCoroutine(CheckUpSideDown());
     }
 
     public void SetInvincible()
@@ -388,6 +392,10 @@ public class TankData : MonoBehaviour
             DisableMoveTimeShow.gameObject.SetActive(false);
         }
         _DisableMovementProc = false;
+        if (MovementControler)
+        {
+            MovementControler.DisableMovement = false;
+        }
 
         // The medic kit stays visible while the gun stun is still running; DisableShootProc hides
         // it when that ends.
@@ -579,7 +587,7 @@ public class TankData : MonoBehaviour
 
         yield return new WaitForSeconds(0.1f);
         // This component is disabled after a short delay; disabling it does not stop the
-        // upside-down coroutine, which ends on its own after the fatal hit.
+        // upside-down coroutine, which OnEnable stops when RespawnProc enables it again.
         enabled = false;
     }
 
@@ -681,9 +689,9 @@ public class TankData : MonoBehaviour
             rb.isKinematic = true;
         }
         GetComponent<BoxCollider>().enabled = false;
-        // Looks for the installer on the parent first, then on this object; the parent is read
-        // without a check, so an AI vehicle at the root of the scene would throw here.
-        TankInstaller ti = transform.parent.GetComponent<TankInstaller>();
+        // Looks for the installer on the parent first, then on this object; an AI vehicle at the
+        // root of the scene has no parent to look on.
+        TankInstaller ti = transform.parent ? transform.parent.GetComponent<TankInstaller>() : null;
         if (!ti)
         {
             ti = transform.GetComponent<TankInstaller>();

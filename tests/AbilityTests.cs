@@ -66,6 +66,7 @@ public class AbilityTests
         Assert.Equal("", player.Run("click MedicKit"));
         player.Wait(0.5f);
         Assert.False(td._DisableMovementProc);
+        Assert.False(move.DisableMovement);
         Assert.Null(GameObject.Find("MedicKit"));
         Assert.Equal(repair - 10, CombatRecord_System.GetCoinRepair());
 

@@ -69,6 +69,17 @@ public class EndOfBattleTests
         player.Wait(1f);
         Assert.Equal(start, td.transform.position);
         Assert.True(gm.MainCanvas.activeSelf);
+        // Away from the base, the respawned tank takes plain damage (its repair ended with its first life), and turned
+        // over it takes one upside-down hit a check (the check of its first life is gone).
+        td.transform.position += new Vector3(0, 0, -Mathf.Sign(start.z) * 150);
+        player.Wait(0.5f);
+        td.TakeDamage(100, Vector3.forward);
+        Assert.Equal(td.MaxHealth - 100, td.Health);
+        var upright = td.transform.rotation;
+        td.transform.rotation = Quaternion.Euler(180, 0, 0) * upright;
+        player.Wait(2.1f);
+        Assert.Equal(td.MaxHealth * 0.9f - 100, td.Health, 1);
+        td.transform.rotation = upright;
 
         var pointB = Object.FindObjectOfType<VictoryPoint_Manager>().World_Capture_Point[1];
         td.transform.position = new Vector3(pointB.transform.position.x, start.y, pointB.transform.position.z);
