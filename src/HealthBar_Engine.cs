@@ -29,7 +29,10 @@ public class HealthBar_Engine : MonoBehaviour
 	#region unity build in function
 	void OnEnable()
 	{
+		// Deactivating the object stops the coroutines before they clear their flags.
 		processcing = false;
+		waitinggreen = false;
+		b_DamageAnnouceProcess = false;
 	}
     #endregion
     #region Init

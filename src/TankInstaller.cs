@@ -199,9 +199,19 @@ public class TankInstaller : MonoBehaviour
 					SaveTankPart ();
 				}
 				
+				if (_SaveStuffData)
+				{
+					SaveStuffData ();
+				}
+				
 				if (_SaveWheelData)
 				{
 					SaveWheelData ();
+				}
+				
+				if (_SaveProperty)
+				{
+					SaveProperty ();
 				}
 				
 				if (_SaveFlagPos)
@@ -893,7 +903,7 @@ public class TankInstaller : MonoBehaviour
 	{
 		// The flag is hidden when UseFlag is off, but the code below still positions it and sets
 		// its texture. Tags other than "ally" and "enemy" keep the current texture.
-		if (!UseFlag)
+		if (!UseFlag && Flag)
 		{
 			Flag.gameObject.SetActive (false);
 		}
