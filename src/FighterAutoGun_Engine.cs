@@ -39,6 +39,8 @@ public class FighterAutoGun_Engine : MonoBehaviour
 
     void OnEnable()
     {
+        // The firing loops stopped with the object, so none runs now.
+        FireGun = false;
         CheckTypeAndProcess();
     }
     
@@ -71,6 +73,8 @@ public class FighterAutoGun_Engine : MonoBehaviour
     /// </summary>
     public void CheckAndChooseTarget()
     {
+        // Targets destroyed inside the trigger send no exit; they leave the list here.
+        Targetlist.RemoveAll(t => !t);
         // check if target list count more than 0
         if(Targetlist.Count > 0)
         {
@@ -104,8 +108,8 @@ public class FighterAutoGun_Engine : MonoBehaviour
 
         WaitForSeconds wfs = new WaitForSeconds(FireSpeed);
         float angle;
-        // Shoot the target until no targets left
-        while(Target)
+        // Shoot the target until no targets left or the round is spent
+        while(Target && bulletamount > 0)
         {
             // The same random offset goes on all three axes, so a larger AutoGunAcuracy gives
             // wider spread; 0 means no spread.
@@ -128,7 +132,7 @@ public class FighterAutoGun_Engine : MonoBehaviour
 
         WaitForSeconds wfs = new WaitForSeconds(FireSpeed);
         float angle;
-        // Runs until SwithTo clears FireGun, which it does before restarting in either mode.
+        // Runs until SwithTo stops it, which it does before restarting in either mode.
         while(FireGun)
         {
             angle = Random.Range(-AutoGunAcuracy,AutoGunAcuracy);
@@ -149,8 +153,9 @@ public class FighterAutoGun_Engine : MonoBehaviour
     public void SwithTo(ShootType type)
     {
         Type = type;
-        // Clearing FireGun ends an AutomaticShoot loop on its next tick; ShootTarget stops only
-        // once Target is gone.
+        // Stops the running AutomaticShoot or ShootTarget loop at once, so that no old loop
+        // keeps firing beside the next one.
+        StopAllCoroutines();
         FireGun = false;
         CheckTypeAndProcess();
     }

@@ -77,8 +77,8 @@ public class FighterDiveBombing_Engine : MonoBehaviour
                 gun.SwithTo(FighterAutoGun_Engine.ShootType.WithinTarget);
             }
 
-            // while flying down 
-            while(transform.eulerAngles.x > 1)
+            // while flying down (pitch read signed, so a last step past level, 358, ends the dive too)
+            while(Mathf.DeltaAngle(0,transform.eulerAngles.x) > 1)
             {
                 // forward flying
                 transform.position += transform.forward * MoveSpeed;

@@ -1,5 +1,6 @@
 // J19: aircraft and air drops, called from their buttons in the test battle that the store's trial opens (three standing
 // enemy tanks 150 to 250 ahead of the player), and the maps' healing point.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -36,6 +37,46 @@ public class AirTests
         player.Wait(4f);
         Assert.True(there.Health < health);
         Assert.Equal(Me().MaxHealth, Me().Health);
+    }
+
+    /// <summary>With a pitch step that does not divide the 90 degrees of the dive (4), the last step passes level: the
+    /// bombers still pull out level and circle, draining the cooldown bar.</summary>
+    [Fact]
+    public void DiveBombersPullOutWhenTheLastPitchStepPassesLevel()
+    {
+        var player = TestBattle("air-dive-pullout");
+        var dive = Me().GetComponent<Tank_Weapon_Controler>().DiveBombing_Support;
+        dive.BalanceSpeed = 4;
+        player.Run("drag TouchScreen 0 15");
+        player.Wait(1f);
+        Assert.Equal("", player.Run("click DiveBomberButton"));
+        player.Wait(4f);
+        Assert.Equal(0f, Mathf.DeltaAngle(0, dive.transform.eulerAngles.x), 2);
+        Assert.InRange(dive.abilitycd.CountdownImage.fillAmount, 0.1f, 0.99f);
+    }
+
+    /// <summary>The dive bombers' guns fire one round each FireSpeed (0.2 s), also across the switch to hunting targets
+    /// when the bombs drop: no second firing loop runs beside the first.</summary>
+    [Fact]
+    public void DiveBombersGunsFireNoFasterThanTheirFireSpeed()
+    {
+        var player = TestBattle("air-dive-guns");
+        var dive = Me().GetComponent<Tank_Weapon_Controler>().DiveBombing_Support;
+        player.Run("drag TouchScreen 0 15");
+        player.Wait(1f);
+        Assert.Equal("", player.Run("click DiveBomberButton"));
+        // A round stands at its gun's muzzle only in the frame it is fired; after it, it has flown on.
+        var shots = dive.AutoMachineGun.Select(g => new List<float>()).ToArray();
+        for (float t = 0; t < 4.5f; t += 0.02f)
+        {
+            player.Wait(0.02f);
+            foreach (var round in Object.FindObjectsOfType<APDS_Engine_V2>().Where(r => r.name.StartsWith("FighterAP")))
+                for (int g = 0; g < shots.Length; g++)
+                    if (Vector3.Distance(round.transform.position, dive.AutoMachineGun[g].transform.position) < 4) shots[g].Add(Time.time);
+        }
+        // At most five rounds a second, and one more where a new burst starts at once.
+        Assert.All(shots, s => Assert.True(s.Count > 10));
+        Assert.All(shots, s => Assert.All(s, at => Assert.InRange(s.Count(t => t >= at && t < at + 1f), 1, 6)));
     }
 
     /// <summary>The repair plane drops two crates where the camera looks (45 ahead); they come down on parachutes and
