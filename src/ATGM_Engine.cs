@@ -22,6 +22,7 @@ public partial class ATGM_Engine : MonoBehaviour
     public bool BeingActive = true;
     private List<TargetData> targetdata = new List<TargetData>();
     private float m_movespeed;
+    private float m_rocketsensitive;    // RocketSensitive as AccelerateProcess found it
     public AudioSource flysound;
     public AIType TargetType;
 
@@ -51,9 +52,9 @@ public partial class ATGM_Engine : MonoBehaviour
     {
         m_movespeed = 0;
         WaitForSeconds wfs = new WaitForSeconds(0.06f);
-        float m = RocketSensitive;
+        float m = m_rocketsensitive = RocketSensitive;
         // RocketSensitive is saved and zeroed here; if the coroutine is stopped early by a
-        // disable, the saved value is not put back.
+        // disable, OnDisable puts the saved value back.
         RocketSensitive = 0;
         while (m_movespeed < MoveSpeed)
         {
@@ -61,6 +62,11 @@ public partial class ATGM_Engine : MonoBehaviour
             yield return wfs;
         }
         RocketSensitive = m;
+    }
+
+    private void OnDisable()
+    {
+        RocketSensitive = m_rocketsensitive;
     }
 
     /// <summary>
@@ -157,8 +163,7 @@ public partial class ATGM_Engine : MonoBehaviour
             }
         }
 
-        // DisableProcess also runs from the lifetime timer, so a hit and a timeout can both run
-        // it.
+        // DisableProcess also runs from the lifetime timer, unless a hit has already run it.
         StartCoroutine(DisableProcess());
         if (ModelObject)
         {
@@ -191,7 +196,9 @@ public partial class ATGM_Engine : MonoBehaviour
     {
         yield return new WaitForSeconds(Lifetime);
 
-        StartCoroutine(DisableProcess());
+        // A hit has already run DisableProcess, which turned the collider off.
+        if (bcollider.enabled)
+            StartCoroutine(DisableProcess());
     }
 
 }

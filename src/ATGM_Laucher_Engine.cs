@@ -34,8 +34,8 @@ public class ATGM_Laucher_Engine : MonoBehaviour
         for(int i = 0; i < transform.childCount; i++)
         {
 
-            // The launch effect always plays at the first child, whatever child i is firing.
-            amunation.CreateRocketShootEffect(transform.GetChild(0).position, transform.GetChild(0).eulerAngles);
+            // The launch effect plays at child i, the one firing.
+            amunation.CreateRocketShootEffect(transform.GetChild(i).position, transform.GetChild(i).eulerAngles);
 
             yield return new WaitForSeconds(ShootDelayTime);
 

@@ -140,7 +140,7 @@ public class AutoMachineGun_Engine : MonoBehaviour {
 					// Each pass moves 20% of the remaining turn every 0.02 s; losing the target
 					// ends the turn early.
 					while (Target && Vector3.Angle(transform.forward,Target.position - transform.position) > 3f ) {
-						temp = Quaternion.LookRotation (Target.position - transform.position, transform.position);
+						temp = Quaternion.LookRotation (Target.position - transform.position, Vector3.up);
 						transform.rotation = Quaternion.Lerp (transform.rotation, temp, 0.2f);
 						yield return wfs1;
 					}
