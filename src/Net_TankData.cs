@@ -393,6 +393,10 @@ public class Net_TankData : NetworkBehaviour
         }
 
         _DisableMovementProc = false;
+        if (MovementControler)
+        {
+            MovementControler.DisableMovement = false;
+        }
 
         // The kit button stays visible while the shoot disable is still running.
         if(isLocalPlayer && !_DisableShootProc)
