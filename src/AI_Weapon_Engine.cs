@@ -170,7 +170,7 @@ public partial class AI_Weapon_Engine : MonoBehaviour
 			{
 				Navigator.LookAt(Target.position + TargetOffset);
 				// Fires only once the turret's world yaw is within 3 degrees of the aim direction.
-				if (Mathf.Abs(Turret.eulerAngles.y - Navigator.eulerAngles.y) < 3f)
+				if (Mathf.Abs(Mathf.DeltaAngle(Turret.eulerAngles.y, Navigator.eulerAngles.y)) < 3f)
 				{
 					wcontroler.FireWeapon();
 				}

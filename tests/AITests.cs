@@ -80,6 +80,20 @@ public class AITests
         Assert.Same(far.transform, enemy.Target);
     }
 
+    /// <summary>A tank rolled on a side slope aims at an enemy just left of straight ahead (world yaw near 0): the turret's
+    /// yaw reads just under 360 while the aim's reads just over 0, and it fires.</summary>
+    [Fact]
+    public void ATankOnASlopeFiresAtAnEnemyStraightAhead()
+    {
+        var player = Battle("ai-fire-ahead");
+        var ally = Tank(false, new Vector3(500, 1, 0));
+        ally.transform.rotation = Quaternion.Euler(0, 0, 20);
+        ally.GetComponent<AI_Weapon_Engine>().ViewDistance = 200;
+        Tank(true, new Vector3(499.8f, 1, 100));
+        var gun = ally.GetComponent<Weapon_AS_Engine>();
+        Run.Until(player, () => gun.state != GunState.Ready, 5f);
+    }
+
     /// <summary>While the player takes the enemy base, VictoryPoint_Manager calls the enemies back: a tank on its way to
     /// the last node turns back there, goes node by node to the first and stays; once the base is left, it heads out again.</summary>
     [Fact]
