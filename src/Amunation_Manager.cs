@@ -121,6 +121,7 @@ public class Amunation_Manager : ScriptableObject
         D_Bomb.Clear();
         D_BombMediumHitEffect.Clear();
         D_SmallExplosion.Clear();
+        D_PhosphoricArea.Clear();
         D_Mine.Clear();
         D_FighterAP.Clear();
         D_HealthDrop.Clear();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StrikeTests
@@ -47,6 +48,29 @@ public class StrikeTests
         Assert.True(there.Health < thereHealth);
         Assert.Equal(nearHealth, near.Health);
         Assert.Equal(me.MaxHealth, me.Health);
+    }
+
+    /// <summary>The phosphoric areas of the next battle come from a pool of their own: the scene change empties the pool of
+    /// the areas that went with the first battle (in Unity, reading one of those throws), and an area whose burning is over
+    /// is used again.</summary>
+    [Fact]
+    public void PhosphoricAreaIsPooledAgainInTheNextBattle()
+    {
+        var player = TestBattle("strike-phosphoric");
+        Click(player, "PhosphoricDropButton");
+        player.Wait(4f);
+        Assert.NotNull(GameObject.Find("PhosphoricArea(Clone)"));
+
+        SaveLoadSystem.SaveSceneLoadDB(Scenes.Maps[0, 0]);
+        SceneManager.LoadScene(Scenes.Loader);
+        player.Wait(1f);
+        Run.Until(player, () => GamePlay_Manager.Instance.MainCanvas.activeSelf, 8f);
+        Click(player, "PhosphoricDropButton");
+        player.Wait(4f);
+        var area = GameObject.Find("PhosphoricArea(Clone)");
+        area.SetActive(false);   // as at the end of its burning
+        Assets.Amunation.CreatePhosphoricArea(Vector3.zero, 60, 15, 8);
+        Assert.Same(area, GameObject.Find("PhosphoricArea(Clone)"));
     }
 
     [Fact]
