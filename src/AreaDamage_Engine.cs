@@ -14,8 +14,9 @@ public class AreaDamage_Engine : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        // Colliders without TankData add null entries.
-        targets.Add(other.GetComponent<TankData>());
+        // Only colliders with TankData are added.
+        if (other.GetComponent<TankData>())
+            targets.Add(other.GetComponent<TankData>());
     }
 
     private void OnTriggerExit(Collider other)

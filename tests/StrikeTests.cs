@@ -73,6 +73,23 @@ public class StrikeTests
         Assert.Same(area, GameObject.Find("PhosphoricArea(Clone)"));
     }
 
+    /// <summary>A burning area (an incendiary shell's) goes on hurting the tank in it every second after a smoke grenade
+    /// falls into it.</summary>
+    [Fact]
+    public void BurningAreaGoesOnHurtingAfterAGrenadeFallsIn()
+    {
+        var player = TestBattle("strike-burning");
+        var enemy = Tank("TestTarget0(Clone)");
+        var at = enemy.transform.position - Vector3.up;
+        Assets.Amunation.CreateIncendinaryArea(at, 2, 3);
+        player.Wait(1.5f);
+        Assets.Amunation.ThrowSmokeGrenade(at + Vector3.up * 3, Vector3.zero);
+        player.Wait(2f);
+        float health = enemy.Health;
+        player.Wait(2f);
+        Assert.True(enemy.Health < health);
+    }
+
     [Fact]
     public void TomahawksStrikeTheEnemyTheCameraLooksAt()
     {
