@@ -179,6 +179,10 @@ public class Artillery_Support : MonoBehaviour
     private IEnumerator ZoeingShootProcess()
     {
 
+        // Disabling stopped the tracking coroutines of the last call, so their targets are
+        // tracked afresh.
+        tg.Clear();
+
         currentsmoke = amunation.ThrowRedSmokeFlare(transform.position, Vector3.zero);
 
         yield return new WaitForSeconds(5f);

@@ -156,6 +156,8 @@ public class StrikeTests
         var support = GameObject.Find("ZeroingArtillery");
         var cd = GameObject.Find("ZeroingArtilleryButton").GetComponent<Ability_countdown>();
         var at = support.transform.position;
+        var enemy = Tank("TestTarget0(Clone)");
+        enemy.transform.position = at + new Vector3(10, Assets.TankHeight, 0);
         player.Wait(1f);
         Assert.Equal(Ability_countdown.WeaponState.Processing, cd.state);
         Assert.InRange(cd.CountdownImage.fillAmount, 0.8f, 0.95f);
@@ -167,5 +169,12 @@ public class StrikeTests
         player.Wait(14f);
         Assert.Equal(Ability_countdown.WeaponState.Prepared, cd.state);
         Assert.False(support.activeSelf);
+
+        // Called again, it fires once more at the enemy that it fired at before.
+        float health = enemy.Health;
+        Assert.True(health < enemy.MaxHealth);
+        Click(player, "ZeroingArtilleryButton");
+        player.Wait(8f);
+        Assert.True(enemy.Health < health);
     }
 }
