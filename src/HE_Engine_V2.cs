@@ -38,7 +38,7 @@ public class HE_Engine_V2 : MonoBehaviour
 		StunImmediate = false;
 	}
 
-	private void Update()
+	private void FixedUpdate()
 	{
 		rb.AddForce(base.transform.forward * MoveSpeed * rb.mass * 100f);
 	}

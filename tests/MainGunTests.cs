@@ -158,4 +158,24 @@ public class MainGunTests
         Assert.Equal(0, Blast(14, true));
         Assert.Equal(target.MaxHealth - target.Health, CombatRecord_System.GetDamdeal(), 2);
     }
+
+    /// <summary>An HE shell in flight gathers no thrust while the battle is paused (the pause menu nearly stops time, not the
+    /// frames): after the pause it flies on as before it.</summary>
+    [Fact]
+    public void HEShellGathersNoThrustWhileTheBattleIsPaused()
+    {
+        var player = TestBattle("he-pause", 30, 1f);
+        var gun = new GameObject("TestGun").transform;
+        gun.position = new Vector3(0, 50, -300);
+        gun.eulerAngles = new Vector3(0, 180, 0);
+        Assets.Amunation.ShootHE(gun, 500, 10, AIType.Enemy, true, 50);
+        player.Wait(0.1f);
+        var shell = GameObject.Find("HE(Clone)").GetComponent<Rigidbody>();
+        float speed = shell.velocity.magnitude;
+        Assert.Equal("", player.Run("click PauseButton"));
+        player.Wait(0.0002f);
+        Assert.Equal("", player.Run("click Resume"));
+        player.Wait(0.1f);
+        Assert.InRange(shell.velocity.magnitude, speed, 3 * speed);
+    }
 }
