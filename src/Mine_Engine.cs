@@ -37,6 +37,8 @@ public class Mine_Engine : MonoBehaviour
         // Every disable spawns a small explosion, including one caused by the parent being
         // deactivated.
         amunation.CreateSmallExplosion(transform.position);
+        // A mine that blew early or is put away drops its pending timer; OnEnable starts a new one.
+        CancelInvoke("LifeTimeDisable");
     }
 
     void LifeTimeDisable()

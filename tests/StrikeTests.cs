@@ -111,6 +111,7 @@ public class StrikeTests
     {
         var player = TestBattle("strike-mine");
         var me = Tank("PlayerTank");
+        Assets.Amunation.Mine.transform.Find("MineCore").GetComponent<Mine_Engine>().LifeTime = 4;   // 60 in the battle
         Click(player, "MineButton");
         player.Wait(1f);
         // The mine lies 5 behind the player at ground level, (0, 0, -105); the player's hull touches it.
@@ -127,6 +128,11 @@ public class StrikeTests
         Assert.Equal(allyHealth - 300 * (1 - Mathf.Sqrt(37) / 8), ally.Health, 1);
         Assert.Equal(me.MaxHealth, me.Health);
         Assert.Null(GameObject.Find("MineCore"));
+
+        // The blown mine's time runs out where the ally still stands: nothing blows again.
+        allyHealth = ally.Health;
+        player.Wait(2f);
+        Assert.Equal(allyHealth, ally.Health);
     }
 
     [Fact]
