@@ -276,8 +276,8 @@ public class Amunation_Manager : ScriptableObject
     }
 
     /// <summary>
-    /// This overload leaves IsPlayerShot as it was on the reused copy, because it never writes that
-    /// flag.
+    /// This overload has no player flag, so a reused copy takes the prefab's IsPlayerShot, as a new
+    /// copy does.
     /// </summary>
     public void ShootHEAT(Vector3 position, Quaternion rotation, float damage)
     {
@@ -300,6 +300,7 @@ public class Amunation_Manager : ScriptableObject
 
         var RunObj = Cached.GetComponent<HEAT_Engine>();
         RunObj.Damage = damage;
+        RunObj.IsPlayerShot = HEAT.GetComponent<HEAT_Engine>().IsPlayerShot;
         Cached.position = position;
         Cached.rotation = rotation;
         Cached.gameObject.SetActive(true);
