@@ -1257,15 +1257,16 @@ public class Amunation_Manager : ScriptableObject
 
         if(Cached == null)
         {
-            // Only a newly made kit is placed at DropPos and given repairAmount. A reused kit
-            // keeps the position and amount from its first creation.
             Cached = Instantiate(RepairKit, DropPos.position, DropPos.rotation).transform;
-            // The repair component sits on the first child of the kit, not on its root.
-            var Rep = Cached.GetChild(0).GetComponent<RepairCore_Engine>();
-            Rep.SetUpRepair(repairAmount, RepairCore_Engine.RepairType.Amount);
             D_RepairKit.Add(Cached.gameObject);
         }
 
+        // A reused kit is placed at DropPos and given repairAmount, as a new one is.
+        Cached.position = DropPos.position;
+        Cached.rotation = DropPos.rotation;
+        // The repair component sits on the first child of the kit, not on its root.
+        var Rep = Cached.GetChild(0).GetComponent<RepairCore_Engine>();
+        Rep.SetUpRepair(repairAmount, RepairCore_Engine.RepairType.Amount);
         Cached.gameObject.SetActive(true);
     }
 
