@@ -522,23 +522,26 @@ public class Amunation_Manager : ScriptableObject
 
         // The cast starts 50 units above Origin and reaches 100 units down, so it finds ground
         // within 50 units above or below Origin on SmokeCastMask. When nothing is hit, the flare
-        // stays inactive and the returned index refers to an idle copy.
+        // stays inactive and -1 is returned, so no later stop call reaches the idle copy.
         if (Physics.Raycast(Origin + Vector3.up * 50, Vector3.down, out hit, 100, SmokeCastMask))
         {
             Cached.position = hit.point;
             Cached.eulerAngles = euler;
             Cached.gameObject.SetActive(true);
         }
+        else
+        {
+            indx = -1;
+        }
 
-
-        // Callers get an index even when the raycast missed, so the copy at that index may be
-        // handed out again by a later throw.
         return indx;
     }
 
     public void StopRedSmokeFlare(int index)
     {
-        D_RedSmokeFlare[index].GetComponent<ParticleSystem>().Stop();
+        // -1 is a throw that missed the ground: there is no flare to stop.
+        if (index >= 0)
+            D_RedSmokeFlare[index].GetComponent<ParticleSystem>().Stop();
     }
 
     public void ShootATGM(Transform Shootpos, float damage, int damageRange, float movespeed, bool isplayershot, string shoottag, GameObject target)
