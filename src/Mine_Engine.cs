@@ -60,8 +60,9 @@ public class Mine_Engine : MonoBehaviour
                 if (EffectPlayer && tank.IsPlayer || !tank.IsPlayer)
                 {
                     // Damage falls off linearly with distance. For example, Damage 100 and range
-                    // 10 give 60 at distance 4 and 0 at the edge.
-                    float dame = Damage * (1 - Vector3.Distance(transform.position, col.transform.position) / DamageRange);
+                    // 10 give 60 at distance 4 and 0 at the edge or beyond it (a hull that reaches in
+                    // while its pivot lies outside).
+                    float dame = Damage * Mathf.Clamp01(1 - Vector3.Distance(transform.position, col.transform.position) / DamageRange);
                     tank.TakeDamage(dame, tank.transform.position - transform.position);
                     tank.DamageTheEngine(EngineDamageTime);
                     tank.StuneTheCrew(10f);
