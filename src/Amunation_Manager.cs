@@ -121,6 +121,7 @@ public class Amunation_Manager : ScriptableObject
         D_Bomb.Clear();
         D_BombMediumHitEffect.Clear();
         D_SmallExplosion.Clear();
+        D_PhosphoricArea.Clear();
         D_Mine.Clear();
         D_FighterAP.Clear();
         D_HealthDrop.Clear();
@@ -275,8 +276,8 @@ public class Amunation_Manager : ScriptableObject
     }
 
     /// <summary>
-    /// This overload leaves IsPlayerShot as it was on the reused copy, because it never writes that
-    /// flag.
+    /// This overload has no player flag, so a reused copy takes the prefab's IsPlayerShot, as a new
+    /// copy does.
     /// </summary>
     public void ShootHEAT(Vector3 position, Quaternion rotation, float damage)
     {
@@ -299,6 +300,7 @@ public class Amunation_Manager : ScriptableObject
 
         var RunObj = Cached.GetComponent<HEAT_Engine>();
         RunObj.Damage = damage;
+        RunObj.IsPlayerShot = HEAT.GetComponent<HEAT_Engine>().IsPlayerShot;
         Cached.position = position;
         Cached.rotation = rotation;
         Cached.gameObject.SetActive(true);
@@ -520,23 +522,26 @@ public class Amunation_Manager : ScriptableObject
 
         // The cast starts 50 units above Origin and reaches 100 units down, so it finds ground
         // within 50 units above or below Origin on SmokeCastMask. When nothing is hit, the flare
-        // stays inactive and the returned index refers to an idle copy.
+        // stays inactive and -1 is returned, so no later stop call reaches the idle copy.
         if (Physics.Raycast(Origin + Vector3.up * 50, Vector3.down, out hit, 100, SmokeCastMask))
         {
             Cached.position = hit.point;
             Cached.eulerAngles = euler;
             Cached.gameObject.SetActive(true);
         }
+        else
+        {
+            indx = -1;
+        }
 
-
-        // Callers get an index even when the raycast missed, so the copy at that index may be
-        // handed out again by a later throw.
         return indx;
     }
 
     public void StopRedSmokeFlare(int index)
     {
-        D_RedSmokeFlare[index].GetComponent<ParticleSystem>().Stop();
+        // -1 is a throw that missed the ground: there is no flare to stop.
+        if (index >= 0)
+            D_RedSmokeFlare[index].GetComponent<ParticleSystem>().Stop();
     }
 
     public void ShootATGM(Transform Shootpos, float damage, int damageRange, float movespeed, bool isplayershot, string shoottag, GameObject target)
@@ -1255,15 +1260,16 @@ public class Amunation_Manager : ScriptableObject
 
         if(Cached == null)
         {
-            // Only a newly made kit is placed at DropPos and given repairAmount. A reused kit
-            // keeps the position and amount from its first creation.
             Cached = Instantiate(RepairKit, DropPos.position, DropPos.rotation).transform;
-            // The repair component sits on the first child of the kit, not on its root.
-            var Rep = Cached.GetChild(0).GetComponent<RepairCore_Engine>();
-            Rep.SetUpRepair(repairAmount, RepairCore_Engine.RepairType.Amount);
             D_RepairKit.Add(Cached.gameObject);
         }
 
+        // A reused kit is placed at DropPos and given repairAmount, as a new one is.
+        Cached.position = DropPos.position;
+        Cached.rotation = DropPos.rotation;
+        // The repair component sits on the first child of the kit, not on its root.
+        var Rep = Cached.GetChild(0).GetComponent<RepairCore_Engine>();
+        Rep.SetUpRepair(repairAmount, RepairCore_Engine.RepairType.Amount);
         Cached.gameObject.SetActive(true);
     }
 

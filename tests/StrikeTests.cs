@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StrikeTests
@@ -49,6 +50,46 @@ public class StrikeTests
         Assert.Equal(me.MaxHealth, me.Health);
     }
 
+    /// <summary>The phosphoric areas of the next battle come from a pool of their own: the scene change empties the pool of
+    /// the areas that went with the first battle (in Unity, reading one of those throws), and an area whose burning is over
+    /// is used again.</summary>
+    [Fact]
+    public void PhosphoricAreaIsPooledAgainInTheNextBattle()
+    {
+        var player = TestBattle("strike-phosphoric");
+        Click(player, "PhosphoricDropButton");
+        player.Wait(4f);
+        Assert.NotNull(GameObject.Find("PhosphoricArea(Clone)"));
+
+        SaveLoadSystem.SaveSceneLoadDB(Scenes.Maps[0, 0]);
+        SceneManager.LoadScene(Scenes.Loader);
+        player.Wait(1f);
+        Run.Until(player, () => GamePlay_Manager.Instance.MainCanvas.activeSelf, 8f);
+        Click(player, "PhosphoricDropButton");
+        player.Wait(4f);
+        var area = GameObject.Find("PhosphoricArea(Clone)");
+        area.SetActive(false);   // as at the end of its burning
+        Assets.Amunation.CreatePhosphoricArea(Vector3.zero, 60, 15, 8);
+        Assert.Same(area, GameObject.Find("PhosphoricArea(Clone)"));
+    }
+
+    /// <summary>A burning area (an incendiary shell's) goes on hurting the tank in it every second after a smoke grenade
+    /// falls into it.</summary>
+    [Fact]
+    public void BurningAreaGoesOnHurtingAfterAGrenadeFallsIn()
+    {
+        var player = TestBattle("strike-burning");
+        var enemy = Tank("TestTarget0(Clone)");
+        var at = enemy.transform.position - Vector3.up;
+        Assets.Amunation.CreateIncendinaryArea(at, 2, 3);
+        player.Wait(1.5f);
+        Assets.Amunation.ThrowSmokeGrenade(at + Vector3.up * 3, Vector3.zero);
+        player.Wait(2f);
+        float health = enemy.Health;
+        player.Wait(2f);
+        Assert.True(enemy.Health < health);
+    }
+
     [Fact]
     public void TomahawksStrikeTheEnemyTheCameraLooksAt()
     {
@@ -70,6 +111,7 @@ public class StrikeTests
     {
         var player = TestBattle("strike-mine");
         var me = Tank("PlayerTank");
+        Assets.Amunation.Mine.transform.Find("MineCore").GetComponent<Mine_Engine>().LifeTime = 4;   // 60 in the battle
         Click(player, "MineButton");
         player.Wait(1f);
         // The mine lies 5 behind the player at ground level, (0, 0, -105); the player's hull touches it.
@@ -86,6 +128,11 @@ public class StrikeTests
         Assert.Equal(allyHealth - 300 * (1 - Mathf.Sqrt(37) / 8), ally.Health, 1);
         Assert.Equal(me.MaxHealth, me.Health);
         Assert.Null(GameObject.Find("MineCore"));
+
+        // The blown mine's time runs out where the ally still stands: nothing blows again.
+        allyHealth = ally.Health;
+        player.Wait(2f);
+        Assert.Equal(allyHealth, ally.Health);
     }
 
     [Fact]
@@ -115,6 +162,8 @@ public class StrikeTests
         var support = GameObject.Find("ZeroingArtillery");
         var cd = GameObject.Find("ZeroingArtilleryButton").GetComponent<Ability_countdown>();
         var at = support.transform.position;
+        var enemy = Tank("TestTarget0(Clone)");
+        enemy.transform.position = at + new Vector3(10, Assets.TankHeight, 0);
         player.Wait(1f);
         Assert.Equal(Ability_countdown.WeaponState.Processing, cd.state);
         Assert.InRange(cd.CountdownImage.fillAmount, 0.8f, 0.95f);
@@ -126,5 +175,12 @@ public class StrikeTests
         player.Wait(14f);
         Assert.Equal(Ability_countdown.WeaponState.Prepared, cd.state);
         Assert.False(support.activeSelf);
+
+        // Called again, it fires once more at the enemy that it fired at before.
+        float health = enemy.Health;
+        Assert.True(health < enemy.MaxHealth);
+        Click(player, "ZeroingArtilleryButton");
+        player.Wait(8f);
+        Assert.True(enemy.Health < health);
     }
 }
