@@ -182,25 +182,7 @@ public class UIRadar_Engine : MonoBehaviour
                 }
             }
 
-            for (int i = 0; i < MissionObjects.Count; i++)
-            {
-                // Destroyed transforms compare false in Unity, so stale list entries are skipped
-                // without removal.
-                if (MissionObjects[i])
-                {
-                    Offset.Set(MissionObjects[i].transform.position.x - SphereCastOrigin.position.x, MissionObjects[i].transform.position.z - SphereCastOrigin.position.z);
-                    DisplayMObjectsInRadar(Offset);
-                }
-            }
-
-            for (int i = 0; i < Fighters.Count; i++)
-            {
-                if (Fighters[i])
-                {
-                    Offset.Set(Fighters[i].transform.position.x - SphereCastOrigin.position.x, Fighters[i].transform.position.z - SphereCastOrigin.position.z);
-                    DisplayFighterInRadar(Offset, Fighters[i].eulerAngles.y);
-                }
-            }
+            DisplayMissionObjectsAndFighters();
             // Disable unneeded icons
             if (c_enemyindex < EnemyPack.childCount)
             {
@@ -216,21 +198,51 @@ public class UIRadar_Engine : MonoBehaviour
                     AllyPack.GetChild(i).gameObject.SetActive(false);
                 }
             }
-            if (c_MObjectindex < MissionObjectsPack.childCount)
-            {
-                for (int i = c_MObjectindex; i < MissionObjectsPack.childCount; i++)
-                {
-                    MissionObjectsPack.GetChild(i).gameObject.SetActive(false);
-                }
-            }
-            if (c_Fightersindex < FightersPack.childCount)
-            {
-                for (int i = c_Fightersindex; i < FightersPack.childCount; i++)
-                {
-                    FightersPack.GetChild(i).gameObject.SetActive(false);
-                }
-            }
             yield return wfs;
+        }
+    }
+
+
+
+    /// <summary>
+    /// Draws the mission objects and fighters that their callers added, and hides the icons left
+    /// over; both Process variants run it.
+    /// </summary>
+    void DisplayMissionObjectsAndFighters()
+    {
+        for (int i = 0; i < MissionObjects.Count; i++)
+        {
+            // Destroyed transforms compare false in Unity, so stale list entries are skipped
+            // without removal.
+            if (MissionObjects[i])
+            {
+                Offset.Set(MissionObjects[i].transform.position.x - SphereCastOrigin.position.x, MissionObjects[i].transform.position.z - SphereCastOrigin.position.z);
+                DisplayMObjectsInRadar(Offset);
+            }
+        }
+
+        for (int i = 0; i < Fighters.Count; i++)
+        {
+            if (Fighters[i])
+            {
+                Offset.Set(Fighters[i].transform.position.x - SphereCastOrigin.position.x, Fighters[i].transform.position.z - SphereCastOrigin.position.z);
+                DisplayFighterInRadar(Offset, Fighters[i].eulerAngles.y);
+            }
+        }
+
+        if (c_MObjectindex < MissionObjectsPack.childCount)
+        {
+            for (int i = c_MObjectindex; i < MissionObjectsPack.childCount; i++)
+            {
+                MissionObjectsPack.GetChild(i).gameObject.SetActive(false);
+            }
+        }
+        if (c_Fightersindex < FightersPack.childCount)
+        {
+            for (int i = c_Fightersindex; i < FightersPack.childCount; i++)
+            {
+                FightersPack.GetChild(i).gameObject.SetActive(false);
+            }
         }
     }
 
@@ -274,23 +286,7 @@ public class UIRadar_Engine : MonoBehaviour
                 DisplayAllyInRadar(Offset);
             }
 
-            for (int i = 0; i < MissionObjects.Count; i++)
-            {
-                if (MissionObjects[i])
-                {
-                    Offset.Set(MissionObjects[i].transform.position.x - SphereCastOrigin.position.x, MissionObjects[i].transform.position.z - SphereCastOrigin.position.z);
-                    DisplayMObjectsInRadar(Offset);
-                }
-            }
-
-            for (int i = 0; i < Fighters.Count; i++)
-            {
-                if (Fighters[i])
-                {
-                    Offset.Set(Fighters[i].transform.position.x - SphereCastOrigin.position.x, Fighters[i].transform.position.z - SphereCastOrigin.position.z);
-                    DisplayFighterInRadar(Offset, Fighters[i].eulerAngles.y);
-                }
-            }
+            DisplayMissionObjectsAndFighters();
             // Obtain position of the player
 
             Offset.Set(parent.position.x - SphereCastOrigin.position.x, parent.position.z - SphereCastOrigin.position.z);
@@ -313,20 +309,6 @@ public class UIRadar_Engine : MonoBehaviour
                 for (int i = c_allyindex; i < AllyPack.childCount; i++)
                 {
                     AllyPack.GetChild(i).gameObject.SetActive(false);
-                }
-            }
-            if (c_MObjectindex < MissionObjectsPack.childCount)
-            {
-                for (int i = c_MObjectindex; i < MissionObjectsPack.childCount; i++)
-                {
-                    MissionObjectsPack.GetChild(i).gameObject.SetActive(false);
-                }
-            }
-            if (c_Fightersindex < FightersPack.childCount)
-            {
-                for (int i = c_Fightersindex; i < FightersPack.childCount; i++)
-                {
-                    FightersPack.GetChild(i).gameObject.SetActive(false);
                 }
             }
 
