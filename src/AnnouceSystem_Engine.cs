@@ -51,6 +51,8 @@ public class AnnouceSystem_Engine : MonoBehaviour {
 
 	void ShowTheAnnouce(){ //For particular announce
 		AnnouceLineAnimator.SetBool ("ALShow", true);
+		// An earlier pending hide is cancelled, so it cannot hide this newer message early.
+		CancelInvoke ("HideTheAnnouce");
 	}
 	public void HideTheAnnouce(){
 		AnnouceLineAnimator.SetBool ("ALShow", false);
@@ -60,8 +62,6 @@ public class AnnouceSystem_Engine : MonoBehaviour {
 		AnnouceText.color = new Color (1, 1, 0.2f);
 		AnnouceText.text = text;
 		ShowTheAnnouce ();
-		// An earlier pending hide is cancelled, so it cannot hide this newer message early.
-		CancelInvoke ("HideTheAnnouce");
 		Invoke ("HideTheAnnouce", sec);
 	}
 
@@ -70,7 +70,6 @@ public class AnnouceSystem_Engine : MonoBehaviour {
 		AnnouceText.color = new Color (1, 1, 0.2f); //Show the Annouce
 		AnnouceText.text = text;
 		ShowTheAnnouce ();
-		CancelInvoke ("HideTheAnnouce");
 	}
 
 	//For Anounce Bad
@@ -78,7 +77,6 @@ public class AnnouceSystem_Engine : MonoBehaviour {
 		AnnouceText.color = new Color (1, 0.2f, 0.2f);
 		AnnouceText.text = text;
 		ShowTheAnnouce ();
-		CancelInvoke ("HideTheAnnouce");
 		Invoke ("HideTheAnnouce", sec);
 	}
 }
