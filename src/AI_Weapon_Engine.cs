@@ -66,7 +66,7 @@ public partial class AI_Weapon_Engine : MonoBehaviour
 
 	private Ray ray;
 
-	private Vector3 TargetOffset, Cv3;
+	private Vector3 TargetOffset, turretAngles;
 
 	// Use this for initialization
 	void Start()
@@ -200,46 +200,46 @@ public partial class AI_Weapon_Engine : MonoBehaviour
 			{
 				if (TempMainTurretEulerAngleY < TempLocalTurretEulerAngleY)
 				{
-					Cv3.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+					turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
 				}
 				else if (TempMainTurretEulerAngleY > TempLocalTurretEulerAngleY)
 				{
-					Cv3.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+					turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
 				}
 			}
 			else
 			{
 				if (TempLocalTurretEulerAngleY < 0)
 				{
-					Cv3.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+					turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
 				}
 				else
 				{
-					Cv3.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+					turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
 				}
 			}
 		}
 		else
 		{
-			Cv3.Set(0, Navigator.localEulerAngles.y, 0);
+			turretAngles.Set(0, Navigator.localEulerAngles.y, 0);
 		}
-		Turret.transform.localEulerAngles = Cv3;
+		Turret.transform.localEulerAngles = turretAngles;
 
 
-		Cv3.Set(
+		turretAngles.Set(
 			Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive),
 			MainGun.parent.eulerAngles.y,
 			MainGun.parent.eulerAngles.z
 			);
 
-		MainGun.transform.eulerAngles = Cv3;
+		MainGun.transform.eulerAngles = turretAngles;
 		// Pitch is lerped in world space, then read back in local space and clamped to
 		// MainGunClampAngle; 350 degrees is first read as -10.
-		Cv3 = MainGun.transform.localEulerAngles;
-		Cv3.x = Cv3.x > 180 ? Cv3.x - 360 : Cv3.x;
-		Cv3.x = Mathf.Clamp(Cv3.x, MainGunClampAngle.x, MainGunClampAngle.y);
+		turretAngles = MainGun.transform.localEulerAngles;
+		turretAngles.x = turretAngles.x > 180 ? turretAngles.x - 360 : turretAngles.x;
+		turretAngles.x = Mathf.Clamp(turretAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
 
-		MainGun.transform.localEulerAngles = Cv3;
+		MainGun.transform.localEulerAngles = turretAngles;
 	}
 
 
