@@ -105,7 +105,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
     float ver;
     float hor;
     Quaternion TurretRotation;
-    Vector3 Cv3;
+    Vector3 turretAngles;
     Weapon_AS_Engine wcontroler;
     public GameObject LockedTarget;
     bool ShootChecked;
@@ -316,12 +316,12 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
                 // With ScopeZoom 5, a target 50 away gives 10, one 200 away gives 2.5 raised to 5,
                 // and one 5 away gives 100 cut to 60. A distance of 0 divides to infinity, which
                 // is clamped to 60.
-                float __value = Mathf.Clamp(100 / distance_with_target * ScopeZoom, ScopeZoom, 60);
+                float targetfov = Mathf.Clamp(100 / distance_with_target * ScopeZoom, ScopeZoom, 60);
                 // Narrowing only happens while the view is wider than ScopeZoom. Once the field of
                 // view is at ScopeZoom, it stays there for the rest of the lock.
                 if (ZoomCamera.fieldOfView > ScopeZoom)
                 {
-                    ZoomCamera.fieldOfView = Mathf.Clamp((Mathf.Lerp(ZoomCamera.fieldOfView, __value, 0.05f)), ScopeZoom, 60);
+                    ZoomCamera.fieldOfView = Mathf.Clamp((Mathf.Lerp(ZoomCamera.fieldOfView, targetfov, 0.05f)), ScopeZoom, 60);
                 }
             }
             else if (ZoomCamera.fieldOfView < 60)
@@ -511,11 +511,11 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
             {
                 if (newangley < originangley)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                    turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
                 else if (newangley > originangley)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                    turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             else
@@ -525,11 +525,11 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
                 // steps the turret up through 180 rather than back through 0.
                 if (originangley < 0)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                    turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
                 else
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                    turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             // While the turret is still turning, the shot origin is held straight along the turret
@@ -538,26 +538,26 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
         }
         else
         {
-            Cv3.Set(0, Navigator.localEulerAngles.y, 0);
+            turretAngles.Set(0, Navigator.localEulerAngles.y, 0);
             // Once aligned, the shot origin looks at GunDirection, and then its local pitch is
             // subtracted to zero, so it keeps only the yaw and roll of that look.
             ShootPos.LookAt(GunDirection);
             ShootPos.localEulerAngles -= Vector3.right * ShootPos.localEulerAngles.x;
         }
-        Turret.transform.localEulerAngles = Cv3;
+        Turret.transform.localEulerAngles = turretAngles;
         // Only the world pitch is eased toward the Navigator. Yaw and roll are copied from the
         // gun's parent, so the gun never turns sideways on its own.
-        Cv3.Set(Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
-        MainGun.transform.eulerAngles = Cv3;
+        turretAngles.Set(Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
+        MainGun.transform.eulerAngles = turretAngles;
 
-        Cv3 = MainGun.transform.localEulerAngles;
+        turretAngles = MainGun.transform.localEulerAngles;
         // Local pitch also comes back in 0..360. It is made signed so the clamp works: 350 becomes
         // -10 and is then limited to MainGunClampAngle, whose x is the lower bound and y the upper
         // bound.
-        Cv3.x = Cv3.x > 180 ? Cv3.x - 360 : Cv3.x;
-        Cv3.x = Mathf.Clamp(Cv3.x, MainGunClampAngle.x, MainGunClampAngle.y);
+        turretAngles.x = turretAngles.x > 180 ? turretAngles.x - 360 : turretAngles.x;
+        turretAngles.x = Mathf.Clamp(turretAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
 
-        MainGun.transform.localEulerAngles = Cv3;
+        MainGun.transform.localEulerAngles = turretAngles;
 
         ScaleTheGunDirection();
     }
