@@ -110,11 +110,11 @@ public class ATGun_Engine : MonoBehaviour
 
         WaitForSeconds wfs2 = new WaitForSeconds(1.0f);
 
-        Vector3 recTur = new Vector3();
+        Vector3 turretAngles = new Vector3();
 
-        float tempY = 0;
+        float aimY = 0;
 
-        float tempT = 0;
+        float turretY = 0;
 
         float diff;
 
@@ -126,17 +126,17 @@ public class ATGun_Engine : MonoBehaviour
 
                 Navigator.LookAt(Target);
 
-                tempY = Navigator.localEulerAngles.y;
+                aimY = Navigator.localEulerAngles.y;
 
-                tempT = Turret.transform.localEulerAngles.y;
+                turretY = Turret.transform.localEulerAngles.y;
 
                 // Angles are moved into -180..180 so the turret can turn the short way across
                 // 0/360.
-                tempY = (tempY > 180) ? tempY - 360 : tempY;
+                aimY = (aimY > 180) ? aimY - 360 : aimY;
 
-                tempT = (tempT > 180) ? tempT - 360 : tempT;
+                turretY = (turretY > 180) ? turretY - 360 : turretY;
 
-                diff = Mathf.Abs(tempT - tempY);
+                diff = Mathf.Abs(turretY - aimY);
 
                 // The turret turns at most TurretRotateSpeed degrees per 0.02 second step and
                 // snaps to the aim when closer than that.
@@ -148,49 +148,49 @@ public class ATGun_Engine : MonoBehaviour
                     if (diff < 180)
                     {
 
-                        if (tempT < tempY)
+                        if (turretY < aimY)
                         {
 
-                            recTur.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                            turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                         }
-                        else if (tempT > tempY)
+                        else if (turretY > aimY)
                         {
 
-                            recTur.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                            turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                         }
                     }
                     else
                     {
 
-                        if (tempY < 0)
+                        if (aimY < 0)
                         {
 
-                            recTur.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                            turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                         }
                         else
                         {
 
-                            recTur.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                            turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                         }
                     }
                 }
                 else
                 {
 
-                    recTur.Set(0, Navigator.localEulerAngles.y, 0);
+                    turretAngles.Set(0, Navigator.localEulerAngles.y, 0);
                 }
 
-                Turret.transform.localEulerAngles = recTur;
+                Turret.transform.localEulerAngles = turretAngles;
 
                 // Gun pitch eases toward the aim by TurretSensitive per step and is clamped to
                 // MainGunClampAngle; yaw and roll follow the gun's parent.
-                recTur.Set(Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
+                turretAngles.Set(Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
 
-                recTur.x = (recTur.x > 180) ? recTur.x - 360 : recTur.x;
+                turretAngles.x = (turretAngles.x > 180) ? turretAngles.x - 360 : turretAngles.x;
 
-                recTur.x = Mathf.Clamp(recTur.x, MainGunClampAngle.x, MainGunClampAngle.y);
+                turretAngles.x = Mathf.Clamp(turretAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
 
-                MainGun.eulerAngles = recTur;
+                MainGun.eulerAngles = turretAngles;
 
                 if (weaponasengine.state== GunState.Ready)
                 {
