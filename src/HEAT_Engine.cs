@@ -11,12 +11,12 @@ public class HEAT_Engine : MonoBehaviour
 
     private void OnTriggerEnter(Collider collider)
     {
-        Amor_Engine amm;
+        Amor_Engine amor;
         // One hit per round: a shaped charge goes through any plate, so thickness is not read.
-        if (!Engaged && (amm = collider.GetComponent<Amor_Engine>()))
+        if (!Engaged && (amor = collider.GetComponent<Amor_Engine>()))
         {
             Engaged = true;
-            TankData td = amm.tankdata;
+            TankData td = amor.tankdata;
             if (!td.HasPlayerHit)
             {
                 td.HasPlayerHit = IsPlayerShot;
