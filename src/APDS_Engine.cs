@@ -7,7 +7,7 @@ public class APDS_Engine : MonoBehaviour
 {
     public float Damage;
     public ProjectileCollisionBehaviour pcb;
-    private BoxCollider bco;
+    private BoxCollider bcollider;
     private AudioRandomPlayer_Engine audiorandomplayer;
     
     public bool IsPlayerShot;
@@ -15,14 +15,14 @@ public class APDS_Engine : MonoBehaviour
     public bool IsRocket = false;
     private void Awake()
     {
-        bco = GetComponent<BoxCollider>();
+        bcollider = GetComponent<BoxCollider>();
         audiorandomplayer = GetComponent<AudioRandomPlayer_Engine>();
     }
 
     private void OnEnable()
     {
         // Re-enables the collider each time the pooled round is reused.
-        bco.enabled = true;
+        bcollider.enabled = true;
     }
 
     private void OnTriggerEnter(Collider collider)
