@@ -21,7 +21,7 @@ public class APDS_Engine_V2 : MonoBehaviour
 
     private AudioRandomPlayer_Engine audiorandomplayer;
 
-    private BoxCollider bco;
+    private BoxCollider bcollider;
 
     public Amunation_Manager Amunation;
 
@@ -30,7 +30,7 @@ public class APDS_Engine_V2 : MonoBehaviour
     private void Awake()
     {
         audiorandomplayer = GetComponent<AudioRandomPlayer_Engine>();
-        bco = GetComponent<BoxCollider>();
+        bcollider = GetComponent<BoxCollider>();
         rb = GetComponent<Rigidbody>();
     }
 
@@ -42,7 +42,7 @@ public class APDS_Engine_V2 : MonoBehaviour
         // projectile's mass.
         rb.AddForce(transform.forward * MoveSpeed*rb.mass * 100);
 
-        bco.enabled = true;
+        bcollider.enabled = true;
         if (trailrender)
         {
             // Clears the trail so a pooled shell does not draw a line from its previous position.
@@ -65,8 +65,8 @@ public class APDS_Engine_V2 : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter(Collision collider)
     {
-        Amor_Engine amm;
-        if (amm = collider.transform.GetComponent<Amor_Engine>())
+        Amor_Engine amor;
+        if (amor = collider.transform.GetComponent<Amor_Engine>())
         {
             if (IsMGBullet) //Show different kind of spark on different types of bullet
             {
@@ -83,7 +83,7 @@ public class APDS_Engine_V2 : MonoBehaviour
             {
                 audiorandomplayer.PlayRandom();
             }
-            TankData td = amm.tankdata;
+            TankData td = amor.tankdata;
             float dmg = 0;
             // Hits on plates whose tank shares the shooter's tag still make effects and sound, but
             // deal no damage.
@@ -96,16 +96,16 @@ public class APDS_Engine_V2 : MonoBehaviour
                 }
                 if (IsSPEC)
                 {
-                    if (amm.IsRearAmor)
+                    if (amor.IsRearAmor)
                     {
-                        td.DamageTheEngine(Mathf.Clamp(10 * (Penetration / amm.Thickness), 5, 20));
+                        td.DamageTheEngine(Mathf.Clamp(10 * (Penetration / amor.Thickness), 5, 20));
                     }
                     dmg = Random.Range(1.5f, 2f) * Damage;
                     // Special rounds always vanish on any enemy plate; rear hits also damage the
                     // engine by 5 to 20.
                     gameObject.SetActive(false); // Disable after penetration or not
                 }
-                else if (amm.IsStructureAmor) //Is structure amor? deals damage
+                else if (amor.IsStructureAmor) //Is structure amor? deals damage
                 {
                     dmg = Mathf.Round(Damage * Random.Range(1.5f, 2f));
                 }
@@ -113,12 +113,12 @@ public class APDS_Engine_V2 : MonoBehaviour
                 {
                     // A sloped plate is thicker along the shot: Penetration 100 on Thickness 50 at
                     // 60 degrees gives 100/50*0.5 = 1.
-                    float pendmg = Penetration / amm.Thickness * Mathf.Cos(Vector3.Angle(transform.forward, -collider.transform.forward) * Mathf.Deg2Rad);
+                    float pendmg = Penetration / amor.Thickness * Mathf.Cos(Vector3.Angle(transform.forward, -collider.transform.forward) * Mathf.Deg2Rad);
                     // Damage is held within 80 to 120 percent of base, then varied by a further
                     // 0.8 to 1.2 factor.
                     dmg = Mathf.Clamp(Mathf.Round(Damage * pendmg), Damage * 0.8f, Damage * 1.2f) * Random.Range(0.8f, 1.2f);
 
-                    if (amm.IsRearAmor)  // Is Tank's rear? deals 2 times damage and has chance to hit engine
+                    if (amor.IsRearAmor)  // Is Tank's rear? deals 2 times damage and has chance to hit engine
                     {
                         dmg *= 2;
                     }
@@ -128,7 +128,7 @@ public class APDS_Engine_V2 : MonoBehaviour
                     // penetrates 60 percent of the time.
                     if (Random.Range(0f, 1f) <= pendmg)
                     {
-                        if (amm.IsRearAmor)
+                        if (amor.IsRearAmor)
                         {
                             int rnd1 = Random.Range(0, 100);
                             if (!IsMGBullet)
@@ -137,14 +137,14 @@ public class APDS_Engine_V2 : MonoBehaviour
                                 {
                                     // 20 percent engine-hit chance for shells on a penetrating
                                     // rear hit, 2 percent for MG rounds.
-                                    td.DamageTheEngine(Mathf.Clamp(10 * (Penetration / amm.Thickness), 5, 10));
+                                    td.DamageTheEngine(Mathf.Clamp(10 * (Penetration / amor.Thickness), 5, 10));
                                 }
                             }
                             else
                             {
                                 if (rnd1 < 2) // smaller damage on mg
                                 {
-                                    td.DamageTheEngine(Mathf.Clamp(10 * (Penetration / amm.Thickness), 5, 10));
+                                    td.DamageTheEngine(Mathf.Clamp(10 * (Penetration / amor.Thickness), 5, 10));
                                 }
                             }
                             
@@ -207,7 +207,7 @@ public class APDS_Engine_V2 : MonoBehaviour
         }
         // The collider is turned off after the first contact, so one shell registers at most one
         // hit until re-enabled.
-        bco.enabled = false;
+        bcollider.enabled = false;
     }
     IEnumerator DisableWaiting(float time)
     {
