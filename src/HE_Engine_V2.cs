@@ -58,21 +58,21 @@ public class HE_Engine_V2 : MonoBehaviour
 					// The distance is square-rooted before use, so falloff runs from 1 at the
 					// centre to 0 at the edge. For example, a range of 10 and a distance of 25
 					// give 0.5.
-					float num = (DamageRange - Mathf.Sqrt(FoundTargets[i].distance)) / DamageRange;
+					float falloff = (DamageRange - Mathf.Sqrt(FoundTargets[i].distance)) / DamageRange;
 					if (StunImmediate)
 					{
 						tankData.StuneTheCrew(10f);
 					}
-					else if (num < 0.3f)
+					else if (falloff < 0.3f)
 					{
-						int num2 = UnityEngine.Random.Range(0, 100);
-						if (num2 < 30)
+						int stunRoll = UnityEngine.Random.Range(0, 100);
+						if (stunRoll < 30)
 						{
 							tankData.StuneTheCrew(10f);
 						}
 					}
 					// Deals 30 to 40% of Damage, scaled by the falloff.
-					float num3 = Mathf.Round(Damage * UnityEngine.Random.Range(0.3f, 0.4f) * num);
+					float finalDamage = Mathf.Round(Damage * UnityEngine.Random.Range(0.3f, 0.4f) * falloff);
 					if (!tankData.HasPlayerHit)
 					{
 						// Once true, this stays true; later non-player hits cannot clear it.
@@ -80,7 +80,7 @@ public class HE_Engine_V2 : MonoBehaviour
 					}
 					// Set before the damage, which counts the player's damage and kill from it.
 					tankData.LastHitByPlayer = IsPlayerShot;
-					tankData.TakeDamage(num3, base.transform.forward);
+					tankData.TakeDamage(finalDamage, base.transform.forward);
 				}
 			}
 		}
