@@ -26,10 +26,10 @@ public class SmokeGrenade_Engine : MonoBehaviour
 	/// </summary>
 	IEnumerator Disable()
     {
-        Vector3 ogsc = transform.localScale;
+        Vector3 originalScale = transform.localScale;
         transform.localScale = Vector3.zero;
         yield return new WaitForSeconds(5);
         gameObject.SetActive(false);
-        transform.localScale = ogsc;
+        transform.localScale = originalScale;
     }
 }
