@@ -110,14 +110,14 @@ public class HeavyBomber_Engine : MonoBehaviour {
         abilitycd.Recover();
     }
 
-    IEnumerator MemberDropBomb(Transform ori)
+    IEnumerator MemberDropBomb(Transform bomber)
     {
         int times = NumOfBombEach;
         while (times > 0)
         {
             // Bombs scatter on x and z within BombRandomRange around each bomber and point
             // straight down.
-            amunation.DropBomb(ori.position + new Vector3(Random.Range(BombRandomRange.x, BombRandomRange.y), 0, Random.Range(BombRandomRange.x, BombRandomRange.y)),
+            amunation.DropBomb(bomber.position + new Vector3(Random.Range(BombRandomRange.x, BombRandomRange.y), 0, Random.Range(BombRandomRange.x, BombRandomRange.y)),
             Quaternion.Euler(90, 0, 0), BombDamage, BombRange, AIType.Ally_Enemy, BombType.Normal);
 
             yield return new WaitForSeconds(Random.Range(BombDropRate.x, BombDropRate.y));
