@@ -71,15 +71,15 @@ public class RocketSystem_Engine : MonoBehaviour {
         StartCoroutine(WaitForTarget());
     }
 
-    private IEnumerator FireRocketProc(Vector3 originpos) {
+    private IEnumerator FireRocketProc(Vector3 targetpos) {
         WaitForSeconds wfs = new WaitForSeconds(0.02f);
-        Quaternion lr = Quaternion.LookRotation(originpos - transform.position);
+        Quaternion targetRotation = Quaternion.LookRotation(targetpos - transform.position);
         // Turns until within 1 degree on Y, then snaps the last bit.
-        while (Mathf.Abs(Rotator.eulerAngles.y - lr.eulerAngles.y) > 1) {
-            Rotator.rotation = Quaternion.Slerp(Rotator.rotation, lr, RotatorSensitive);
+        while (Mathf.Abs(Rotator.eulerAngles.y - targetRotation.eulerAngles.y) > 1) {
+            Rotator.rotation = Quaternion.Slerp(Rotator.rotation, targetRotation, RotatorSensitive);
             yield return wfs;
         }
-        Rotator.eulerAngles = new Vector3(transform.eulerAngles.x, lr.eulerAngles.y, transform.eulerAngles.z);
+        Rotator.eulerAngles = new Vector3(transform.eulerAngles.x, targetRotation.eulerAngles.y, transform.eulerAngles.z);
         // Pitches the turret one degree per step until its local X is no more than UpAngle.
         while (Turret.localEulerAngles.x > UpAngle) {
             Turret.localEulerAngles -= Vector3.right;
@@ -91,13 +91,13 @@ public class RocketSystem_Engine : MonoBehaviour {
             amunation.CreateRocketShootEffect(ShootPosParent.GetChild(i).position, ShootPosParent.GetChild(i).eulerAngles);
             // Each rocket aims at the target point plus a random X and Z offset taken from
             // RocketTargetRandomRange, which spreads the salvo.
-            amunation.ShootATGM(ShootPosParent.GetChild(i), RocketDam, RocketRange, RocketSpeed, false, transform.tag, originpos + new Vector3(Random.Range(RocketTargetRandomRange.x, RocketTargetRandomRange.y), 0, Random.Range(RocketTargetRandomRange.x, RocketTargetRandomRange.y)));
+            amunation.ShootATGM(ShootPosParent.GetChild(i), RocketDam, RocketRange, RocketSpeed, false, transform.tag, targetpos + new Vector3(Random.Range(RocketTargetRandomRange.x, RocketTargetRandomRange.y), 0, Random.Range(RocketTargetRandomRange.x, RocketTargetRandomRange.y)));
             yield return new WaitForSeconds(Random.Range(TimeBetRockets.x, TimeBetRockets.y));
         }
 
-        lr = Quaternion.Euler(Vector3.zero);
+        targetRotation = Quaternion.Euler(Vector3.zero);
         while (Mathf.Abs(Rotator.localEulerAngles.y) > 1) {
-            Rotator.localRotation = Quaternion.Lerp(Rotator.localRotation, lr, RotatorSensitive);
+            Rotator.localRotation = Quaternion.Lerp(Rotator.localRotation, targetRotation, RotatorSensitive);
             yield return wfs;
         }
 
