@@ -209,16 +209,16 @@ public class Fighter_Behaviour : MonoBehaviour
         {
             ShootSound.Play();
         }
-        float i;
+        float angle;
         // Fires every FireRate seconds for as long as the dive lasts, so a longer dive fires more
         // rounds.
         while (state == FighterState.DiveAttack)
         {
             // The same random offset is added to all three Euler axes.
-            i = Random.Range(-Accurate, Accurate);
+            angle = Random.Range(-Accurate, Accurate);
             if (TypeOfFighter == FighterType.A10)
             {
-                Amunation.ShootFighterAP(Header.position, Header.eulerAngles + new Vector3(i, i, i), Damage, Penetration, BulletSpeed);
+                Amunation.ShootFighterAP(Header.position, Header.eulerAngles + new Vector3(angle, angle, angle), Damage, Penetration, BulletSpeed);
             }
             else if (TypeOfFighter == FighterType.TyphoonEF)
             {
