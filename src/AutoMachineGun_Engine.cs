@@ -94,7 +94,7 @@ public class AutoMachineGun_Engine : MonoBehaviour {
 	/// itself, then takes the first after sorting.
 	/// </summary>
 	IEnumerator CheckTargetProcess(){
-		WaitForSeconds we = new WaitForSeconds (1f);
+		WaitForSeconds wait = new WaitForSeconds (1f);
 		List<TargetData> td = new List<TargetData>();
 		while (true) {
 			if (CombatManager_System.FindNearestWith (transform.position, TargetTag, ViewDistance, ref td)) {
@@ -120,7 +120,7 @@ public class AutoMachineGun_Engine : MonoBehaviour {
 			} else {
 				Target = null;
 			}
-			yield return we;
+			yield return wait;
 		}
 
 	}
@@ -131,8 +131,8 @@ public class AutoMachineGun_Engine : MonoBehaviour {
 	/// </summary>
 	IEnumerator WatchForTarget(){
 		WaitForSeconds wfs = new WaitForSeconds (0.1f);
-		WaitForSeconds wfs1 = new WaitForSeconds (0.02f);
-		Quaternion temp;
+		WaitForSeconds turnWait = new WaitForSeconds (0.02f);
+		Quaternion lookRotation;
 		Vector3 angle;
 		while (true) {
 			if (Target) {
@@ -140,9 +140,9 @@ public class AutoMachineGun_Engine : MonoBehaviour {
 					// Each pass moves 20% of the remaining turn every 0.02 s; losing the target
 					// ends the turn early.
 					while (Target && Vector3.Angle(transform.forward,Target.position - transform.position) > 3f ) {
-						temp = Quaternion.LookRotation (Target.position - transform.position, Vector3.up);
-						transform.rotation = Quaternion.Lerp (transform.rotation, temp, 0.2f);
-						yield return wfs1;
+						lookRotation = Quaternion.LookRotation (Target.position - transform.position, Vector3.up);
+						transform.rotation = Quaternion.Lerp (transform.rotation, lookRotation, 0.2f);
+						yield return turnWait;
 					}
 					transform.LookAt (Target);
 					angle = transform.localEulerAngles;
@@ -163,7 +163,6 @@ public class AutoMachineGun_Engine : MonoBehaviour {
 	/// </summary>
 	IEnumerator WatchForTargetUsingAIInfor(){
 		WaitForSeconds wfs = new WaitForSeconds (0.5f);
-		WaitForSeconds wfs1 = new WaitForSeconds (0.02f);
 		while (true) {
 			if (aiweaponengine.Target && state == GunState.Ready) {
 				transform.LookAt (aiweaponengine.Target);
