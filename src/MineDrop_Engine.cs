@@ -17,7 +17,6 @@ public class MineDrop_Engine : MonoBehaviour
 
     IEnumerator Process()
     {
-        WaitForSeconds WFS = new WaitForSeconds(1f);
         // The mine is created at once, and re-enabling the object drops another.
         amunation.CreateMine(transform.position, Vector3.zero);
         yield return new WaitForSeconds(5f);
