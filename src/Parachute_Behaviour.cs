@@ -91,14 +91,12 @@ public class Parachute_Behaviour : MonoBehaviour
 
         WaitForSeconds wfs = new WaitForSeconds(0.02f);
         Vector3 Force = new Vector3(0, CloseSpeed);
-        float Timer = 0;
 
         // Shrinks Y by CloseSpeed per tick; the last step may go below zero before the loop ends
         // and the object is disabled.
         while (!Opening && transform.localScale.y > 0)
         {
             transform.localScale -= Force;
-            Timer += 0.02f;
 
             yield return wfs;
         }
