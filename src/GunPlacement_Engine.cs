@@ -137,7 +137,7 @@ public class GunPlacement_Engine : MonoBehaviour {
 
 			if (targetcount > 0)
 			{
-				System.Collections.Generic.List<TargetData> tg = new System.Collections.Generic.List<TargetData>();
+				System.Collections.Generic.List<TargetData> targets = new System.Collections.Generic.List<TargetData>();
 
 				for (int x = 0; x < targetcount; x++)
 				{
@@ -153,19 +153,19 @@ public class GunPlacement_Engine : MonoBehaviour {
 							if (rayhit.transform == enemy[x].transform)
 							{
 								// Squared distance is enough for ranking and avoids a square root.
-								tg.Add(new TargetData(enemy[x].transform, (enemy[x].transform.position - MainGun.position).sqrMagnitude));
+								targets.Add(new TargetData(enemy[x].transform, (enemy[x].transform.position - MainGun.position).sqrMagnitude));
 							}
 						}
 					}
 				}
 
-				if (tg.Count > 0)
+				if (targets.Count > 0)
 				{
 					// Sorting relies on TargetData ordering, so the first entry is taken as the
 					// nearest.
-					tg.Sort();
+					targets.Sort();
 
-					Target = tg[0].target;
+					Target = targets[0].target;
 				}
 				else
 				{
