@@ -172,16 +172,16 @@ public class Artillery_Support : MonoBehaviour
     }
 
 
-    List<TargetData> tgd = new List<TargetData>();
+    List<TargetData> targetdata = new List<TargetData>();
 
-    List<Transform> tg = new List<Transform>();
+    List<Transform> firedtargets = new List<Transform>();
 
     private IEnumerator ZoeingShootProcess()
     {
 
         // Disabling stopped the tracking coroutines of the last call, so their targets are
         // tracked afresh.
-        tg.Clear();
+        firedtargets.Clear();
 
         currentsmoke = amunation.ThrowRedSmokeFlare(transform.position, Vector3.zero);
 
@@ -192,21 +192,21 @@ public class Artillery_Support : MonoBehaviour
         while (true)
         {
 
-            tgd.Clear();
+            targetdata.Clear();
 
-            CombatManager_System.FindNearestWith(transform.position, ZeoingTargetTag, ZeoingRadius, ref tgd);
+            CombatManager_System.FindNearestWith(transform.position, ZeoingTargetTag, ZeoingRadius, ref targetdata);
 
-            for (int i=0;i<tgd.Count;i++)
+            for (int i=0;i<targetdata.Count;i++)
             {
 
-                // tg holds targets already under fire, so each enemy gets only one tracking
+                // firedtargets holds targets already under fire, so each enemy gets only one tracking
                 // coroutine at a time.
-                if (!tg.Contains(tgd[i].target))
+                if (!firedtargets.Contains(targetdata[i].target))
                 {
 
-                    StartCoroutine(ZeoingShootMember(tgd[i].target));
+                    StartCoroutine(ZeoingShootMember(targetdata[i].target));
 
-                    tg.Add(tgd[i].target);
+                    firedtargets.Add(targetdata[i].target);
                 }
 
                 // This waits between each new target as well as after the whole scan, so a large
@@ -237,11 +237,11 @@ public class Artillery_Support : MonoBehaviour
             yield return new WaitForSeconds(Mathf.Clamp(ZeoingFirerate*update,ZeoingFirerate,5f));
         }
 
-        // A destroyed target is never removed here, so its null entry stays in tg.
-        if (target && tg.Contains(target))
+        // A destroyed target is never removed here, so its null entry stays in firedtargets.
+        if (target && firedtargets.Contains(target))
         {
 
-            tg.Remove(target);
+            firedtargets.Remove(target);
         }
     }
 
