@@ -33,7 +33,7 @@ public class TomahawkCaller_Engine : MonoBehaviour
     public LineRenderer LazerLine;
     public Transform LazerCastPos;
 
-    private int ind;
+    private int flareIndex;
 
     public LayerMask CheckLayer;
 
@@ -57,7 +57,7 @@ public class TomahawkCaller_Engine : MonoBehaviour
 
     IEnumerator FiringProcess(){
         if(ThrowSmokeFlare){
-            ind = Amunation.ThrowRedSmokeFlare(transform.position, Vector3.zero);
+            flareIndex = Amunation.ThrowRedSmokeFlare(transform.position, Vector3.zero);
         }
         for(int i=0;i<NumberOfMissile;i++){
             if(TypeOfCaller == MissileCallerType.Directional){
@@ -119,10 +119,10 @@ public class TomahawkCaller_Engine : MonoBehaviour
     private void OnDisable(){
         _LockedMissileProc = false;
         _LazerFocusProc = false;
-        // ind is only assigned when ThrowSmokeFlare is set, so the stop is guarded by the same
+        // flareIndex is only assigned when ThrowSmokeFlare is set, so the stop is guarded by the same
         // flag.
         if(ThrowSmokeFlare){
-            Amunation.StopRedSmokeFlare(ind);
+            Amunation.StopRedSmokeFlare(flareIndex);
         }
         if(LazerLine)
             LazerLine.gameObject.SetActive(false);
