@@ -52,7 +52,7 @@ public partial class ATGM_Engine : MonoBehaviour
     {
         m_movespeed = 0;
         WaitForSeconds wfs = new WaitForSeconds(0.06f);
-        float m = m_rocketsensitive = RocketSensitive;
+        float sensitive = m_rocketsensitive = RocketSensitive;
         // RocketSensitive is saved and zeroed here; if the coroutine is stopped early by a
         // disable, OnDisable puts the saved value back.
         RocketSensitive = 0;
@@ -61,7 +61,7 @@ public partial class ATGM_Engine : MonoBehaviour
             m_movespeed += Accelerate;
             yield return wfs;
         }
-        RocketSensitive = m;
+        RocketSensitive = sensitive;
     }
 
     private void OnDisable()
