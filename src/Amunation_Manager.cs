@@ -1268,8 +1268,7 @@ public class Amunation_Manager : ScriptableObject
         Cached.position = DropPos.position;
         Cached.rotation = DropPos.rotation;
         // The repair component sits on the first child of the kit, not on its root.
-        var Rep = Cached.GetChild(0).GetComponent<RepairCore_Engine>();
-        Rep.SetUpRepair(repairAmount, RepairCore_Engine.RepairType.Amount);
+        Cached.GetChild(0).GetComponent<RepairCore_Engine>().SetUpRepair(repairAmount, RepairCore_Engine.RepairType.Amount);
         Cached.gameObject.SetActive(true);
     }
 
