@@ -15,7 +15,7 @@ public class FocusUI_Engine : MonoBehaviour
     public float FocusColorMaxAlpha = 0.8f;
     public float FocusColorFadeInSpeed = 0.05f;
 
-    private float c_a;
+    private float currentAlpha;
 
     /// <summary>
     /// Invoke before set parent
@@ -45,7 +45,7 @@ public class FocusUI_Engine : MonoBehaviour
         // Scale comes from the larger side of the target over 1000; a 300x150 target gives 0.3.
         float size = Mathf.Max(ObjectPosition.sizeDelta.x, ObjectPosition.sizeDelta.y) / 1000;
         transform.localScale = new Vector3(size, size);
-        c_a = 0;
+        currentAlpha = 0;
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public class FocusUI_Engine : MonoBehaviour
         FocusPosition(ObjectPostion);
 
        transform.localScale = Scale;
-        c_a = 0;
+        currentAlpha = 0;
     }
 
     /// <summary>
@@ -97,12 +97,12 @@ public class FocusUI_Engine : MonoBehaviour
             for (int i = 0; i < TargetImageFade.Length;i++)
             {
                 RawImage t = TargetImageFade[i];
-                t.color = new Color(1, 1, 1, c_a); 
+                t.color = new Color(1, 1, 1, currentAlpha); 
             }
 
             // This eases toward the maximum alpha by 5% of the gap every 0.02 s. It only
             // approaches FocusColorMaxAlpha and never quite reaches it.
-            c_a = Mathf.Lerp(c_a, FocusColorMaxAlpha, FocusColorFadeInSpeed);
+            currentAlpha = Mathf.Lerp(currentAlpha, FocusColorMaxAlpha, FocusColorFadeInSpeed);
             yield return WS;
         }
     }
