@@ -10,7 +10,7 @@ public class SceneLoader : MonoBehaviour
     public Slider progressbar;
     private int sceneindex;
     AsyncOperation operation;
-    float pg;
+    float loadProgress;
     public GameObject TapToContinue;
     public Transform LoadingIcon;
     public bool IsInGameStartScene;
@@ -48,9 +48,8 @@ public class SceneLoader : MonoBehaviour
 
         while (operation.progress < 0.9f)
         {
-            float progress = Mathf.Clamp01(operation.progress);
-            progressbar.value = progress;
-            pg = operation.progress;
+            progressbar.value = Mathf.Clamp01(operation.progress);
+            loadProgress = operation.progress;
             yield return wfs;
         }
         progressbar.value = 1;
