@@ -21,20 +21,20 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
         {
             // An unset preference reads 0 and is treated as 500. Values other than 250, 500 or
             // 1000 change nothing. Changed makes sure this only runs on the first enable.
-            int GetStyle = PlayerPrefs.GetInt("TACTICAL_POINT");
-            if (GetStyle == 0)
+            int savedPoint = PlayerPrefs.GetInt("TACTICAL_POINT");
+            if (savedPoint == 0)
             {
-                GetStyle = 500;
+                savedPoint = 500;
             }
-            if (GetStyle == 500)
+            if (savedPoint == 500)
             {
                 SwitchToC_500();
             }
-            else if (GetStyle == 1000)
+            else if (savedPoint == 1000)
             {
                 SwitchToC_1000();
             }
-            else if (GetStyle == 250)
+            else if (savedPoint == 250)
             {
                 SwitchToC_250();
             }
@@ -49,13 +49,13 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
             PlayerPrefs.SetInt("TACTICAL_POINT", 250);
             PlayStyle = ArcadePlayStyle.C_250;
 
-            Vector3 skir = new Vector3(.6f, .6f, .6f);
+            Vector3 scale = new Vector3(.6f, .6f, .6f);
             // The arguments are target scales for C_250, C_500 and C_1000 in that order, followed
             // by the left, centre and right slots. The chosen value gets full scale in the centre
             // and the others get 0.6. A switch still running is stopped first, so only this one
             // lays the labels out and grows them.
             StopAllCoroutines();
-            StartCoroutine(ShrinkAndExpandProcess(Vector3.one, skir, skir, C_500, C_250, C_1000));
+            StartCoroutine(ShrinkAndExpandProcess(Vector3.one, scale, scale, C_500, C_250, C_1000));
         }
     }
 
@@ -66,9 +66,9 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
             PlayerPrefs.SetInt("TACTICAL_POINT", 500);
             PlayStyle = ArcadePlayStyle.C_500;
 
-            Vector3 skir = new Vector3(.6f, .6f, .6f);
+            Vector3 scale = new Vector3(.6f, .6f, .6f);
             StopAllCoroutines();
-            StartCoroutine(ShrinkAndExpandProcess(skir, Vector3.one, skir, C_1000, C_500, C_250));
+            StartCoroutine(ShrinkAndExpandProcess(scale, Vector3.one, scale, C_1000, C_500, C_250));
         }
     }
 
@@ -79,9 +79,9 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
             PlayerPrefs.SetInt("TACTICAL_POINT", 1000);
             PlayStyle = ArcadePlayStyle.C_1000;
 
-            Vector3 skir = new Vector3(.6f, .6f, .6f);
+            Vector3 scale = new Vector3(.6f, .6f, .6f);
             StopAllCoroutines();
-            StartCoroutine(ShrinkAndExpandProcess(skir, skir, Vector3.one, C_250, C_1000, C_500));
+            StartCoroutine(ShrinkAndExpandProcess(scale, scale, Vector3.one, C_250, C_1000, C_500));
         }
     }
 
@@ -149,7 +149,7 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
     /// into their new slots and recoloured, so the swap is hidden, and then they grow back to their
     /// target scales.
     /// </summary>
-    IEnumerator ShrinkAndExpandProcess(Vector3 sur, Vector3 def, Vector3 skir, RectTransform left, RectTransform cen, RectTransform right)
+    IEnumerator ShrinkAndExpandProcess(Vector3 scale250, Vector3 scale500, Vector3 scale1000, RectTransform left, RectTransform cen, RectTransform right)
     {
         int completed;
         Shrinking = true;
@@ -202,25 +202,25 @@ public class GamplayChoose_Handler_Engine : MonoBehaviour
             completed = 0;
             // Each label stops growing once it is within 0.05 of its target's x, so a label can
             // settle slightly below its target scale.
-            if (C_250.localScale.x < sur.x - 0.05f)
+            if (C_250.localScale.x < scale250.x - 0.05f)
             {
-                C_250.localScale = Vector3.LerpUnclamped(C_250.localScale, sur, ScalePerFrame);
+                C_250.localScale = Vector3.LerpUnclamped(C_250.localScale, scale250, ScalePerFrame);
             }
             else
             {
                 ++completed;
             }
-            if (C_500.localScale.x < def.x - 0.05f)
+            if (C_500.localScale.x < scale500.x - 0.05f)
             {
-                C_500.localScale = Vector3.LerpUnclamped(C_500.localScale, def, ScalePerFrame);
+                C_500.localScale = Vector3.LerpUnclamped(C_500.localScale, scale500, ScalePerFrame);
             }
             else
             {
                 ++completed;
             }
-            if (C_1000.localScale.x < skir.x - 0.05f)
+            if (C_1000.localScale.x < scale1000.x - 0.05f)
             {
-                C_1000.localScale = Vector3.LerpUnclamped(C_1000.localScale, skir, ScalePerFrame);
+                C_1000.localScale = Vector3.LerpUnclamped(C_1000.localScale, scale1000, ScalePerFrame);
             }
             else
             {
