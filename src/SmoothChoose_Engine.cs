@@ -131,11 +131,11 @@ public class SmoothChoose_Engine : MonoBehaviour
     }
 
     /// <summary>
-    /// Target scales sur, def and skir apply to Option0, Option1 and Option2 in that order, while
+    /// Target scales scale0, scale1 and scale2 apply to Option0, Option1 and Option2 in that order, while
     /// left, cen and right say which option takes each slot. Each step lerps by ScalePerFrame once
     /// every ProcessSpeed seconds, so ScalePerFrame must be above 0 or neither loop ends.
     /// </summary>
-    IEnumerator ShrinkAndExpandProcess(Vector3 sur, Vector3 def, Vector3 skir, RectTransform left, RectTransform cen, RectTransform right)
+    IEnumerator ShrinkAndExpandProcess(Vector3 scale0, Vector3 scale1, Vector3 scale2, RectTransform left, RectTransform cen, RectTransform right)
     {
 
         Shrinking = true;
@@ -176,27 +176,27 @@ public class SmoothChoose_Engine : MonoBehaviour
             completed = 0;
             // Growth stops within 0.05 below the target. From 0.05 toward 1 with ScalePerFrame
             // 0.5, the scale goes 0.525, 0.76, 0.88, 0.94, 0.97 and stops there.
-            if (Option0.localScale.x < sur.x - 0.05)
+            if (Option0.localScale.x < scale0.x - 0.05)
             {
-                Option0.localScale = Vector3.LerpUnclamped(Option0.localScale, sur, ScalePerFrame);
+                Option0.localScale = Vector3.LerpUnclamped(Option0.localScale, scale0, ScalePerFrame);
             } else
             {
                 completed++;
             }
 
 
-            if (Option1.localScale.x < def.x - 0.05)
+            if (Option1.localScale.x < scale1.x - 0.05)
             {
-                Option1.localScale = Vector3.LerpUnclamped(Option1.localScale, def, ScalePerFrame);
+                Option1.localScale = Vector3.LerpUnclamped(Option1.localScale, scale1, ScalePerFrame);
             }
             else
             {
                 completed++;
             }
 
-            if (Option2.localScale.x < skir.x - 0.05)
+            if (Option2.localScale.x < scale2.x - 0.05)
             {
-                Option2.localScale = Vector3.LerpUnclamped(Option2.localScale, skir, ScalePerFrame);
+                Option2.localScale = Vector3.LerpUnclamped(Option2.localScale, scale2, ScalePerFrame);
             } else
             {
                 completed++;
