@@ -38,42 +38,42 @@ public class TankDatabase : MonoBehaviour
 
     /// <summary>
     /// Builds the preview from saved choices, using the saved skin for every part. LoadOrCreate
-    /// adds a default entry when this tank has none, so vl is always a valid row.
+    /// adds a default entry when this tank has none, so row is always a valid index.
     /// </summary>
     public void RefreshSample(TankEquipSaveData CatchedData)
     {
-        int vl = CatchedData.LoadOrCreate(data.VerifyName);
-        int si = CatchedData.SkinID[vl];
+        int row = CatchedData.LoadOrCreate(data.VerifyName);
+        int skinID = CatchedData.SkinID[row];
 
         MainGun.localPosition = data.MainGunLocPos;
         Body.GetComponent<MeshFilter>().mesh = data.BodyMesh_Player;
         Turret.GetComponent<MeshFilter>().mesh = data.TurretMesh_Player;
-        MainGun.GetComponent<MeshFilter>().mesh = data.MainGunEquip[CatchedData.MainGunID[vl]].MeshData;
+        MainGun.GetComponent<MeshFilter>().mesh = data.MainGunEquip[CatchedData.MainGunID[row]].MeshData;
 
 
-        Body.GetComponent<MeshRenderer>().material = data.Skin[si];
-        Turret.GetComponent<MeshRenderer>().material = data.Skin[si];
-        MainGun.GetComponent<MeshRenderer>().material = data.Skin[si];
+        Body.GetComponent<MeshRenderer>().material = data.Skin[skinID];
+        Turret.GetComponent<MeshRenderer>().material = data.Skin[skinID];
+        MainGun.GetComponent<MeshRenderer>().material = data.Skin[skinID];
 
         // Optional armour slots are skipped when the tank has no options for them. A saved ID
         // beyond the option array still throws.
         if (data.TFrontEquip.Length > 0)
-            RefreshNewEquip(TF, data.TFrontEquip[CatchedData.TurretFrontID[vl]].MeshData,data.Skin[si]);
+            RefreshNewEquip(TF, data.TFrontEquip[CatchedData.TurretFrontID[row]].MeshData,data.Skin[skinID]);
 
         if (data.TSideEquip.Length > 0)
-            RefreshNewEquip(TS, data.TSideEquip[CatchedData.TurretSideID[vl]].MeshData , data.Skin[si]);
+            RefreshNewEquip(TS, data.TSideEquip[CatchedData.TurretSideID[row]].MeshData , data.Skin[skinID]);
 
         if (data.TRearEquip.Length > 0)
-            RefreshNewEquip(TR, data.TRearEquip[CatchedData.TurretRearID[vl]].MeshData, data.Skin[si]);
+            RefreshNewEquip(TR, data.TRearEquip[CatchedData.TurretRearID[row]].MeshData, data.Skin[skinID]);
 
         if (data.BFrontEquip.Length > 0)
-            RefreshNewEquip(BF, data.BFrontEquip[CatchedData.BodyFrontID[vl]].MeshData , data.Skin[si]);
+            RefreshNewEquip(BF, data.BFrontEquip[CatchedData.BodyFrontID[row]].MeshData , data.Skin[skinID]);
 
         if (data.BSideEquip.Length > 0)
-            RefreshNewEquip(BS, data.BSideEquip[CatchedData.BodySideID[vl]].MeshData , data.Skin[si]);
+            RefreshNewEquip(BS, data.BSideEquip[CatchedData.BodySideID[row]].MeshData , data.Skin[skinID]);
 
         if (data.BRearEquip.Length > 0)
-            RefreshNewEquip(BR, data.BRearEquip[CatchedData.BodyRearID[vl]].MeshData , data.Skin[si]);
+            RefreshNewEquip(BR, data.BRearEquip[CatchedData.BodyRearID[row]].MeshData , data.Skin[skinID]);
 
         // Wheel children beyond the count of WheelObjectPos are hidden, so the wheel count is set
         // by the data and not by the prefab.
@@ -86,7 +86,7 @@ public class TankDatabase : MonoBehaviour
                 break;
             }
 
-            RefreshNewEquip(Wheels.GetChild(i).GetComponent<MeshFilter>(), data.WheelEquip[CatchedData.WheelID[vl]].MeshData , data.Skin[si]);
+            RefreshNewEquip(Wheels.GetChild(i).GetComponent<MeshFilter>(), data.WheelEquip[CatchedData.WheelID[row]].MeshData , data.Skin[skinID]);
             Wheels.GetChild(i).localPosition = data.WheelObjectPos[i];
         }
         
@@ -103,36 +103,36 @@ public class TankDatabase : MonoBehaviour
     /// </summary>
     public void RefreshSample(TankEquipSaveData CatchedData , Material mate)
     {
-        int vl = CatchedData.LoadOrCreate(data.VerifyName);
+        int row = CatchedData.LoadOrCreate(data.VerifyName);
 
         MainGun.localPosition = data.MainGunLocPos;
 
         RefreshNewEquip(Body.GetComponent<MeshFilter>(), data.BodyMesh_Player, mate);
         RefreshNewEquip(Turret.GetComponent<MeshFilter>(), data.TurretMesh_Player , mate);
 
-        RefreshNewEquip(MainGun.GetComponent<MeshFilter>(), data.MainGunEquip[CatchedData.MainGunID[vl]].MeshData , mate);
+        RefreshNewEquip(MainGun.GetComponent<MeshFilter>(), data.MainGunEquip[CatchedData.MainGunID[row]].MeshData , mate);
 
         if(data.TFrontEquip.Length > 0)
-        RefreshNewEquip(TF, data.TFrontEquip[CatchedData.TurretFrontID[vl]].MeshData , mate);
+        RefreshNewEquip(TF, data.TFrontEquip[CatchedData.TurretFrontID[row]].MeshData , mate);
 
         if (data.TSideEquip.Length > 0)
-            RefreshNewEquip(TS, data.TSideEquip[CatchedData.TurretSideID[vl]].MeshData , mate);
+            RefreshNewEquip(TS, data.TSideEquip[CatchedData.TurretSideID[row]].MeshData , mate);
 
         if (data.TRearEquip.Length > 0)
-            RefreshNewEquip(TR, data.TRearEquip[CatchedData.TurretRearID[vl]].MeshData , mate);
+            RefreshNewEquip(TR, data.TRearEquip[CatchedData.TurretRearID[row]].MeshData , mate);
 
         if (data.BFrontEquip.Length > 0)
-            RefreshNewEquip(BF, data.BFrontEquip[CatchedData.BodyFrontID[vl]].MeshData , mate);
+            RefreshNewEquip(BF, data.BFrontEquip[CatchedData.BodyFrontID[row]].MeshData , mate);
 
         if (data.BSideEquip.Length > 0)
-            RefreshNewEquip(BS, data.BSideEquip[CatchedData.BodySideID[vl]].MeshData , mate);
+            RefreshNewEquip(BS, data.BSideEquip[CatchedData.BodySideID[row]].MeshData , mate);
 
         if (data.BRearEquip.Length > 0)
-            RefreshNewEquip(BR, data.BRearEquip[CatchedData.BodyRearID[vl]].MeshData , mate);
+            RefreshNewEquip(BR, data.BRearEquip[CatchedData.BodyRearID[row]].MeshData , mate);
 
         foreach (Transform c in Wheels)
         {
-            RefreshNewEquip(c.GetComponent<MeshFilter>(), data.WheelEquip[CatchedData.WheelID[vl]].MeshData, mate);
+            RefreshNewEquip(c.GetComponent<MeshFilter>(), data.WheelEquip[CatchedData.WheelID[row]].MeshData, mate);
         }
 
         //Start coroutine : Bluring the setter status , Make count on the Second
@@ -173,9 +173,9 @@ public class TankDatabase : MonoBehaviour
             if (!obj.gameObject.activeInHierarchy)
                 obj.gameObject.SetActive(true);
 
-            int vl = CatchedData.LoadOrCreate(data.VerifyName);
+            int row = CatchedData.LoadOrCreate(data.VerifyName);
             obj.mesh = mesh;
-            obj.GetComponent<MeshRenderer>().material = data.Skin[CatchedData.SkinID[vl]];
+            obj.GetComponent<MeshRenderer>().material = data.Skin[CatchedData.SkinID[row]];
         }
         else if (obj.gameObject.activeInHierarchy)
         {
@@ -188,11 +188,11 @@ public class TankDatabase : MonoBehaviour
     /// </summary>
     public void RefreshAllWheelByMaterial( Transform parent , TankEquipSaveData CatchedData)
     {
-        int vl = CatchedData.LoadOrCreate(data.VerifyName);
+        int row = CatchedData.LoadOrCreate(data.VerifyName);
 
         foreach (Transform c in Wheels)
         {
-            RefreshNewEquip(c.GetComponent<MeshFilter>(), data.WheelEquip[CatchedData.WheelID[vl]].MeshData, data.Skin[CatchedData.SkinID[vl]]);
+            RefreshNewEquip(c.GetComponent<MeshFilter>(), data.WheelEquip[CatchedData.WheelID[row]].MeshData, data.Skin[CatchedData.SkinID[row]]);
         }
     }
     #endregion
