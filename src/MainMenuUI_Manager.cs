@@ -65,26 +65,26 @@ public class MainMenuUI_Manager : MonoBehaviour
     /// Slides the normal buttons in first and waits one second before showing the target, so the
     /// two animations do not overlap.
     /// </summary>
-    public void CloseAllAndActive(GameObject goj)
+    public void CloseAllAndActive(GameObject panel)
     {
-        StartCoroutine(WaitForOpening(goj));
+        StartCoroutine(WaitForOpening(panel));
     }
 
     /// <summary>
     /// Hides the panel and brings the normal buttons back out. Close callbacks call this once their
     /// animation has finished.
     /// </summary>
-    public void DeactiveateAndShowAll(GameObject goj)
+    public void DeactiveateAndShowAll(GameObject panel)
     {
-        goj.SetActive(false);
+        panel.SetActive(false);
         NormalButtonOut();
     }
 
-    IEnumerator WaitForOpening(GameObject goj)
+    IEnumerator WaitForOpening(GameObject panel)
     {
         NormalButtonIn();
         yield return new WaitForSeconds(1f);
-        goj.SetActive(true);
+        panel.SetActive(true);
     }
 
     /// <summary>
