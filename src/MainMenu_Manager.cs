@@ -198,16 +198,16 @@ public class MainMenu_Manager : MonoBehaviour
         SaveLoadSystem.SaveProfileData(Pd);
         SetUpTheCurrentTank();
     }
-    void RefreshLeftRightDisplay(ProfileData m_pd)
+    void RefreshLeftRightDisplay(ProfileData pd)
     {
-        if (m_pd.TankUnlocked.Count == 1)
+        if (pd.TankUnlocked.Count == 1)
         {
             LeftControl.SetActive(false);
             RightControl.SetActive(false);
         }
         else
         {
-            int index = m_pd.TankUnlocked.IndexOf(m_pd.CurrentTank);
+            int index = pd.TankUnlocked.IndexOf(pd.CurrentTank);
             // The return skips the last-index check, which with two or more tanks cannot also be
             // true here.
             if (index == 0)
@@ -216,7 +216,7 @@ public class MainMenu_Manager : MonoBehaviour
                 RightControl.SetActive(true);
                 return;
             }
-            if (index == m_pd.TankUnlocked.Count - 1)
+            if (index == pd.TankUnlocked.Count - 1)
             {
                 LeftControl.SetActive(true);
                 RightControl.SetActive(false);
