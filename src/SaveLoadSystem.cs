@@ -222,8 +222,7 @@ public class SaveLoadSystem : MonoBehaviour
         }
         else
         {
-            var pd = new ProfileData();
-            return pd;
+            return new ProfileData();
         }
     }
 
@@ -264,8 +263,7 @@ public class SaveLoadSystem : MonoBehaviour
         }
         else
         {
-            MainToWarData mtw = new MainToWarData();
-            return mtw;
+            return new MainToWarData();
         }
     }
 
@@ -295,8 +293,7 @@ public class SaveLoadSystem : MonoBehaviour
         }
         else
         {
-            SettingDatabase sd = new SettingDatabase();
-            return sd;
+            return new SettingDatabase();
         }
     }
 
@@ -318,16 +315,15 @@ public class SaveLoadSystem : MonoBehaviour
 
             BinaryFormatter formatter = new BinaryFormatter();
 
-            var Setting = formatter.Deserialize(stream) as TankEquipSaveData;
+            var Equip = formatter.Deserialize(stream) as TankEquipSaveData;
 
             stream.Close();
 
-            return Setting;
+            return Equip;
         }
         else
         {
-            TankEquipSaveData sd = new TankEquipSaveData();
-            return sd;
+            return new TankEquipSaveData();
         }
     }
 
