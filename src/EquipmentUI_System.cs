@@ -510,12 +510,12 @@ public partial class EquipmentUI_System : MonoBehaviour
     #region Format Text Result
     public void ReCalculateAndRefreshNumber()
     {
-        bfront = (float)Maindata.Thickness_BodyFront;
-        bside = (float)Maindata.Thickness_BodySide;
-        brear = (float)Maindata.Thickness_BodyRear;
-        tfront = (float)Maindata.Thickness_TurretFront;
-        tside = (float)Maindata.Thickness_TurretSide;
-        trear = (float)Maindata.Thickness_TurretRear;
+        bfront = Maindata.Thickness_BodyFront;
+        bside = Maindata.Thickness_BodySide;
+        brear = Maindata.Thickness_BodyRear;
+        tfront = Maindata.Thickness_TurretFront;
+        tside = Maindata.Thickness_TurretSide;
+        trear = Maindata.Thickness_TurretRear;
 
         // Gun and mobility stats start at zero rather than at the tank's stock values, so the
         // shown value is just the sum of the selected parts' contributions, while armour, weight
@@ -540,7 +540,7 @@ public partial class EquipmentUI_System : MonoBehaviour
         accelerate = 0;
         //---------------------------------------------------------------------
 
-        hitpoint = (float)Maindata.MaxHealth;
+        hitpoint = Maindata.MaxHealth;
         signalrange = 0f;
 
         // The gun is added without a length check, so every tank reaching this screen must have at
