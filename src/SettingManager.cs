@@ -70,19 +70,19 @@ public class SettingManager : MonoBehaviour
         settingdb = SaveLoadSystem.LoadSetting();
         if (settingdb.Quality == QualitySave.Automatic)
         {
-            QualityChoose.value = 0;
+            QualityChoose.value = (int)QualitySave.Automatic;
         }
         else if (settingdb.Quality == QualitySave.Low)
         {
-            QualityChoose.value = 1;
+            QualityChoose.value = (int)QualitySave.Low;
         }
         else if (settingdb.Quality == QualitySave.Medium)
         {
-            QualityChoose.value = 2;
+            QualityChoose.value = (int)QualitySave.Medium;
         }
         else if (settingdb.Quality == QualitySave.High)
         {
-            QualityChoose.value = 3;
+            QualityChoose.value = (int)QualitySave.High;
         }
     }
     /// <summary>
@@ -94,36 +94,36 @@ public class SettingManager : MonoBehaviour
         SettingDatabase sdb = new SettingDatabase();
         if (sdb.Quality == QualitySave.Automatic)
         {
-            QualityChoose.value = 0;
+            QualityChoose.value = (int)QualitySave.Automatic;
         }
         else if (sdb.Quality == QualitySave.Low)
         {
-            QualityChoose.value = 1;
+            QualityChoose.value = (int)QualitySave.Low;
         }
         else if (sdb.Quality == QualitySave.Medium)
         {
-            QualityChoose.value = 2;
+            QualityChoose.value = (int)QualitySave.Medium;
         }
         else if (sdb.Quality == QualitySave.High)
         {
-            QualityChoose.value = 3;
+            QualityChoose.value = (int)QualitySave.High;
         }
     }
     public void ChangeGraphicQuality()
     {
-        if (QualityChoose.value == 0)
+        if (QualityChoose.value == (int)QualitySave.Automatic)
         {
             settingdb.Quality = QualitySave.Automatic;
         }
-        else if (QualityChoose.value == 1)
+        else if (QualityChoose.value == (int)QualitySave.Low)
         {
             settingdb.Quality = QualitySave.Low;
         }
-        else if (QualityChoose.value == 2)
+        else if (QualityChoose.value == (int)QualitySave.Medium)
         {
             settingdb.Quality = QualitySave.Medium;
         }
-        else if (QualityChoose.value == 3)
+        else if (QualityChoose.value == (int)QualitySave.High)
         {
             settingdb.Quality = QualitySave.High;
         }
