@@ -55,7 +55,7 @@ public class AdmobVideo_Handler : MonoBehaviour
         // Create an interstitial.
         this.interstitial = new InterstitialAd(adUnitId);
         // Register for ad events.
-        this.interstitial.OnAdClosed += HandleEventHandler;
+        this.interstitial.OnAdClosed += HandleInterstitialClosed;
 
         // Request an interstitial ad.
         request = new AdRequest.Builder().Build();
@@ -95,7 +95,7 @@ public class AdmobVideo_Handler : MonoBehaviour
     /// Runs when the interstitial closes. A destroyed interstitial cannot load again, so a new
     /// one is requested.
     /// </summary>
-    private void HandleEventHandler(object sender, EventArgs e)
+    private void HandleInterstitialClosed(object sender, EventArgs e)
     {
         interstitial.Destroy();
         RequestInterstitial();
