@@ -123,8 +123,8 @@ public class CombatRecord_System : MonoBehaviour
         // Example: 2 kills and 1 assist with 3000 net damage gives 100 + 20 + 30 = 150; the damage
         // part is limited to 0..1000, the total to 0..2000.
         return Mathf.Clamp(
-            Mathf.RoundToInt((float)(destroyed * 50 + assist * 20 +
-                                     Mathf.Clamp((damdeal - damrecieve) / 100, 0, 1000))), 0, 2000);
+            Mathf.RoundToInt(destroyed * 50 + assist * 20 +
+                                     Mathf.Clamp((damdeal - damrecieve) / 100, 0, 1000)), 0, 2000);
     }
 
     public static int GetDestroyed()
