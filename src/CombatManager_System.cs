@@ -571,7 +571,7 @@ public partial class CombatManager_System : MonoBehaviour
 
 		if (FindNearestWith(TempPos, aitype,20) == 0)
 		{
-			TempInstaller = (Instantiate(TempPrefab, TempPos, TempRot) as GameObject).GetComponent<TankInstaller>();
+			TempInstaller = Instantiate(TempPrefab, TempPos, TempRot).GetComponent<TankInstaller>();
 			switch (TempSide)
 			{
 				case CombatSide.HeadToLast:
