@@ -104,11 +104,11 @@ public partial class CombatManager_System : MonoBehaviour
 	void Awake()
 	{
 		//Ally Flag
-		string NjName = PlayerPrefs.GetString("NATION_NAME");
+		string NationName = PlayerPrefs.GetString("NATION_NAME");
 		AllyFlagID = -1;
 		for (int i = 0; i < nationmanager.Nation.Length; i++)
 		{
-			if (nationmanager.Nation[i].Name == NjName)
+			if (nationmanager.Nation[i].Name == NationName)
 			{
 				AllyFlagID = i;
 				break;
@@ -119,11 +119,11 @@ public partial class CombatManager_System : MonoBehaviour
 			AllyFlagID = Random.Range(1, nationmanager.Nation.Length);
 
 		//Enemy Flag
-		NjName = PlayerPrefs.GetString("NATION_NAME_ENEMY");
+		NationName = PlayerPrefs.GetString("NATION_NAME_ENEMY");
 		EnemyFlagID = -1;
 		for (int i = 0; i < nationmanager.Nation.Length; i++)
 		{
-			if (nationmanager.Nation[i].Name == NjName)
+			if (nationmanager.Nation[i].Name == NationName)
 			{
 				EnemyFlagID = i;
 				break;
@@ -601,14 +601,14 @@ public partial class CombatManager_System : MonoBehaviour
 	{
 		while (true)
 		{
-			int rntemp = AllyCountEachTurn;
+			int remaining = AllyCountEachTurn;
             // Each wave spawns up to AllyCountEachTurn tanks but stops at the cap. A failed spawn
             // waits 1 second and retries without using up the wave count.
-            while (rntemp > 0 && NumOfAlly < MaxNumOfAlly)
+            while (remaining > 0 && NumOfAlly < MaxNumOfAlly)
 			{
 				if (CreateAI(Random.Range(0, HTLcombatpath.Length), AIType.Ally, false) == true)
 				{
-					rntemp--;
+					remaining--;
 					yield return new WaitForSeconds(0.2f);
 				}
 				else
@@ -623,12 +623,12 @@ public partial class CombatManager_System : MonoBehaviour
 	{
 		while (true)
 		{
-			int rntemp = EnemyCountEachTurn;
-			while (rntemp > 0 && NumOfEnemy < MaxNumOfEnemy)
+			int remaining = EnemyCountEachTurn;
+			while (remaining > 0 && NumOfEnemy < MaxNumOfEnemy)
 			{
 				if (CreateAI(Random.Range(0, HTLcombatpath.Length), AIType.Enemy, false) == true)
 				{
-					rntemp--;
+					remaining--;
 					yield return new WaitForSeconds(0.2f);
 				}
 				else
