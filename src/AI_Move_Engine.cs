@@ -125,7 +125,6 @@ public partial class AI_Move_Engine : MonoBehaviour {
         MovePathPosition.InitiatePosition = pathParent.GetChild(0).position;
         MovePathPosition.InitiateRotation = pathParent.GetChild(0).rotation;
         for (int i = 1; i < pathParent.childCount; i++) {
-            var NextPosition = pathParent.GetChild(i);
             MovePathPosition.Node[i - 1] = pathParent.GetChild(i).position;
         }
     }
@@ -227,8 +226,7 @@ public partial class AI_Move_Engine : MonoBehaviour {
     IEnumerator CalculateSpeedProcess() {
         var wfs = new WaitForSeconds(0.5f);
         while (true) {
-            var Velocity = rb.velocity;
-            var RelativeVelocity = transform.InverseTransformDirection(Velocity);
+            var RelativeVelocity = transform.InverseTransformDirection(rb.velocity);
             RealSpeed = Mathf.Abs(RelativeVelocity.z);
             yield return wfs;
         }
