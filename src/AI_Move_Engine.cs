@@ -194,7 +194,7 @@ public partial class AI_Move_Engine : MonoBehaviour {
     }
     IEnumerator WheelPhysicProcess() {
         if (WheelUpdateRate == 0)
-            WheelUpdateRate = NormalDrag;
+            WheelUpdateRate = 0.1f;
         var wfs = new WaitForSeconds(WheelUpdateRate);
         while (true) {
             if (RealSpeed < FirstGearMaximumSpeed) {
