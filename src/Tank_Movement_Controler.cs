@@ -175,8 +175,7 @@ public class Tank_Movement_Controler : MonoBehaviour
                 EngineStartSmoke.SetActive(false);
             }
         }
-        Vector3 localVelocity = rb.velocity;
-        Vector3 relevelocity = transform.InverseTransformDirection(localVelocity);
+        Vector3 relevelocity = transform.InverseTransformDirection(rb.velocity);
         RealSpeed = Mathf.Abs(relevelocity.z);
 
         // While control is taken the stick is ignored, but torque from the current Speed is still
