@@ -334,12 +334,12 @@ public class Tank_Movement_Controler : MonoBehaviour
     /// <summary>
     /// Keeps at most one indicator active, and null turns the current one off.
     /// </summary>
-    void ChangeDisplayTo(GameObject goj)
+    void ChangeDisplayTo(GameObject indicator)
     {
         if (Remember)
             Remember.SetActive(false);
-        if (goj)
-            goj.SetActive(true);
-        Remember = goj;
+        if (indicator)
+            indicator.SetActive(true);
+        Remember = indicator;
     }
 }
