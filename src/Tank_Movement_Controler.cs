@@ -155,10 +155,9 @@ public class Tank_Movement_Controler : MonoBehaviour
     }
 
     /// <summary>
-    /// Called with the stick axes swapped: inside here hor carries the joystick's vertical axis
-    /// (drive) and ver its horizontal axis (turn).
+    /// Called with the joystick's vertical axis as drive and its horizontal axis as turn.
     /// </summary>
-    public void MoveWithWheel(float hor, float ver)
+    public void MoveWithWheel(float drive, float turn)
     {
         // RealSpeed here still holds the previous step's value. Smoke turns on once when speed
         // first passes 0.1, and rearms only after speed drops below 0.1.
@@ -184,7 +183,7 @@ public class Tank_Movement_Controler : MonoBehaviour
         {
             if (MoveJS.Holding)
             {
-                if (hor > 0.3f)
+                if (drive > 0.3f)
                 {
                     if (relevelocity.z > 0)
                     {
@@ -200,12 +199,12 @@ public class Tank_Movement_Controler : MonoBehaviour
                         // mass. Speed is left unchanged here.
                         rb.AddForce(transform.forward * rb.mass * 20);
                     }
-                    transform.eulerAngles += new Vector3(0, RotateSpeed * ver, 0);
-                    if (ver > 0.2f)
+                    transform.eulerAngles += new Vector3(0, RotateSpeed * turn, 0);
+                    if (turn > 0.2f)
                     {
                         ChangeDisplayTo(ForwardRight);
                     }
-                    else if (ver < -0.2f)
+                    else if (turn < -0.2f)
                     {
                         ChangeDisplayTo(ForwardLeft);
                     }
@@ -214,7 +213,7 @@ public class Tank_Movement_Controler : MonoBehaviour
                         ChangeDisplayTo(Forward);
                     }
                 }
-                else if (hor < -0.3f)
+                else if (drive < -0.3f)
                 {
                     if (relevelocity.z > 0)
                     {
@@ -227,12 +226,12 @@ public class Tank_Movement_Controler : MonoBehaviour
                         rb.drag = NormalDrag;
                     }
                     // Subtracted so the turn direction mirrors when reversing.
-                    transform.eulerAngles -= new Vector3(0, RotateSpeed * ver, 0);
-                    if (ver > 0.2f)
+                    transform.eulerAngles -= new Vector3(0, RotateSpeed * turn, 0);
+                    if (turn > 0.2f)
                     {
                         ChangeDisplayTo(BackwardLeft);
                     }
-                    else if (ver < -0.2f)
+                    else if (turn < -0.2f)
                     {
                         ChangeDisplayTo(BackwardRight);
                     }
@@ -247,10 +246,10 @@ public class Tank_Movement_Controler : MonoBehaviour
                     // once.
                     Speed = Mathf.Lerp(Speed, 0, Accelerate * 2);
                     // Turning on the spot needs a larger deflection than turning while driving.
-                    if (Mathf.Abs(ver) > 0.7f)
+                    if (Mathf.Abs(turn) > 0.7f)
                     {
-                        transform.eulerAngles += new Vector3(0, RotateSpeed * ver, 0);
-                        if (ver > 0)
+                        transform.eulerAngles += new Vector3(0, RotateSpeed * turn, 0);
+                        if (turn > 0)
                             ChangeDisplayTo(TurnRight);
                         else
                             ChangeDisplayTo(TurnLeft);
@@ -285,7 +284,7 @@ public class Tank_Movement_Controler : MonoBehaviour
             {
                 wc.motorTorque = EnginePower * (Speed / MaxSpeed) * 20;
             }
-            if (Mathf.Abs(hor) > 0.3f|| Mathf.Abs(ver) > 0.2f)
+            if (Mathf.Abs(drive) > 0.3f|| Mathf.Abs(turn) > 0.2f)
             {
                 if (Speed > 0)
                     rb.AddForce(transform.forward * EnginePower * (Speed / MaxSpeed) * 300);
