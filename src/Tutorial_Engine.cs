@@ -104,7 +104,6 @@ public class Tutorial_Engine : MonoBehaviour
     {
         yield return new WaitForSeconds(2f);
 
-        WaitForSeconds twosec = new WaitForSeconds(0.02f);
         CameraSmooth cs = TankCamera.GetComponent<CameraSmooth>();
         // The current camera target is saved in oritarget so it can be restored after the
         // Navigator has briefly framed the target tank.
@@ -178,7 +177,7 @@ public class Tutorial_Engine : MonoBehaviour
     {
         TankWeaponControl.ShootMainGunStop();
         ShootTutLimit.SetActive(false);
-        WaitForSeconds twosec = new WaitForSeconds(0.02f);
+        WaitForSeconds wfs = new WaitForSeconds(0.02f);
         CameraSmooth cs = TankCamera.GetComponent<CameraSmooth>();
         oritarget = cs.Target;
         cs.Target = TutorialCamera.transform;
@@ -189,7 +188,7 @@ public class Tutorial_Engine : MonoBehaviour
             // within 0.5 units, so the switch has no visible jump.
             if (Vector3.Distance(TankCamera.transform.position, TutorialCamera.transform.position) > 0.5f)
             {
-                yield return twosec;
+                yield return wfs;
             }
             else
             {
