@@ -260,7 +260,7 @@ public class UIRadar_Engine : MonoBehaviour
         // Waits one frame so the player tank is installed before its MainBody is read;
         // PlayerInstance must be set by then.
         yield return new WaitForEndOfFrame();
-        Transform parent = TankInstaller.PlayerInstance.MainBody;
+        Transform playerBody = TankInstaller.PlayerInstance.MainBody;
         while (true)
         {
             // Reset index
@@ -289,10 +289,10 @@ public class UIRadar_Engine : MonoBehaviour
             DisplayMissionObjectsAndFighters();
             // Obtain position of the player
 
-            Offset.Set(parent.position.x - SphereCastOrigin.position.x, parent.position.z - SphereCastOrigin.position.z);
+            Offset.Set(playerBody.position.x - SphereCastOrigin.position.x, playerBody.position.z - SphereCastOrigin.position.z);
             // The player icon is drawn relative to SphereCastOrigin, so it sits at the centre only
             // when the origin follows the player's body.
-            DisplayPlayerInRadar(Offset, parent.eulerAngles.y);
+            DisplayPlayerInRadar(Offset, playerBody.eulerAngles.y);
 
             // Disable unneeded icons
             if (c_enemyindex < EnemyPack.childCount)
