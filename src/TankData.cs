@@ -75,7 +75,7 @@ public class TankData : MonoBehaviour
     public GameObject RepairingDisplayUI;
     public AnnouceSystem_Engine Annoucement;
     public AIType TypeOfAI;
-    private Transform savedInvincibleEffectIndex;
+    private Transform savedInvincibleEffect;
     private Coroutine upSideDownCo;
 
     private void Start()
@@ -120,15 +120,15 @@ public class TankData : MonoBehaviour
     public void SetInvincible()
     {
         Invincible = true;
-        savedInvincibleEffectIndex = amunation.CreateInvincibleEffect(transform);
+        savedInvincibleEffect = amunation.CreateInvincibleEffect(transform);
     }
 
     public void UnSetInvincible()
     {
         Invincible = false;
-        if (savedInvincibleEffectIndex)
+        if (savedInvincibleEffect)
         {
-            Destroy(savedInvincibleEffectIndex.gameObject);
+            Destroy(savedInvincibleEffect.gameObject);
         }
     }
 
