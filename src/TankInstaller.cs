@@ -663,7 +663,6 @@ public class TankInstaller : MonoBehaviour
 			SmokeLaucher.GetComponent<Smoke_Laucher_Engine> ().InstallSmoke (Maindata.SmokeEquip[CatchedData.SmokeID[DataIndex]].SmokeFormation, Maindata.SmokePosLeft, Maindata.SmokePosRight);
 		}
 
-		TankData d = MainBody.GetComponent<TankData>();
 		// This may be replaced afterwards by Install_ForAI (which halves it or sets a fixed
 		// hitpoint) or scaled by the rank correction.
 		MainBody.GetComponent<TankData>().MaxHealth = hitpoint;
