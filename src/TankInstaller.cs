@@ -797,7 +797,7 @@ public class TankInstaller : MonoBehaviour
 	
 	void InstallTankPartAI (TankInstallerData data)
 	{
-		int ss = 0;
+		int sid = 0;
 		
 		MainGun.localPosition = data.MainGunLocPos;
 		
@@ -805,17 +805,17 @@ public class TankInstaller : MonoBehaviour
 		Turret.GetComponent <MeshFilter>().mesh = data.TurretMesh_LOD0;
 		MainGun.GetComponent <MeshFilter>().mesh = data.MainGunMesh_LOD0;
 		
-		Body.GetComponent <MeshRenderer>().material = data.Skin[ss];
-		Turret.GetComponent <MeshRenderer>().material = data.Skin[ss];
-		MainGun.GetComponent <MeshRenderer>().material = data.Skin[ss];
+		Body.GetComponent <MeshRenderer>().material = data.Skin[sid];
+		Turret.GetComponent <MeshRenderer>().material = data.Skin[sid];
+		MainGun.GetComponent <MeshRenderer>().material = data.Skin[sid];
 		
 		Body_LOD1.GetComponent <MeshFilter>().mesh = data.BodyMesh_LOD1;
 		Turret_LOD1.GetComponent <MeshFilter>().mesh = data.TurretMesh_LOD1;
 		MainGun_LOD1.GetComponent <MeshFilter>().mesh = data.MainGunMesh_LOD1;
 		
-		Body_LOD1.GetComponent <MeshRenderer>().material = data.Skin[ss];
-		Turret_LOD1.GetComponent <MeshRenderer>().material = data.Skin[ss];
-		MainGun_LOD1.GetComponent <MeshRenderer>().material = data.Skin[ss];
+		Body_LOD1.GetComponent <MeshRenderer>().material = data.Skin[sid];
+		Turret_LOD1.GetComponent <MeshRenderer>().material = data.Skin[sid];
+		MainGun_LOD1.GetComponent <MeshRenderer>().material = data.Skin[sid];
 	}
 	
 	void InstallTankPartPlayer (TankInstallerData data)
