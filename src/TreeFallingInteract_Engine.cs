@@ -17,18 +17,18 @@ public class TreeFallingInteract_Engine : MonoBehaviour
     /// then tips FallSpeed degrees about x every 0.02 s until it has tipped 90. Destroying the pivot
     /// also destroys the tree, its child.
     /// </summary>
-    IEnumerator process(Transform angle){
+    IEnumerator process(Transform source){
         WaitForSeconds wfs = new WaitForSeconds(0.02f);
-        GameObject meobj = new GameObject();
-        meobj.transform.position = transform.position;
-        transform.parent = meobj.transform;
-        Vector3 meAng = new Vector3(FallSpeed,0);
-        meobj.transform.eulerAngles = new Vector3(0, angle.eulerAngles.y);
+        GameObject pivot = new GameObject();
+        pivot.transform.position = transform.position;
+        transform.parent = pivot.transform;
+        Vector3 tipStep = new Vector3(FallSpeed,0);
+        pivot.transform.eulerAngles = new Vector3(0, source.eulerAngles.y);
         for(float fallen = 0; fallen < 90; fallen += FallSpeed){
-            meobj.transform.eulerAngles += meAng;
+            pivot.transform.eulerAngles += tipStep;
             yield return wfs;
         }
-        Destroy(meobj);
+        Destroy(pivot);
     }
 
     public void ForceFalling(Transform SourceDirection){
