@@ -18,9 +18,9 @@ public class ScrapColector_Engine : MonoBehaviour
 		StartCoroutine(Process());
 	}
 
-	public void AddToScrapeList(GameObject goj)
+	public void AddToScrapeList(GameObject scrap)
 	{
-		WaitingCollected.Add(goj);
+		WaitingCollected.Add(scrap);
 	}
 	IEnumerator Process()
 	{
