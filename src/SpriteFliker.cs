@@ -19,7 +19,7 @@ public class SpriteFliker : MonoBehaviour
 		var wfs = new WaitForSeconds(0.05f);
 		bool increase = false;
 		sprite.color = new Color(1, 1, 1, 1);
-		Color pd = new Color(0, 0, 0, 0.08f);
+		Color alphaStep = new Color(0, 0, 0, 0.08f);
 		while (true)
 		{
 			if (sprite.color.a > 1)
@@ -31,10 +31,10 @@ public class SpriteFliker : MonoBehaviour
             }
 			if (increase)
 			{
-				sprite.color += pd;
+				sprite.color += alphaStep;
 			}else
             {
-				sprite.color -= pd;
+				sprite.color -= alphaStep;
 			}
 			yield return wfs;
 		}
