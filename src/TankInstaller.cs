@@ -663,7 +663,6 @@ public class TankInstaller : MonoBehaviour
 			SmokeLaucher.GetComponent<Smoke_Laucher_Engine> ().InstallSmoke (Maindata.SmokeEquip[CatchedData.SmokeID[DataIndex]].SmokeFormation, Maindata.SmokePosLeft, Maindata.SmokePosRight);
 		}
 
-		TankData d = MainBody.GetComponent<TankData>();
 		// This may be replaced afterwards by Install_ForAI (which halves it or sets a fixed
 		// hitpoint) or scaled by the rank correction.
 		MainBody.GetComponent<TankData>().MaxHealth = hitpoint;
@@ -798,7 +797,7 @@ public class TankInstaller : MonoBehaviour
 	
 	void InstallTankPartAI (TankInstallerData data)
 	{
-		int ss = 0;
+		int sid = 0;
 		
 		MainGun.localPosition = data.MainGunLocPos;
 		
@@ -806,17 +805,17 @@ public class TankInstaller : MonoBehaviour
 		Turret.GetComponent <MeshFilter>().mesh = data.TurretMesh_LOD0;
 		MainGun.GetComponent <MeshFilter>().mesh = data.MainGunMesh_LOD0;
 		
-		Body.GetComponent <MeshRenderer>().material = data.Skin[ss];
-		Turret.GetComponent <MeshRenderer>().material = data.Skin[ss];
-		MainGun.GetComponent <MeshRenderer>().material = data.Skin[ss];
+		Body.GetComponent <MeshRenderer>().material = data.Skin[sid];
+		Turret.GetComponent <MeshRenderer>().material = data.Skin[sid];
+		MainGun.GetComponent <MeshRenderer>().material = data.Skin[sid];
 		
 		Body_LOD1.GetComponent <MeshFilter>().mesh = data.BodyMesh_LOD1;
 		Turret_LOD1.GetComponent <MeshFilter>().mesh = data.TurretMesh_LOD1;
 		MainGun_LOD1.GetComponent <MeshFilter>().mesh = data.MainGunMesh_LOD1;
 		
-		Body_LOD1.GetComponent <MeshRenderer>().material = data.Skin[ss];
-		Turret_LOD1.GetComponent <MeshRenderer>().material = data.Skin[ss];
-		MainGun_LOD1.GetComponent <MeshRenderer>().material = data.Skin[ss];
+		Body_LOD1.GetComponent <MeshRenderer>().material = data.Skin[sid];
+		Turret_LOD1.GetComponent <MeshRenderer>().material = data.Skin[sid];
+		MainGun_LOD1.GetComponent <MeshRenderer>().material = data.Skin[sid];
 	}
 	
 	void InstallTankPartPlayer (TankInstallerData data)
