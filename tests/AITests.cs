@@ -1,4 +1,4 @@
-// J14: the AI tanks of a battle drive their combat paths, choose their targets and fire; they go back to base on order.
+// The AI tanks of a battle drive their combat paths, choose their targets and fire; they go back to base on order.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

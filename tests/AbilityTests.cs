@@ -1,4 +1,4 @@
-// J17: the player's own-tank abilities, in the test battle that the store's trial of each tank opens (three standing enemy
+// The player's own-tank abilities, in the test battle that the store's trial of each tank opens (three standing enemy
 // tanks ahead). Each button calls Tank_Weapon_Controler's handler, which starts the ability's engine only while its
 // Ability_countdown is Prepared; the engine fills the countdown and recovers it.
 using System.Linq;

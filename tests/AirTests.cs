@@ -1,4 +1,4 @@
-// J19: aircraft and air drops, called from their buttons in the test battle that the store's trial opens (three standing
+// Aircraft and air drops, called from their buttons in the test battle that the store's trial opens (three standing
 // enemy tanks 150 to 250 ahead of the player), and the maps' healing point.
 using System.Collections.Generic;
 using System.Linq;

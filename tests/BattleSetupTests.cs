@@ -1,4 +1,4 @@
-// J11: the battle's set-up: CombatManager_System reads the nations, the difficulty and the time of day, builds the combat
+// The battle's set-up: CombatManager_System reads the nations, the difficulty and the time of day, builds the combat
 // paths and spawns both sides; TankInstaller builds each tank; the 3-2-1 banner; BattleArrangement_Engine.
 using System.Collections.Generic;
 using System.Linq;

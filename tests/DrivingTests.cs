@@ -1,4 +1,4 @@
-// J12: the joystick drives the player's tank (JoyStick_Manager, Tank_Movement_Controler), a drag turns the view
+// The joystick drives the player's tank (JoyStick_Manager, Tank_Movement_Controler), a drag turns the view
 // (TouchScreenControl_Engine), CameraSmooth follows, CameraShake shakes, TankSound_Engine follows the speed.
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,4 @@
-// J13: the main gun, its shells and the damage they deal, in the test battle that the store's trial opens (three
+// The main gun, its shells and the damage they deal, in the test battle that the store's trial opens (three
 // standing enemy tanks ahead of the player).
 using System;
 using System.Linq;

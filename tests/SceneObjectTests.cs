@@ -1,4 +1,4 @@
-// J23: the scenery of a battle map: the tree that falls when the player's tank drives into it, the parked vehicle that blows
+// The scenery of a battle map: the tree that falls when the player's tank drives into it, the parked vehicle that blows
 // up when the player's shell hits it; the player's health bar, whose colour follows its fill.
 using UnityEngine;
 using Xunit;
