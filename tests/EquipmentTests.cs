@@ -29,7 +29,7 @@ public class EquipmentTests
     [Fact]
     public void ChosenPartIsPreviewedBoughtAppliedSavedAndInstalledInBattle()
     {
-        var player = OpenShop("equip-job", 1000);
+        var player = OpenShop("equip-apply", 1000);
         Assert.Equal("120mm M256 (improved)", Shown("MainGun1Name"));
         Assert.False(Active("MainGun2"));
         Assert.False(Active("BuyMainGun0"));

@@ -23,7 +23,7 @@ public class MenuPopupTests
     [Fact]
     public void UpdateAndCommunityPromptsShowOnceAndSPECShellsAreBoughtWithCoins()
     {
-        var player = Menu("popups-job", 300, new ProfileData { NickName = "Bob", NumOfBattle = 4 });
+        var player = Menu("popups-prompts", 300, new ProfileData { NickName = "Bob", NumOfBattle = 4 });
         Assert.Equal("The game has been updated", Shown("UpdateAnnouceNote"));
         Assert.Equal("Bob, join our community!", Shown("JoinCommunityNote"));
         player.Run("click OpenCommunity");

@@ -23,7 +23,7 @@ public class RewardedAdTests
     [Fact]
     public void CoinAndSPECAdsAddTheirRewardThroughTheAdsmanagerKeptOnce()
     {
-        var player = Menu("ads-job", 100, 40);
+        var player = Menu("ads-rewards", 100, 40);
         Assert.Equal("Available: 70", Shown("AdsRemaining"));
 
         player.Run("click CoinAd");
