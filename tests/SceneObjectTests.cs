@@ -10,9 +10,9 @@ public class SceneObjectTests
     /// <summary>The tree or the parked vehicle by the player's spawn (the player starts at either end).</summary>
     static GameObject Near(string name)
     {
-        var tank = GamePlay_Manager.Instance.Player.position;
+        var tankPosition = GamePlay_Manager.Instance.Player.position;
         foreach (var t in Object.FindObjectsOfType<Transform>())
-            if (t.name == name && Vector3.Distance(t.position, tank) < 40) return t.gameObject;
+            if (t.name == name && Vector3.Distance(t.position, tankPosition) < 40) return t.gameObject;
         return null;
     }
 
@@ -49,14 +49,14 @@ public class SceneObjectTests
     {
         var player = Battle("scene-objects-once");
         var vehicle = Near("ParkedVehicle");
-        var smoke = vehicle.transform.GetChild(0).GetComponent<ParticleSystem>();
+        var explosion = vehicle.transform.GetChild(0).GetComponent<ParticleSystem>();
         var tree = Near("Tree");
         tree.GetComponent<TreeFallingInteract_Engine>().FallSpeed = 7;
         player.Run("press Fire");
         player.Run("release Fire");
         player.Wait(0.5f);
         Assert.False(vehicle.GetComponent<BoxCollider>().enabled);
-        smoke.Stop();
+        explosion.Stop();
         float height = vehicle.transform.position.y;
 
         player.Run("press Joystick");
@@ -70,7 +70,7 @@ public class SceneObjectTests
         player.Run("press Fire");
         player.Run("release Fire");
         player.Wait(0.5f);
-        Assert.False(smoke.isPlaying);
+        Assert.False(explosion.isPlaying);
         Assert.Equal(height, vehicle.transform.position.y);
         player.Wait(5f);
         Assert.True(vehicle == null);
