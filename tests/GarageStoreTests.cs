@@ -86,9 +86,9 @@ public class GarageStoreTests
     [Fact]
     public void ArrowsStopAtTheEndsOfTheOwnedTanks()
     {
-        var two = new ProfileData();
-        two.TankUnlocked.Add("t90");
-        var player = Menu("garage-arrows", 0, two);
+        var twoTanks = new ProfileData();
+        twoTanks.TankUnlocked.Add("t90");
+        var player = Menu("garage-arrows", 0, twoTanks);
         Assert.Null(GameObject.Find("PreviousTank"));
         Click(player, "NextTank");
         Assert.NotNull(GameObject.Find("t90"));
