@@ -526,10 +526,10 @@ public static partial class Scenes
 
         var musicObject = Build.Obj("MusicPlayer");
         musicObject.AddComponent<AudioSource>();
-        var player = musicObject.AddComponent<Music_Processor>();
-        player.MusicClip = new[] { new AudioClip("Menu theme 1", 120f), new AudioClip("Menu theme 2", 120f) };
-        player.MaxVolume = 1f;
-        player.PlayInBackGround = true;
+        var musicPlayer = musicObject.AddComponent<Music_Processor>();
+        musicPlayer.MusicClip = new[] { new AudioClip("Menu theme 1", 120f), new AudioClip("Menu theme 2", 120f) };
+        musicPlayer.MaxVolume = 1f;
+        musicPlayer.PlayInBackGround = true;
     }
 
     /// <summary>The texts of a tank's detail board (FullDetailGenerator_Engine): the menu's and the tutorial's.</summary>
