@@ -66,7 +66,7 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
 
     Vector3 ShootDirectionScaleStep = new Vector3(0.05f,0.05f);
     float originalscalex_Min, originalscalex_Max;
-    Vector3 OriginScale, Cv3;
+    Vector3 OriginScale, AimAngles;
     private void Start()
     {
         if (!tankdata)
@@ -233,41 +233,41 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
             {
                 if (Dif < TurretAngle)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
                 else if (Dif > TurretAngle)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             else
             {
                 if(TurretAngle < 0)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
                 else
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             ShootPos.localEulerAngles = Vector3.zero;
         }
         else
         {
-            Cv3.Set(0, Navigator.localEulerAngles.y, 0);
+            AimAngles.Set(0, Navigator.localEulerAngles.y, 0);
             ShootPos.LookAt(this.GunDirection);
             ShootPos.localEulerAngles -= Vector3.right * ShootPos.localEulerAngles.x;
         }
-        Turret.transform.localEulerAngles = Cv3;
+        Turret.transform.localEulerAngles = AimAngles;
         // Pitch is eased toward the navigator in world space and then clamped in local space,
         // -180..180, to MainGunClampAngle.
-        Cv3.Set(Mathf.LerpAngle(MainGun.eulerAngles.x,Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
-        MainGun.transform.eulerAngles = Cv3;
-        Cv3 = MainGun.transform.localEulerAngles;
-        Cv3.x = Cv3.x > 180 ? Cv3.x - 360 : Cv3.x;
-        Cv3.x = Mathf.Clamp(Cv3.x, MainGunClampAngle.x, MainGunClampAngle.y);
-        MainGun.transform.localEulerAngles = Cv3;
+        AimAngles.Set(Mathf.LerpAngle(MainGun.eulerAngles.x,Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
+        MainGun.transform.eulerAngles = AimAngles;
+        AimAngles = MainGun.transform.localEulerAngles;
+        AimAngles.x = AimAngles.x > 180 ? AimAngles.x - 360 : AimAngles.x;
+        AimAngles.x = Mathf.Clamp(AimAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
+        MainGun.transform.localEulerAngles = AimAngles;
         ScaleTheGunDirection();
     }
     public void SwitchAutoAimState()
