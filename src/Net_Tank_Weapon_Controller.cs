@@ -216,13 +216,13 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
         }
         // Both yaws are mapped to -180..180 so their difference can be compared. A difference of
         // 180 or more means the short way round crosses the wrap, so the turning direction flips.
-        float TurretAngle = Navigator.localEulerAngles.y;
-        float Dif = Turret.transform.localEulerAngles.y;
+        float TargetYaw = Navigator.localEulerAngles.y;
+        float TurretYaw = Turret.transform.localEulerAngles.y;
 
-        TurretAngle = TurretAngle > 180 ? TurretAngle - 360 : TurretAngle;
-        Dif = Dif > 180 ? Dif - 360 : Dif;
+        TargetYaw = TargetYaw > 180 ? TargetYaw - 360 : TargetYaw;
+        TurretYaw = TurretYaw > 180 ? TurretYaw - 360 : TurretYaw;
 
-        float change = Mathf.Abs(Dif - TurretAngle);
+        float change = Mathf.Abs(TurretYaw - TargetYaw);
 
         // While the turret is more than half a step away it turns a fixed TurretRotateSpeed
         // degrees per physics step. Within half a step it snaps to the target and ShootPos starts
@@ -231,18 +231,18 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
         {
             if (change < 180)
             {
-                if (Dif < TurretAngle)
+                if (TurretYaw < TargetYaw)
                 {
                     AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
-                else if (Dif > TurretAngle)
+                else if (TurretYaw > TargetYaw)
                 {
                     AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             else
             {
-                if(TurretAngle < 0)
+                if(TargetYaw < 0)
                 {
                     AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
