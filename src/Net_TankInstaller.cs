@@ -554,10 +554,9 @@ public class Net_TankInstaller : NetworkBehaviour
   public void InstallFlag(TankInstallerData data, string flagname)
   {
     Flag.transform.localPosition = data.FlagLocalPos;
-    string nationname = flagname;
     for (int i = 0; i < nationmanager.Nation.Length; i++)
     {
-      if (nationmanager.Nation[i].Name == nationname)
+      if (nationmanager.Nation[i].Name == flagname)
       {
         Flag.texture = nationmanager.Nation[i].Flag;
         break;
