@@ -37,9 +37,9 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (activeSelfField == value) return;
-            bool was = activeInHierarchy;
+            bool wasActive = activeInHierarchy;
             activeSelfField = value;
-            Engine.ActiveChanged(this, was);
+            Engine.ActiveChanged(this, wasActive);
         }
 
         internal void Attach(Component comp)

@@ -70,7 +70,7 @@ namespace UnityEngine
         {
             if (p == parentField) return;
             var pos = position; var rot = rotation; var scale = lossyScale;
-            bool was = gameObject.activeInHierarchy;
+            bool wasActive = gameObject.activeInHierarchy;
             if (parentField != null) parentField.children.Remove(this);
             parentField = p;
             if (p != null) { p.children.Add(this); gameObject.keepOnLoad = false; }
@@ -80,7 +80,7 @@ namespace UnityEngine
                 var ps = p == null ? Vector3.one : p.lossyScale;
                 localScaleField = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
-            if (was != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, was);
+            if (wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject, wasActive);
         }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
