@@ -86,16 +86,16 @@ namespace UnityEngine
             return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !(c is WheelCollider)).ToArray();
         }
 
-        static bool Accepts(Collider c, int layerMask, QueryTriggerInteraction qti)
+        static bool Accepts(Collider c, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
             if (((1 << c.gameObject.layer) & layerMask) == 0) return false;
             if (!c.isTrigger) return true;
-            return qti == QueryTriggerInteraction.Collide || (qti == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+            return queryTriggerInteraction == QueryTriggerInteraction.Collide || (queryTriggerInteraction == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
         }
 
         /// <summary>A ray against the given colliders; a collider the ray starts inside is not hit, as in Unity.</summary>
         internal static bool Cast(Collider[] colliders, Vector3 origin, Vector3 direction, float maxDistance, int layerMask,
-            QueryTriggerInteraction qti, Rigidbody ignore, out RaycastHit nearest, List<RaycastHit> all)
+            QueryTriggerInteraction queryTriggerInteraction, Rigidbody ignore, out RaycastHit nearest, List<RaycastHit> all)
         {
             nearest = new RaycastHit();
             bool found = false;
@@ -104,7 +104,7 @@ namespace UnityEngine
             var dir = direction / len;
             foreach (var c in colliders)
             {
-                if (!Accepts(c, layerMask, qti)) continue;
+                if (!Accepts(c, layerMask, queryTriggerInteraction)) continue;
                 if (!ReferenceEquals(ignore, null) && ReferenceEquals(c.attachedRigidbody, ignore)) continue;
                 if (!c.WorldShape().Intersect(origin, dir, maxDistance, out float t, out Vector3 n, out bool inside) || inside) continue;
                 var hit = new RaycastHit(c, origin + dir * t, n, t);
