@@ -248,16 +248,16 @@ namespace UnityEngine
 
         /// <summary>A body without wheels that falls onto a collider without a body (the contact faces up) comes to rest
         /// there, asleep until something pushes it, as Unity's contact would hold it: a crate landing on the ground.</summary>
-        static void Land(Contact k, Dictionary<Rigidbody, List<WheelCollider>> wheels)
+        static void Land(Contact contact, Dictionary<Rigidbody, List<WheelCollider>> wheels)
         {
-            Rigidbody ra = k.a.attachedRigidbody, rb = k.b.attachedRigidbody;
+            Rigidbody ra = contact.a.attachedRigidbody, rb = contact.b.attachedRigidbody;
             var body = ReferenceEquals(ra, null) ? rb : ReferenceEquals(rb, null) ? ra : null;
             if (!Dynamic(body) || wheels.ContainsKey(body)) return;
             bool isA = ReferenceEquals(body, ra);
             // Met along its sweep: the contact's normal (from b toward a) is the surface's; else from the other's surface
             // to the body's centre.
-            var c = (isA ? k.a : k.b).WorldShape().c;
-            var up = k.mover != null ? (isA ? k.normal : -k.normal) : c - (isA ? k.b : k.a).WorldShape().Closest(c);
+            var c = (isA ? contact.a : contact.b).WorldShape().c;
+            var up = contact.mover != null ? (isA ? contact.normal : -contact.normal) : c - (isA ? contact.b : contact.a).WorldShape().Closest(c);
             if (up.normalized.y > 0.7f && body.velocity.y < 0f) body.Sleep();
         }
 
@@ -303,18 +303,18 @@ namespace UnityEngine
             return other.Intersect(seg[0], (seg[1] - seg[0]) / len, len, out float t, out _, out _) ? t : len;
         }
 
-        static void Send(Contact k, bool enter)
+        static void Send(Contact contact, bool enter)
         {
-            if (k.trigger)
+            if (contact.trigger)
             {
                 string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-                Deliver(k.a, message, k.b);
-                Deliver(k.b, message, k.a);
+                Deliver(contact.a, message, contact.b);
+                Deliver(contact.b, message, contact.a);
                 return;
             }
             string name = enter ? "OnCollisionEnter" : "OnCollisionExit";
-            Deliver(k.a, name, new Collision(k.b));
-            Deliver(k.b, name, new Collision(k.a));
+            Deliver(contact.a, name, new Collision(contact.b));
+            Deliver(contact.b, name, new Collision(contact.a));
         }
 
         /// <summary>To the collider's object and, when the collider sits on a child of a body, to the body's object too.</summary>
