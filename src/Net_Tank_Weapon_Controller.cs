@@ -66,7 +66,7 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
 
     Vector3 ShootDirectionScaleStep = new Vector3(0.05f,0.05f);
     float originalscalex_Min, originalscalex_Max;
-    Vector3 OriginScale, Cv3;
+    Vector3 OriginScale, AimAngles;
     private void Start()
     {
         if (!tankdata)
@@ -216,13 +216,13 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
         }
         // Both yaws are mapped to -180..180 so their difference can be compared. A difference of
         // 180 or more means the short way round crosses the wrap, so the turning direction flips.
-        float TurretAngle = Navigator.localEulerAngles.y;
-        float Dif = Turret.transform.localEulerAngles.y;
+        float TargetYaw = Navigator.localEulerAngles.y;
+        float TurretYaw = Turret.transform.localEulerAngles.y;
 
-        TurretAngle = TurretAngle > 180 ? TurretAngle - 360 : TurretAngle;
-        Dif = Dif > 180 ? Dif - 360 : Dif;
+        TargetYaw = TargetYaw > 180 ? TargetYaw - 360 : TargetYaw;
+        TurretYaw = TurretYaw > 180 ? TurretYaw - 360 : TurretYaw;
 
-        float change = Mathf.Abs(Dif - TurretAngle);
+        float change = Mathf.Abs(TurretYaw - TargetYaw);
 
         // While the turret is more than half a step away it turns a fixed TurretRotateSpeed
         // degrees per physics step. Within half a step it snaps to the target and ShootPos starts
@@ -231,43 +231,43 @@ public partial class Net_Tank_Weapon_Controller : MonoBehaviour
         {
             if (change < 180)
             {
-                if (Dif < TurretAngle)
+                if (TurretYaw < TargetYaw)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
-                else if (Dif > TurretAngle)
+                else if (TurretYaw > TargetYaw)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             else
             {
-                if(TurretAngle < 0)
+                if(TargetYaw < 0)
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
                 else
                 {
-                    Cv3.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             ShootPos.localEulerAngles = Vector3.zero;
         }
         else
         {
-            Cv3.Set(0, Navigator.localEulerAngles.y, 0);
+            AimAngles.Set(0, Navigator.localEulerAngles.y, 0);
             ShootPos.LookAt(this.GunDirection);
             ShootPos.localEulerAngles -= Vector3.right * ShootPos.localEulerAngles.x;
         }
-        Turret.transform.localEulerAngles = Cv3;
+        Turret.transform.localEulerAngles = AimAngles;
         // Pitch is eased toward the navigator in world space and then clamped in local space,
         // -180..180, to MainGunClampAngle.
-        Cv3.Set(Mathf.LerpAngle(MainGun.eulerAngles.x,Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
-        MainGun.transform.eulerAngles = Cv3;
-        Cv3 = MainGun.transform.localEulerAngles;
-        Cv3.x = Cv3.x > 180 ? Cv3.x - 360 : Cv3.x;
-        Cv3.x = Mathf.Clamp(Cv3.x, MainGunClampAngle.x, MainGunClampAngle.y);
-        MainGun.transform.localEulerAngles = Cv3;
+        AimAngles.Set(Mathf.LerpAngle(MainGun.eulerAngles.x,Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
+        MainGun.transform.eulerAngles = AimAngles;
+        AimAngles = MainGun.transform.localEulerAngles;
+        AimAngles.x = AimAngles.x > 180 ? AimAngles.x - 360 : AimAngles.x;
+        AimAngles.x = Mathf.Clamp(AimAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
+        MainGun.transform.localEulerAngles = AimAngles;
         ScaleTheGunDirection();
     }
     public void SwitchAutoAimState()

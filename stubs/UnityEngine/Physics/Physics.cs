@@ -86,16 +86,16 @@ namespace UnityEngine
             return Object.FindObjectsOfType<Collider>().Where(c => c.enabled && !(c is WheelCollider)).ToArray();
         }
 
-        static bool Accepts(Collider c, int layerMask, QueryTriggerInteraction qti)
+        static bool Accepts(Collider c, int layerMask, QueryTriggerInteraction queryTriggerInteraction)
         {
             if (((1 << c.gameObject.layer) & layerMask) == 0) return false;
             if (!c.isTrigger) return true;
-            return qti == QueryTriggerInteraction.Collide || (qti == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
+            return queryTriggerInteraction == QueryTriggerInteraction.Collide || (queryTriggerInteraction == QueryTriggerInteraction.UseGlobal && queriesHitTriggers);
         }
 
         /// <summary>A ray against the given colliders; a collider the ray starts inside is not hit, as in Unity.</summary>
         internal static bool Cast(Collider[] colliders, Vector3 origin, Vector3 direction, float maxDistance, int layerMask,
-            QueryTriggerInteraction qti, Rigidbody ignore, out RaycastHit nearest, List<RaycastHit> all)
+            QueryTriggerInteraction queryTriggerInteraction, Rigidbody ignore, out RaycastHit nearest, List<RaycastHit> all)
         {
             nearest = new RaycastHit();
             bool found = false;
@@ -104,7 +104,7 @@ namespace UnityEngine
             var dir = direction / len;
             foreach (var c in colliders)
             {
-                if (!Accepts(c, layerMask, qti)) continue;
+                if (!Accepts(c, layerMask, queryTriggerInteraction)) continue;
                 if (!ReferenceEquals(ignore, null) && ReferenceEquals(c.attachedRigidbody, ignore)) continue;
                 if (!c.WorldShape().Intersect(origin, dir, maxDistance, out float t, out Vector3 n, out bool inside) || inside) continue;
                 var hit = new RaycastHit(c, origin + dir * t, n, t);
@@ -248,16 +248,16 @@ namespace UnityEngine
 
         /// <summary>A body without wheels that falls onto a collider without a body (the contact faces up) comes to rest
         /// there, asleep until something pushes it, as Unity's contact would hold it: a crate landing on the ground.</summary>
-        static void Land(Contact k, Dictionary<Rigidbody, List<WheelCollider>> wheels)
+        static void Land(Contact contact, Dictionary<Rigidbody, List<WheelCollider>> wheels)
         {
-            Rigidbody ra = k.a.attachedRigidbody, rb = k.b.attachedRigidbody;
+            Rigidbody ra = contact.a.attachedRigidbody, rb = contact.b.attachedRigidbody;
             var body = ReferenceEquals(ra, null) ? rb : ReferenceEquals(rb, null) ? ra : null;
             if (!Dynamic(body) || wheels.ContainsKey(body)) return;
             bool isA = ReferenceEquals(body, ra);
             // Met along its sweep: the contact's normal (from b toward a) is the surface's; else from the other's surface
             // to the body's centre.
-            var c = (isA ? k.a : k.b).WorldShape().c;
-            var up = k.mover != null ? (isA ? k.normal : -k.normal) : c - (isA ? k.b : k.a).WorldShape().Closest(c);
+            var c = (isA ? contact.a : contact.b).WorldShape().c;
+            var up = contact.mover != null ? (isA ? contact.normal : -contact.normal) : c - (isA ? contact.b : contact.a).WorldShape().Closest(c);
             if (up.normalized.y > 0.7f && body.velocity.y < 0f) body.Sleep();
         }
 
@@ -303,18 +303,18 @@ namespace UnityEngine
             return other.Intersect(seg[0], (seg[1] - seg[0]) / len, len, out float t, out _, out _) ? t : len;
         }
 
-        static void Send(Contact k, bool enter)
+        static void Send(Contact contact, bool enter)
         {
-            if (k.trigger)
+            if (contact.trigger)
             {
                 string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-                Deliver(k.a, message, k.b);
-                Deliver(k.b, message, k.a);
+                Deliver(contact.a, message, contact.b);
+                Deliver(contact.b, message, contact.a);
                 return;
             }
             string name = enter ? "OnCollisionEnter" : "OnCollisionExit";
-            Deliver(k.a, name, new Collision(k.b));
-            Deliver(k.b, name, new Collision(k.a));
+            Deliver(contact.a, name, new Collision(contact.b));
+            Deliver(contact.b, name, new Collision(contact.a));
         }
 
         /// <summary>To the collider's object and, when the collider sits on a child of a body, to the body's object too.</summary>
