@@ -572,24 +572,24 @@ public class Net_TankData : NetworkBehaviour
     /// </summary>
     IEnumerator ClearEverything()
     {
-        Net_Tank_Weapon_Controller weaponcontroller;
-        if (weaponcontroller = GetComponent<Net_Tank_Weapon_Controller>())
+        Net_Tank_Weapon_Controller twc;
+        if (twc = GetComponent<Net_Tank_Weapon_Controller>())
         {
-            weaponcontroller.enabled = false;
+            twc.enabled = false;
         }
         
 
-        Tank_Movement_Controler movementcontroler;
-        if (movementcontroler = GetComponent<Tank_Movement_Controler>())
+        Tank_Movement_Controler tmc;
+        if (tmc = GetComponent<Tank_Movement_Controler>())
         {
-            movementcontroler.enabled = false;
+            tmc.enabled = false;
         }
         
 
-        Weapon_AS_Engine weaponengine;
-        if (weaponengine = GetComponent<Weapon_AS_Engine>())
+        Weapon_AS_Engine wae;
+        if (wae = GetComponent<Weapon_AS_Engine>())
         {
-            weaponengine.enabled = false;
+            wae.enabled = false;
         }
         
 
@@ -626,24 +626,24 @@ public class Net_TankData : NetworkBehaviour
 
         gpmanager.MainCanvas.SetActive(true);
 
-        Net_Tank_Weapon_Controller weaponcontroller;
-        if (weaponcontroller = GetComponent<Net_Tank_Weapon_Controller>())
+        Net_Tank_Weapon_Controller twc;
+        if (twc = GetComponent<Net_Tank_Weapon_Controller>())
         {
-            weaponcontroller.enabled = true;
+            twc.enabled = true;
         }
         
 
-        Tank_Movement_Controler movementcontroler;
-        if (movementcontroler = GetComponent<Tank_Movement_Controler>())
+        Tank_Movement_Controler tmc;
+        if (tmc = GetComponent<Tank_Movement_Controler>())
         {
-            movementcontroler.enabled = true;
+            tmc.enabled = true;
         }
        
 
-        Weapon_AS_Engine weaponengine;
-        if (weaponengine = GetComponent<Weapon_AS_Engine>())
+        Weapon_AS_Engine wae;
+        if (wae = GetComponent<Weapon_AS_Engine>())
         {
-            weaponengine.enabled = true;
+            wae.enabled = true;
         }
 
         
@@ -679,36 +679,36 @@ public class Net_TankData : NetworkBehaviour
             HealthBarHolder.SetActive(false);
         }
 
-        AI_Weapon_Engine aiweapon;
-        if (aiweapon = GetComponent<AI_Weapon_Engine>())
+        AI_Weapon_Engine awe;
+        if (awe = GetComponent<AI_Weapon_Engine>())
         {
-            aiweapon.enabled = false;
+            awe.enabled = false;
         }
 
-        Weapon_AS_Engine weaponengine;
-        if (weaponengine = GetComponent<Weapon_AS_Engine>())
+        Weapon_AS_Engine wae;
+        if (wae = GetComponent<Weapon_AS_Engine>())
         {
-            weaponengine.enabled = false;
+            wae.enabled = false;
         }
 
-        AI_Move_Engine aimove;
-        if (aimove = GetComponent<AI_Move_Engine>())
+        AI_Move_Engine ame;
+        if (ame = GetComponent<AI_Move_Engine>())
         {
-            aimove.enabled = false;
+            ame.enabled = false;
         }
 
-        RocketSystem_Engine rocketsystem;
-        if (rocketsystem = GetComponent<RocketSystem_Engine>())
+        RocketSystem_Engine rse;
+        if (rse = GetComponent<RocketSystem_Engine>())
         {
             // These components are destroyed, not disabled, so a reused AI tank will not have them
             // again.
-            Destroy(rocketsystem);
+            Destroy(rse);
         }
 
-        ATGun_Engine atgun;
-        if (atgun = GetComponent<ATGun_Engine>())
+        ATGun_Engine ate;
+        if (ate = GetComponent<ATGun_Engine>())
         {
-            Destroy(atgun);
+            Destroy(ate);
         }
 
         yield return new WaitForSeconds(2);
@@ -720,15 +720,15 @@ public class Net_TankData : NetworkBehaviour
 
         GetComponent<BoxCollider>().enabled = false;
 
-        TankInstaller installer;
+        TankInstaller ti;
         // The installer is looked up on the parent first, where the tank has one, then on the tank itself.
-        if (transform.parent && (installer = transform.parent.GetComponent<TankInstaller>()))
+        if (transform.parent && (ti = transform.parent.GetComponent<TankInstaller>()))
         {
-            installer.ScrashTheTank();
+            ti.ScrashTheTank();
         }
-        else if (installer = transform.GetComponent<TankInstaller>())
+        else if (ti = transform.GetComponent<TankInstaller>())
         {
-            installer.ScrashTheTank();
+            ti.ScrashTheTank();
         }
         yield return new WaitForSeconds(0.1f);
         this.enabled = false;
