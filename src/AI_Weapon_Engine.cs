@@ -66,7 +66,7 @@ public partial class AI_Weapon_Engine : MonoBehaviour
 
 	private Ray ray;
 
-	private Vector3 TargetOffset, turretAngles;
+	private Vector3 TargetOffset, AimAngles;
 
 	// Use this for initialization
 	void Start()
@@ -200,46 +200,46 @@ public partial class AI_Weapon_Engine : MonoBehaviour
 			{
 				if (TempMainTurretEulerAngleY < TempLocalTurretEulerAngleY)
 				{
-					turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+					AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
 				}
 				else if (TempMainTurretEulerAngleY > TempLocalTurretEulerAngleY)
 				{
-					turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+					AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
 				}
 			}
 			else
 			{
 				if (TempLocalTurretEulerAngleY < 0)
 				{
-					turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+					AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
 				}
 				else
 				{
-					turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+					AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
 				}
 			}
 		}
 		else
 		{
-			turretAngles.Set(0, Navigator.localEulerAngles.y, 0);
+			AimAngles.Set(0, Navigator.localEulerAngles.y, 0);
 		}
-		Turret.transform.localEulerAngles = turretAngles;
+		Turret.transform.localEulerAngles = AimAngles;
 
 
-		turretAngles.Set(
+		AimAngles.Set(
 			Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive),
 			MainGun.parent.eulerAngles.y,
 			MainGun.parent.eulerAngles.z
 			);
 
-		MainGun.transform.eulerAngles = turretAngles;
+		MainGun.transform.eulerAngles = AimAngles;
 		// Pitch is lerped in world space, then read back in local space and clamped to
 		// MainGunClampAngle; 350 degrees is first read as -10.
-		turretAngles = MainGun.transform.localEulerAngles;
-		turretAngles.x = turretAngles.x > 180 ? turretAngles.x - 360 : turretAngles.x;
-		turretAngles.x = Mathf.Clamp(turretAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
+		AimAngles = MainGun.transform.localEulerAngles;
+		AimAngles.x = AimAngles.x > 180 ? AimAngles.x - 360 : AimAngles.x;
+		AimAngles.x = Mathf.Clamp(AimAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
 
-		MainGun.transform.localEulerAngles = turretAngles;
+		MainGun.transform.localEulerAngles = AimAngles;
 	}
 
 

@@ -105,7 +105,7 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
     float ver;
     float hor;
     Quaternion TurretRotation;
-    Vector3 turretAngles;
+    Vector3 AimAngles;
     Weapon_AS_Engine wcontroler;
     public GameObject LockedTarget;
     bool ShootChecked;
@@ -511,11 +511,11 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
             {
                 if (newangley < originangley)
                 {
-                    turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
                 else if (newangley > originangley)
                 {
-                    turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             else
@@ -525,11 +525,11 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
                 // steps the turret up through 180 rather than back through 0.
                 if (originangley < 0)
                 {
-                    turretAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y + TurretRotateSpeed, 0);
                 }
                 else
                 {
-                    turretAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
+                    AimAngles.Set(0, Turret.transform.localEulerAngles.y - TurretRotateSpeed, 0);
                 }
             }
             // While the turret is still turning, the shot origin is held straight along the turret
@@ -538,26 +538,26 @@ public partial class Tank_Weapon_Controler : MonoBehaviour {
         }
         else
         {
-            turretAngles.Set(0, Navigator.localEulerAngles.y, 0);
+            AimAngles.Set(0, Navigator.localEulerAngles.y, 0);
             // Once aligned, the shot origin looks at GunDirection, and then its local pitch is
             // subtracted to zero, so it keeps only the yaw and roll of that look.
             ShootPos.LookAt(GunDirection);
             ShootPos.localEulerAngles -= Vector3.right * ShootPos.localEulerAngles.x;
         }
-        Turret.transform.localEulerAngles = turretAngles;
+        Turret.transform.localEulerAngles = AimAngles;
         // Only the world pitch is eased toward the Navigator. Yaw and roll are copied from the
         // gun's parent, so the gun never turns sideways on its own.
-        turretAngles.Set(Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
-        MainGun.transform.eulerAngles = turretAngles;
+        AimAngles.Set(Mathf.LerpAngle(MainGun.eulerAngles.x, Navigator.transform.eulerAngles.x, TurretSensitive), MainGun.parent.eulerAngles.y, MainGun.parent.eulerAngles.z);
+        MainGun.transform.eulerAngles = AimAngles;
 
-        turretAngles = MainGun.transform.localEulerAngles;
+        AimAngles = MainGun.transform.localEulerAngles;
         // Local pitch also comes back in 0..360. It is made signed so the clamp works: 350 becomes
         // -10 and is then limited to MainGunClampAngle, whose x is the lower bound and y the upper
         // bound.
-        turretAngles.x = turretAngles.x > 180 ? turretAngles.x - 360 : turretAngles.x;
-        turretAngles.x = Mathf.Clamp(turretAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
+        AimAngles.x = AimAngles.x > 180 ? AimAngles.x - 360 : AimAngles.x;
+        AimAngles.x = Mathf.Clamp(AimAngles.x, MainGunClampAngle.x, MainGunClampAngle.y);
 
-        MainGun.transform.localEulerAngles = turretAngles;
+        MainGun.transform.localEulerAngles = AimAngles;
 
         ScaleTheGunDirection();
     }
