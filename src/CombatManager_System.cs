@@ -104,11 +104,11 @@ public partial class CombatManager_System : MonoBehaviour
 	void Awake()
 	{
 		//Ally Flag
-		string NationName = PlayerPrefs.GetString("NATION_NAME");
+		string nationname = PlayerPrefs.GetString("NATION_NAME");
 		AllyFlagID = -1;
 		for (int i = 0; i < nationmanager.Nation.Length; i++)
 		{
-			if (nationmanager.Nation[i].Name == NationName)
+			if (nationmanager.Nation[i].Name == nationname)
 			{
 				AllyFlagID = i;
 				break;
@@ -119,11 +119,11 @@ public partial class CombatManager_System : MonoBehaviour
 			AllyFlagID = Random.Range(1, nationmanager.Nation.Length);
 
 		//Enemy Flag
-		NationName = PlayerPrefs.GetString("NATION_NAME_ENEMY");
+		nationname = PlayerPrefs.GetString("NATION_NAME_ENEMY");
 		EnemyFlagID = -1;
 		for (int i = 0; i < nationmanager.Nation.Length; i++)
 		{
-			if (nationmanager.Nation[i].Name == NationName)
+			if (nationmanager.Nation[i].Name == nationname)
 			{
 				EnemyFlagID = i;
 				break;

@@ -320,22 +320,22 @@ public class MainMenuUI_Manager : MonoBehaviour
 
     public void RefreshAllyEnemyFlag()
     {
-        string namenatiobn = PlayerPrefs.GetString("NATION_NAME");
+        string nationname = PlayerPrefs.GetString("NATION_NAME");
         // The first nation whose name matches wins. If none matches, the flag keeps its previous
         // texture.
         for (int i = 0; i < nationmanager.Nation.Length; i++)
         {
-            if (nationmanager.Nation[i].Name == namenatiobn)
+            if (nationmanager.Nation[i].Name == nationname)
             {
                 AllyFlag.texture = nationmanager.Nation[i].Flag;
                 break;
             }
         }
 
-        namenatiobn = PlayerPrefs.GetString("NATION_NAME_ENEMY");
+        nationname = PlayerPrefs.GetString("NATION_NAME_ENEMY");
         for (int i = 0; i < nationmanager.Nation.Length; i++)
         {
-            if (nationmanager.Nation[i].Name == namenatiobn)
+            if (nationmanager.Nation[i].Name == nationname)
             {
                 EnemyFlag.texture = nationmanager.Nation[i].Flag;
                 break;
