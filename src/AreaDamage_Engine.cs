@@ -15,8 +15,9 @@ public class AreaDamage_Engine : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // Only colliders with TankData are added.
-        if (other.GetComponent<TankData>())
-            targets.Add(other.GetComponent<TankData>());
+        TankData td = other.GetComponent<TankData>();
+        if (td)
+            targets.Add(td);
     }
 
     private void OnTriggerExit(Collider other)
