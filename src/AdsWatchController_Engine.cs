@@ -24,21 +24,24 @@ public class AdsWatchController_Engine : MonoBehaviour {
         DateTime onlineDate = new DateTime();
         if(SaveLoadSystem.GetOnlineTime(ref onlineDate)) {
 
+            // The month of the date, counted from year 0.
+            int thisMonth = onlineDate.Year * 12 + onlineDate.Month;
+
             if(PlayerPrefs.HasKey("ADSWATCH_REMAINING") && PlayerPrefs.HasKey("ADSWATCH_LASTDAY")) {
 
                 int lastDay = PlayerPrefs.GetInt("ADSWATCH_LASTDAY");
-                // The month of the last day, counted from year 0; a save without it counts as this month.
-                int lastMonth = PlayerPrefs.GetInt("ADSWATCH_LASTMONTH", onlineDate.Year * 12 + onlineDate.Month);
+                // The month of the last day; a save without it counts as this month.
+                int lastMonth = PlayerPrefs.GetInt("ADSWATCH_LASTMONTH", thisMonth);
 
                 int remaining = PlayerPrefs.GetInt("ADSWATCH_REMAINING");
 
                 // A new day resets the count. For example, last day 14 and today 15 gives 70
                 // again, and so does the 14th of a later month.
-                if(onlineDate.Day != lastDay || onlineDate.Year * 12 + onlineDate.Month != lastMonth) {
+                if(onlineDate.Day != lastDay || thisMonth != lastMonth) {
 
                     remaining = adsperday;
                     PlayerPrefs.SetInt("ADSWATCH_LASTDAY",onlineDate.Day);
-                    PlayerPrefs.SetInt("ADSWATCH_LASTMONTH",onlineDate.Year * 12 + onlineDate.Month);
+                    PlayerPrefs.SetInt("ADSWATCH_LASTMONTH",thisMonth);
                     PlayerPrefs.SetInt("ADSWATCH_REMAINING",remaining);
 
                 } else { // 같은 날
@@ -58,7 +61,7 @@ public class AdsWatchController_Engine : MonoBehaviour {
                 // First play starts with the full daily allowance.
                 PlayerPrefs.SetInt("ADSWATCH_REMAINING",adsperday);
                 PlayerPrefs.SetInt("ADSWATCH_LASTDAY",onlineDate.Day);
-                PlayerPrefs.SetInt("ADSWATCH_LASTMONTH",onlineDate.Year * 12 + onlineDate.Month);
+                PlayerPrefs.SetInt("ADSWATCH_LASTMONTH",thisMonth);
 
                 SetAdsAvailable(adsperday);
 
